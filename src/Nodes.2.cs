@@ -11,7 +11,7 @@ using RxMS.Loadbank.Extracted;
 using RxMS.Dialogs;
 using RxMS.Web;
 using System.Net;
-using Avtron.SigmaAPI;
+using Velterex.SigmaAPI;
 using System.Net.Sockets;
 using System.Threading;
 using RxMS.Types;

@@ -7,10 +7,10 @@ using System.Net.NetworkInformation;
 using System.Threading;
 using System.Windows.Forms;
 using Velterex.SigmaAPI;
-using NorvoRo.Loadbank;
-using NorvoRo.Loadbank.Extracted;
-using NorvoRo.Loadbank.HardwareConfigs;
-using NorvoRo.SimpleCx;
+using RxMS.Loadbank;
+using RxMS.Loadbank.Extracted;
+using static RxMS.Loadbank.HardwareConfigs;
+using RxMS.SimpleCx;
 
 namespace LoadBankUI
 {

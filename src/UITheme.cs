@@ -7,8 +7,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
-using NorvoRo.Dialogs;
-using NorvoRo.CustomControls;
+using RxMS.Dialogs;
+using RxMS.CustomControls;
 using Velterex.SigmaAPI;
 using System.Runtime.InteropServices;
 using System.Drawing.Drawing2D;
@@ -16,7 +16,7 @@ using System.Reflection;
 using System.Threading;
 using System.Resources;
 using System.ComponentModel;
-using NorvoRo.Loadbank;
+using RxMS.Loadbank;
 
 namespace LoadBankUI
 {

@@ -1,9 +1,9 @@
 using System;
 using System.Windows.Forms;
-using NorvoRo.Loadbank;
-using NorvoRo.Loadbank.Extracted;
-using NorvoRo.Dialogs;
-using NorvoRo.CustomControls;
+using RxMS.Loadbank;
+using RxMS.Loadbank.Extracted;
+using RxMS.Dialogs;
+using RxMS.CustomControls;
 using C1.Win.FlexChart;
 using System.Collections.Generic;
 using System.Text;

@@ -249,7 +249,7 @@ namespace LoadBankUI
         private ToolStripMenuItem xMLToolStripMenuItem;
         private ToolStripMenuItem simpleToolStripMenuItem;
         private ToolStripMenuItem completeToolStripMenuItem;
-        private Label lblAvtronNamingConvention;
+        private Label lblVelterexNamingConvention;
 
         #endregion
 

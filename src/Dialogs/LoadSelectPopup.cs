@@ -6,7 +6,7 @@ namespace LoadBankUI.Dialogs
     using System.Windows.Forms;
     using Velterex.SigmaAPI;
     using RxMS.Loadbank;
-    using Nodes.Groups;
+    using static LoadBankUI.Nodes.Groups;
     using SubForms;
 
     /// <summary>

@@ -95,7 +95,7 @@ namespace LoadBankUI.Dialogs
             // Here is where the variables above get values
             //
 
-            Extracted.aTCPThread AnyValidLoadbank = theLoadbank;
+            RxMS.Loadbank.Extracted.aTCPThread AnyValidLoadbank = theLoadbank;
 
             if (AnyValidLoadbank != null)
             {

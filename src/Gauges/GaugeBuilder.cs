@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using C1.Win.C1Gauge;
 
-using NorvoRo.Loadbank;
+using RxMS.Loadbank;
 using Velterex.SigmaAPI;
 
 namespace LoadBankUI.Gauges

@@ -1,5 +1,5 @@
 using LoadBankUI.LiveCharts;
-using NorvoRo.Loadbank;
+using RxMS.Loadbank;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,7 +2,6 @@ using Velterex.SigmaAPI;
 using RxMS.Loadbank;
 using RxMS.Loadbank.Extracted;
 using RxMS.Modbus;
-using RxMS.Nodes;
 using System;
 using System.Collections.Generic;
 using System.Linq;

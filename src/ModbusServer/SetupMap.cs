@@ -1,7 +1,6 @@
 using RxMS.HTMLExtensions;
 using RxMS.Loadbank;
 using RxMS.Modbus;
-using RxMS.Nodes;
 using RxMS.RxMS_Classes;
 using System;
 using System.Collections.Generic;

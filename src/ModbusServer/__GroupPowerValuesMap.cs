@@ -1,5 +1,4 @@
 using System;
-using RxMS.Nodes;
 using RxMS.Loadbank;
 using RxMS.Modbus;
 using Velterex.SigmaAPI;
