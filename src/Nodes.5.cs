@@ -20,9 +20,7 @@ using C1.Win.C1Gauge;
 
 
 using System.Diagnostics;
-using RxMS.CustomControls.Extracted;
 
-using Velterex.Common;
 
 namespace LoadBankUI
 {

@@ -1,4 +1,3 @@
-using Multicast.Networking;
 using RxMS.Dialogs;
 using RxMS.Loadbank;
 using RxMS.Loadbank.Extracted;
@@ -19,16 +18,10 @@ using System.Xml;
 using LoadBankUI.Trending;
 using LoadBankUI;
 using static LoadBankUI.Nodes;
-using static LoadBankUI.PollerDataStuff;
-using static LoadBankUI.Scripting.ScriptEngineer;
 using static LoadBankUI.SettingsHandler;
-using static LoadBankUI.Splash;
 using static LoadBankUI.Nodes.Groups;
-using static LoadBankUI.ConfirmMsg;
 using static LoadBankUI.Nodes.Poller;
 using static LoadBankUI.Nodes.LoadbankDetails;
-using RxMS.TrackingInfo;
-using LoadBankUI.Client;
 using System.Web;
 
 namespace LoadBankUI

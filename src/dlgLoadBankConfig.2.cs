@@ -4,7 +4,6 @@ using RxMS.Loadbank;
 using RxMS.Loadbank.Extracted;
 using RxMS.Dialogs;
 using RxMS.CustomControls;
-using C1.Win.FlexChart;
 using System.Collections.Generic;
 using System.Text;
 using LoadBankUI.Dialogs;

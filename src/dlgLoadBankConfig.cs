@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using LoadBankUI.Dialogs;
 using RxMS.CustomControls;
-using RxMS.I2C;
 using RxMS.Loadbank;
 using RxMS.Dialogs;
 

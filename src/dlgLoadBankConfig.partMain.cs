@@ -1,6 +1,5 @@
 namespace LoadBankUI
 {
-    using C1.Win.FlexChart;
     using RxMS.CustomControls;
     using RxMS.Loadbank;
     using RxMS.Loadbank.Extracted;
@@ -12,7 +11,6 @@ namespace LoadBankUI
     using System.Text;
     using System.Web;
     using System.Windows.Forms;
-    using LoadBankUI.Controls;
     using LoadBankUI.Dialogs;
     using static RxMS.Loadbank.aHardwareConfig;
     using static RxMS.Loadbank.SwitchEnableStates;

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 
 using RxMS.CustomControls;
 using RxMS.Dialogs;
-using RxMS.Extracted;
 
 using RxMS.Loadbank;
 using RxMS.Loadbank.Extracted;
@@ -12,9 +11,6 @@ using Velterex.SigmaAPI;
 
 using C1.Win.C1Gauge;
 
-using RxMS.CustomControls.C1Flex;
-using RxMS.Services.Database;
-using RxMS.Services.Exceptions;
 using System.Web;
 
 using LoadBankUI.Gauges;

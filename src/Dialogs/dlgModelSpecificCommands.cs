@@ -10,8 +10,6 @@ using Velterex.SigmaAPI;
 using RxMS.CustomControls;
 using RxMS.Dialogs;
 
-using aLoadbank = RxMS.Loadbank.Loadbank;
-using xSCCResult = RxMS.Loadbank.abaseSensorStruct.SensorConfigCompareResult;
 using LoadBankUI.Gauges;
 
 namespace LoadBankUI.Dialogs

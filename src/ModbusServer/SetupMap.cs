@@ -1,7 +1,5 @@
-using RxMS.HTMLExtensions;
 using RxMS.Loadbank;
 using RxMS.Modbus;
-using RxMS.RxMS_Classes;
 using System;
 using System.Collections.Generic;
 using System.Linq;
