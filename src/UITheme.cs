@@ -1055,7 +1055,7 @@ namespace LoadBankUI
         /// digits, for example 5 becomes 0x00000005. The hint text uses the font of the last
         /// control given, label before button.
         /// </summary>
-        public static void UpdateAlarmSection(Button btAlarmsAll, uint AlarmsToUse, PictureBox pbAlarmPattern, Label lblAlarmCode)
+        public static void UpdateAlarmSection(Button btAlarmsAll, uint AlarmsToUse, PictureBox pbAlarmPattern = null, Label lblAlarmCode = null)
         {
             Font f = null;
 
@@ -1128,7 +1128,9 @@ namespace LoadBankUI
         {
             Active = 0,
             NotActive = 1,
-            Disabled = 2
+            Disabled = 2,
+            Set = Active,
+            NotSet = NotActive
         }
         /// <summary>
         /// Reads the state kept in Tag by SetButtonState. A null button or a Tag of another type
