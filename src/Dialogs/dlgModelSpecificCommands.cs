@@ -121,7 +121,7 @@ namespace LoadBankUI.Dialogs
             for (int i = 0; i < sensors.Length; i++)
             {
                 SigmaSingleSensor sss = sensors[i];
-                if (sss != null && sss.SensorType != SensorTypeEnum.NotPresent)
+                if (sss != null && sss.SensorType != SigmaSensorType.NotAvailable)
                 {
                     // The sensor index i also indexes arySensorGaugeTags, which holds ten entries,
                     // so a payload reporting more than ten sensors throws here. The tags are
