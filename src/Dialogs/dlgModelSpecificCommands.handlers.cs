@@ -29,6 +29,7 @@ namespace LoadBankUI.Dialogs
         /// </summary>
         private void CheckOnColorsOfSensorTable()
         {
+            if (!dgvSensorAdjustListing.Columns.Contains("Value")) return;
             foreach (DataGridViewRow row in dgvSensorAdjustListing.Rows)
             {
                 DataRow dr = (row.DataBoundItem as DataRowView)?.Row;
