@@ -778,7 +778,7 @@ namespace LoadBankUI
 		/// below, it does not catch failures, so errors reach the caller.
 		/// </summary>
 		static public string GetDocumentsStorageDirectory() {
-			string RootPath = Environment.GetFolderPath( Environment.SpecialFolder.Personal );
+			string RootPath = System.Environment.GetFolderPath( System.Environment.SpecialFolder.Personal );
 			string CompanyPath = GetCompanyName();
 			string ProductPath = GetProductName();
 			RootPath = Path.Combine( RootPath, CompanyPath, ProductPath );
@@ -788,7 +788,7 @@ namespace LoadBankUI
 			return RootPath;
 		}
 		static string GetLocalAppStorageDirectory() {
-			string RootPath = Environment.GetFolderPath( Environment.SpecialFolder.LocalApplicationData );
+			string RootPath = System.Environment.GetFolderPath( System.Environment.SpecialFolder.LocalApplicationData );
 			string CompanyPath = GetCompanyName();
 			string ProductPath = GetProductName();
 			RootPath = Path.Combine( RootPath, CompanyPath, ProductPath );

@@ -1,0 +1,297 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Text;
+
+using RxMS.Loadbank;
+using RxMS.Loadbank.Extracted;
+using Velterex.SigmaAPI;
+
+namespace LoadBankUI
+{
+    public static partial class Nodes
+    {
+        /// <summary>
+        /// Groups of units (membership by MAC), their settings and their live totals. Kept in the
+        /// "Group", "Entry", "TemperatureSetup" and "CxEntry" tables of AutoSave.xml.
+        /// </summary>
+        public static class Groups
+        {
+            /// <summary>The group name a unit in no group shows (the poll table's default).</summary>
+            public const string NoGroupName = "--";
+
+            private static readonly object lockGroups = new object();
+            private static DataTable dtGroup = CreateGroupTable();
+            private static DataTable dtEntry = CreateEntryTable();
+            private static DataTable dtTemperatureSetup = CreateTemperatureSetupTable();
+            private static DataTable dtCxEntry = CreateCxEntryTable();
+            private static Dictionary<string, GroupTotals> dicTotals = new Dictionary<string, GroupTotals>();
+
+            /// <summary>A group's settings and its totals from the last poll.</summary>
+            public class GroupObject
+            {
+                public string GroupName = NoGroupName;
+                public bool isRealGroup = false;
+                public double RatedVoltage = double.NaN;
+                public bool UseSinglePhaseMode = false;
+                public double MaxKW = double.PositiveInfinity;
+                public double MaxKVAR = double.PositiveInfinity;
+                public double OffsetKW = 0;
+                public double OffsetKVAR = 0;
+                /// <summary>0: trim at 180 °F, 1: trim at TemperatureTrimInF, other: no trim.</summary>
+                public int ForceTempTrim = -1;
+                public double TemperatureTrimInF = double.NaN;
+                public double AppliedKW = 0;
+                public double AppliedKVAR = 0;
+            }
+
+            private class GroupTotals
+            {
+                public uint ActiveUnits;
+                public double AppliedKW, AppliedKVAR, MeasuredKW, MeasuredKVAR, CapacityKW, CapacityKVAR;
+            }
+
+            private static DataTable CreateGroupTable()
+            {
+                DataTable dt = new DataTable("Group");
+                dt.Columns.Add("GroupName", typeof(string));
+                dt.Columns.Add("RatedVoltage", typeof(double)).DefaultValue = 480.0;
+                dt.Columns.Add("UseSinglePhaseMode", typeof(bool)).DefaultValue = false;
+                dt.Columns.Add("MaxKW", typeof(double)).DefaultValue = double.PositiveInfinity;
+                dt.Columns.Add("MaxKVAR", typeof(double)).DefaultValue = double.PositiveInfinity;
+                dt.Columns.Add("OffsetKW", typeof(double)).DefaultValue = 0.0;
+                dt.Columns.Add("OffsetKVAR", typeof(double)).DefaultValue = 0.0;
+                return dt;
+            }
+            private static DataTable CreateEntryTable()
+            {
+                DataTable dt = new DataTable("Entry");
+                dt.Columns.Add("GroupName", typeof(string));
+                dt.Columns.Add("MAC", typeof(string));
+                return dt;
+            }
+            private static DataTable CreateTemperatureSetupTable()
+            {
+                DataTable dt = new DataTable("TemperatureSetup");
+                dt.Columns.Add("GroupName", typeof(string));
+                dt.Columns.Add("ForceTempTrim", typeof(int)).DefaultValue = -1;
+                dt.Columns.Add("TemperatureTrimInF", typeof(double)).DefaultValue = double.NaN;
+                return dt;
+            }
+            private static DataTable CreateCxEntryTable()
+            {
+                DataTable dt = new DataTable("CxEntry");
+                dt.Columns.Add("GroupName", typeof(string));
+                dt.Columns.Add("IPAddress", typeof(string));
+                return dt;
+            }
+
+            /// <summary>Detached copies of the four group tables.</summary>
+            public static DataTable[] GetSaveData()
+            {
+                lock (lockGroups)
+                {
+                    return new DataTable[] { dtGroup.Copy(), dtEntry.Copy(), dtTemperatureSetup.Copy(), dtCxEntry.Copy() };
+                }
+            }
+
+            /// <summary>
+            /// Takes the tables read from a save; a null table leaves that part as it is. With
+            /// ReplaceExisting the given tables replace the held rows, otherwise they are added.
+            /// </summary>
+            public static void SetDataFromSave(DataTable group, DataTable entry, DataTable temperatureSetup, DataTable cxEntry, bool ReplaceExisting)
+            {
+                lock (lockGroups)
+                {
+                    Merge(dtGroup, group, ReplaceExisting);
+                    Merge(dtEntry, entry, ReplaceExisting);
+                    Merge(dtTemperatureSetup, temperatureSetup, ReplaceExisting);
+                    Merge(dtCxEntry, cxEntry, ReplaceExisting);
+                    dicTotals.Clear();
+                }
+            }
+
+            /// <summary>Copies the columns both tables share, row by row.</summary>
+            private static void Merge(DataTable dtHeld, DataTable dtIn, bool ReplaceExisting)
+            {
+                if (dtIn == null) { return; }
+                if (ReplaceExisting) { dtHeld.Rows.Clear(); }
+                foreach (DataRow drIn in dtIn.Rows)
+                {
+                    if (drIn.RowState == DataRowState.Deleted) { continue; }
+                    DataRow dr = dtHeld.NewRow();
+                    foreach (DataColumn dc in dtHeld.Columns)
+                    {
+                        if (dtIn.Columns.Contains(dc.ColumnName) && drIn[dc.ColumnName] != DBNull.Value)
+                        {
+                            try { dr[dc.ColumnName] = Convert.ChangeType(drIn[dc.ColumnName], dc.DataType, System.Globalization.CultureInfo.InvariantCulture); }
+                            catch (Exception) { }
+                        }
+                    }
+                    dtHeld.Rows.Add(dr);
+                }
+            }
+
+            /// <summary>A copy of the group table (one row per group, column "GroupName").</summary>
+            public static DataTable GetGroups()
+            {
+                lock (lockGroups)
+                {
+                    return dtGroup.Copy();
+                }
+            }
+
+            private static string CleanMAC(string mac)
+            {
+                return (mac ?? "").Replace(":", "").Replace("-", "").Trim().ToUpperInvariant();
+            }
+
+            /// <summary>Never null: a unit in no group gets isRealGroup false and the name "--".</summary>
+            public static GroupObject GetGroupInfoFromMAC(string mac)
+            {
+                string strMAC = CleanMAC(mac);
+                lock (lockGroups)
+                {
+                    if (strMAC != "" && strMAC != "000000000000")
+                    {
+                        foreach (DataRow dr in dtEntry.Rows)
+                        {
+                            if (dr.RowState != DataRowState.Deleted && CleanMAC(dr["MAC"] as string) == strMAC)
+                            {
+                                GroupObject go = GetGroupByName(dr["GroupName"] as string);
+                                if (go != null) { return go; }
+                            }
+                        }
+                    }
+                }
+                return new GroupObject();
+            }
+
+            public static GroupObject GetGroupInfoFromLoadbank(aTCPThread con)
+            {
+                return GetGroupInfoFromMAC(GetMAC(con));
+            }
+
+            internal static string GetMAC(aTCPThread con)
+            {
+                string mac = "";
+                if (con is LoadbankTCPThreadConnection lttc) { mac = lttc.LastModel?.MAC; }
+                else if (con is SigmaTCPThreadConnection sttc) { mac = sttc.MAC; }
+                return mac ?? "";
+            }
+
+            /// <summary>Call with lockGroups held; null when no such group.</summary>
+            private static GroupObject GetGroupByName(string strName)
+            {
+                if (string.IsNullOrEmpty(strName)) { return null; }
+                foreach (DataRow dr in dtGroup.Rows)
+                {
+                    if (dr.RowState == DataRowState.Deleted || !strName.Equals(dr["GroupName"] as string)) { continue; }
+                    GroupObject go = new GroupObject();
+                    go.GroupName = strName;
+                    go.isRealGroup = true;
+                    go.RatedVoltage = ToDouble(dr["RatedVoltage"], double.NaN);
+                    go.UseSinglePhaseMode = dr["UseSinglePhaseMode"] is bool b && b;
+                    go.MaxKW = ToDouble(dr["MaxKW"], double.PositiveInfinity);
+                    go.MaxKVAR = ToDouble(dr["MaxKVAR"], double.PositiveInfinity);
+                    go.OffsetKW = ToDouble(dr["OffsetKW"], 0);
+                    go.OffsetKVAR = ToDouble(dr["OffsetKVAR"], 0);
+                    foreach (DataRow drT in dtTemperatureSetup.Rows)
+                    {
+                        if (drT.RowState != DataRowState.Deleted && strName.Equals(drT["GroupName"] as string))
+                        {
+                            go.ForceTempTrim = drT["ForceTempTrim"] is int i ? i : -1;
+                            go.TemperatureTrimInF = ToDouble(drT["TemperatureTrimInF"], double.NaN);
+                        }
+                    }
+                    if (dicTotals.TryGetValue(strName, out GroupTotals gt))
+                    {
+                        go.AppliedKW = gt.AppliedKW;
+                        go.AppliedKVAR = gt.AppliedKVAR;
+                    }
+                    return go;
+                }
+                return null;
+            }
+
+            private static double ToDouble(object o, double fallback)
+            {
+                return (o == null || o == DBNull.Value) ? fallback : Convert.ToDouble(o, System.Globalization.CultureInfo.InvariantCulture);
+            }
+
+            /// <summary>
+            /// Sums the poll table's applied and measured power per group (connected units only).
+            /// With enableLogging, a trend record per real group is queued for the group logs.
+            /// </summary>
+            public static void UpdateGroupTotals(bool enableLogging)
+            {
+                Dictionary<string, GroupTotals> totals = new Dictionary<string, GroupTotals>();
+                lock (Poller.lock_dtPoller)
+                {
+                    foreach (DataRow dr in Poller.GetPollerDataTable().Rows)
+                    {
+                        if (dr.RowState == DataRowState.Deleted || dr.RowState == DataRowState.Detached) { continue; }
+                        if (!(dr["State"] is bool bConnected && bConnected)) { continue; }
+                        string strGroup = dr["Group"] as string ?? NoGroupName;
+                        if (!totals.TryGetValue(strGroup, out GroupTotals gt)) { gt = new GroupTotals(); totals.Add(strGroup, gt); }
+                        gt.ActiveUnits++;
+                        gt.AppliedKW += ToDouble(dr["Applied(KW)"], 0);
+                        gt.AppliedKVAR += ToDouble(dr["Applied(KVAR)"], 0);
+                        gt.MeasuredKW += ToDouble(dr["Avg KW"], 0);
+                        gt.MeasuredKVAR += ToDouble(dr["Avg KVAR"], 0);
+                    }
+                }
+                List<KeyValuePair<GroupObject, GroupTotals>> toLog = new List<KeyValuePair<GroupObject, GroupTotals>>();
+                lock (lockGroups)
+                {
+                    dicTotals = totals;
+                    if (enableLogging)
+                    {
+                        foreach (DataRow dr in dtGroup.Rows)
+                        {
+                            GroupObject go = (dr.RowState == DataRowState.Deleted) ? null : GetGroupByName(dr["GroupName"] as string);
+                            if (go != null && totals.TryGetValue(go.GroupName, out GroupTotals gt))
+                            {
+                                toLog.Add(new KeyValuePair<GroupObject, GroupTotals>(go, gt));
+                            }
+                        }
+                    }
+                }
+                foreach (var kvp in toLog)
+                {
+                    GroupObject go = kvp.Key;
+                    GroupTotals gt = kvp.Value;
+                    LoadBankUI.Trending.GroupRecord gr = new LoadBankUI.Trending.GroupRecord();
+                    gr.EntryDate = DateTime.Now;
+                    gr.EntryType = LoadBankUI.Trending.EntryTypeEnum.RegularGroup;
+                    gr.ActiveUnits = gt.ActiveUnits;
+                    gr.RatedVoltage = go.RatedVoltage;
+                    gr.MaxKW = go.MaxKW;
+                    gr.MaxKVAR = go.MaxKVAR;
+                    gr.OffsetKW = go.OffsetKW;
+                    gr.OffsetKVAR = go.OffsetKVAR;
+                    gr.AppliedKW = gt.AppliedKW;
+                    gr.AppliedKVAR = gt.AppliedKVAR;
+                    gr.MeasuredKW = gt.MeasuredKW;
+                    gr.MeasuredKVAR = gt.MeasuredKVAR;
+                    gr.UseSinglePhaseMode = go.UseSinglePhaseMode ? 1 : 0;
+                    double v = go.RatedVoltage;
+                    double k = go.UseSinglePhaseMode ? 1.0 : Math.Sqrt(3.0);
+                    gr.AppliedAmpsComputed = (v > 0) ? (Math.Sqrt(gt.AppliedKW * gt.AppliedKW + gt.AppliedKVAR * gt.AppliedKVAR) * 1000.0 / (k * v)) : 0;
+                    gr.MeasuredAmpsComputed = (v > 0) ? (Math.Sqrt(gt.MeasuredKW * gt.MeasuredKW + gt.MeasuredKVAR * gt.MeasuredKVAR) * 1000.0 / (k * v)) : 0;
+                    hurpLog.AddGroupRecord(go.GroupName, gr);
+                }
+            }
+
+            public static void GroupsDataToJSON(StringBuilder sbJSON)
+            {
+                throw new NotImplementedException();
+            }
+
+            public static void SetEveryonesRemoteTemperatureSetupForGroup(List<aTCPThread> connections, GroupObject go)
+            {
+                throw new NotImplementedException();
+            }
+        }
+    }
+}

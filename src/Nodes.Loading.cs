@@ -1,0 +1,92 @@
+using System;
+using System.Data;
+using System.Text;
+using System.Windows.Forms;
+
+using RxMS.Dialogs;
+using RxMS.Loadbank;
+using RxMS.Loadbank.Extracted;
+using Velterex.SigmaAPI;
+
+namespace LoadBankUI
+{
+    public static partial class Nodes
+    {
+        public static partial class Poller
+        {
+            public static void PollerRowToJSON(StringBuilder sbJSON, DataRow dr)
+            {
+                throw new NotImplementedException();
+            }
+        }
+
+        public static partial class Loading
+        {
+            /// <summary>Serial number of a unit, "" when unknown.</summary>
+            public static string GetSN(aTCPThread con)
+            {
+                string SN = "";
+                if (con is LoadbankTCPThreadConnection aLTTC)
+                {
+                    SN = (aLTTC.LastConfig?.RxSerialNumber ?? "");
+                }
+                else if (con is SigmaTCPThreadConnection aSTC)
+                {
+                    SN = aSTC.SerialNumber ?? "";
+                }
+                return SN;
+            }
+
+            /// <summary>Model name of a unit, as the poll grid shows it; "" when unknown.</summary>
+            public static string GetModelName(aTCPThread con)
+            {
+                string strName = "";
+                if (con is LoadbankTCPThreadConnection aLTTC)
+                {
+                    LoadbankModelData lmd = aLTTC.LastModel;
+                    aHardwareConfig ahc = aLTTC.LastHardwareConfig;
+                    if (lmd != null) { strName = aHardwareConfig.GetNameFromModel(lmd.iModel); }
+                    if (lmd != null && ahc != null && lmd.iModel == (int)ahc.HWConfig) { strName = ahc.Name; }
+                }
+                else if (con is SigmaTCPThreadConnection aSTC)
+                {
+                    strName = aSTC.ModelName ?? "";
+                }
+                return strName;
+            }
+
+            /// <summary>
+            /// Sends the load the operator accepted in the load dialog to a load bank: the queued IO
+            /// word, and the watt/VAR command on units that take one. Nothing is sent unless OkToSet.
+            /// </summary>
+            public static void ApplyLoadFromPopup(IWin32Window owner, MsgBox myMsgBox, aTCPThread connection, LoadBankUI.Dialogs.LoadSelectionPopupObject oSSPO)
+            {
+                if (oSSPO == null || !oSSPO.OkToSet) { return; }
+                if (connection is LoadbankTCPThreadConnection lttc && lttc.SocketConnected)
+                {
+                    uint delayMS = SettingsHandler.Delays.IO_Switches;
+                    lttc.SetIOState(oSSPO.QueuedIO, delayMS);
+                    if (lttc.LastModel.UseSetPowerWithSetIO)
+                    {
+                        lttc.SetLoadPower(oSSPO.cmdWatts, oSSPO.cmdVARs, delayMS);
+                    }
+                    oSSPO.SetPowerResult = true;
+                    if (SettingsHandler.SysLog.SendIndividualSwitchFlipMessages)
+                    {
+                        SysLogger.SendLocal("LOAD [" + lttc.IPAddressString + "] SN " + GetSN(lttc) + " => IO " + ((SoftIOBitMask)oSSPO.QueuedIO).ToString()
+                            + ", " + oSSPO.TargetKW.ToString("0.0##") + " kW, " + oSSPO.TargetKVARl.ToString("0.0##") + " kVARl, " + oSSPO.TargetKVARc.ToString("0.0##") + " kVARc");
+                    }
+                }
+            }
+
+            /// <summary>Writes the load sent to a Sigma unit as one syslog line.</summary>
+            public static void SendSwitchResultsToSysLog(SigmaTCPThreadConnection aSTC, PowerTriangle pt)
+            {
+                if (aSTC == null || pt == null) { return; }
+                SysLogger.SendLocal("LOAD [" + aSTC.IPAddressString + "] SN " + GetSN(aSTC) + " => "
+                    + pt.KW.ToString("0.0##") + " kW, " + pt.KVAR.ToString("0.0##") + " kVAR at "
+                    + pt.SystemVolts.ToString("0.#") + " V, " + pt.Frequency.ToString("0.#") + " Hz");
+            }
+        }
+    }
+}
