@@ -18,7 +18,7 @@ namespace LoadBankUI
         public static class Groups
         {
             /// <summary>The group name a unit in no group shows (the poll table's default).</summary>
-            public const string NoGroupName = "--";
+            private const string NoGroupName = "--";
 
             private static readonly object lockGroups = new object();
             private static DataTable dtGroup = CreateGroupTable();
@@ -141,7 +141,7 @@ namespace LoadBankUI
                 }
             }
 
-            private static string CleanMAC(string mac)
+            internal static string CleanMAC(string mac)
             {
                 return (mac ?? "").Replace(":", "").Replace("-", "").Trim().ToUpperInvariant();
             }

@@ -23,7 +23,7 @@ namespace LoadBankUI
 
             public class DetailObject
             {
-                public string MAC = "";
+                internal string MAC = "";
                 public string Nickname = "";
                 public double OperatingVoltage = double.NaN;
                 /// <summary>Tap position (or volt mode) the unit is in, as last seen.</summary>
@@ -53,7 +53,7 @@ namespace LoadBankUI
 
             private static string KeyOf(aTCPThread con)
             {
-                string mac = Groups.GetMAC(con).Replace(":", "").Replace("-", "").Trim().ToUpperInvariant();
+                string mac = Groups.CleanMAC(Groups.GetMAC(con));
                 if (mac == "" || mac == "000000000000") { mac = "IP:" + (con?.IPAddressString ?? ""); }
                 return mac;
             }
@@ -135,7 +135,8 @@ namespace LoadBankUI
                     foreach (DataRow dr in dtDetail.Rows)
                     {
                         if (dr.RowState == DataRowState.Deleted) { continue; }
-                        string key = (Get(dr, "MAC") as string ?? "").Trim().ToUpperInvariant();
+                        string key = Get(dr, "MAC") as string ?? "";
+                        key = key.StartsWith("IP:") ? key : Groups.CleanMAC(key);
                         if (key == "") { continue; }
                         DetailObject d = new DetailObject() { MAC = key };
                         d.Nickname = Get(dr, "Nickname") as string ?? "";

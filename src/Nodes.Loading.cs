@@ -7,6 +7,7 @@ using RxMS.Dialogs;
 using RxMS.Loadbank;
 using RxMS.Loadbank.Extracted;
 using Velterex.SigmaAPI;
+using LoadBankUI.SubForms;
 
 namespace LoadBankUI
 {
@@ -57,13 +58,21 @@ namespace LoadBankUI
 
             /// <summary>
             /// Sends the load the operator accepted in the load dialog to a load bank: the queued IO
-            /// word, and the watt/VAR command on units that take one. Nothing is sent unless OkToSet.
+            /// word, and the watt/VAR command on units that take one. Nothing is sent unless
+            /// OkToSet; a unit that is not connected gets the reason shown instead.
             /// </summary>
             public static void ApplyLoadFromPopup(IWin32Window owner, MsgBox myMsgBox, aTCPThread connection, LoadBankUI.Dialogs.LoadSelectionPopupObject oSSPO)
             {
                 if (oSSPO == null || !oSSPO.OkToSet) { return; }
-                if (connection is LoadbankTCPThreadConnection lttc && lttc.SocketConnected)
+                if (connection is LoadbankTCPThreadConnection lttc)
                 {
+                    uint uFlags = 0;
+                    uFlags = uFlags.SetBitState(SwitchResultFlags.Disconnected, !lttc.SocketConnected);
+                    if (uFlags != 0)
+                    {
+                        myMsgBox?.ShowDialog(owner, SwitchTextFlagStuff.swFlagsToString(uFlags), "Select Load", orCancel: false);
+                        return;
+                    }
                     uint delayMS = SettingsHandler.Delays.IO_Switches;
                     lttc.SetIOState(oSSPO.QueuedIO, delayMS);
                     if (lttc.LastModel.UseSetPowerWithSetIO)

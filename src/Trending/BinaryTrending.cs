@@ -40,7 +40,7 @@ namespace LoadBankUI.Trending
             lock (lockFiles)
             {
                 bool isNew = !File.Exists(strFile);
-                using (StreamWriter sw = new StreamWriter(strFile, true, Encoding.UTF8))
+                using (StreamWriter sw = new StreamWriter(strFile, true, new UTF8Encoding(false)))
                 {
                     if (isNew) { sw.WriteLine(strHeader); }
                     sw.WriteLine(strLine);
