@@ -36,7 +36,6 @@ namespace LoadBankUI.Trending
         /// <summary>Zeroes every reading, keeping the entry type.</summary>
         public void Clear()
         {
-            EntryType = EntryType == EntryTypeEnum.LogInterval ? EntryTypeEnum.RegularLoadbank : EntryType;
             EntryDate = DateTime.MinValue;
             LogIntervalMS = 0;
             SystemVolts = SystemFrequency = 0;
