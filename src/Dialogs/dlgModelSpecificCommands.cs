@@ -190,7 +190,7 @@ namespace LoadBankUI.Dialogs
                     double val = sensorValues.Values[i];
                     SensorGaugeTag sgt = this.arySensorGaugeTags[i];
 
-                    if (sensor != null && sensor.SensorType != (int)SensorTypeEnum.NotPresent)
+                    if (sensor != null && sensor.SensorType != SupportedSensorType.NotConfigured)
                     {
                         double alarmLow = idealSensor.AlarmLow;
                         double alarmHigh = idealSensor.AlarmHigh;
