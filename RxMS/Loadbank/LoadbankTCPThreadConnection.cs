@@ -18,11 +18,14 @@ namespace RxMS.Loadbank
     /// remote temperature trim sent to the unit once connected.
     /// </summary>
     public LoadbankTCPThreadConnection(SynchronizationContext context, IPAddress ip, ushort ratedVolts, double trimTempF)
-      : base(context, ip)
+      : base(context, ip, DefaultPort)
     {
       RatedVolts = ratedVolts;
       TrimTemperatureF = trimTempF;
     }
+
+    /// <summary>TCP port a load bank unit listens on.</summary>
+    public const int DefaultPort = 10001;
 
     /// <summary>Rated voltage given at construction.</summary>
     protected ushort RatedVolts { get; }

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace LoadBankUI.Pages
@@ -7,7 +8,7 @@ namespace LoadBankUI.Pages
     /// </summary>
     public class frmConnect : Form
     {
-        public frmConnect() { Text = "Connect"; }
+        public frmConnect() { Text = "Connect"; Controls.Add(new Label { Text = Text, Dock = DockStyle.Top, Height = 36, Font = new Font(Font.FontFamily, 14F) }); }
     }
 
     /// <summary>
@@ -15,7 +16,7 @@ namespace LoadBankUI.Pages
     /// </summary>
     public class frmLoadbanks : Form
     {
-        public frmLoadbanks() { Text = "Loadbanks"; }
+        public frmLoadbanks() { Text = "Loadbanks"; Controls.Add(new Label { Text = Text, Dock = DockStyle.Top, Height = 36, Font = new Font(Font.FontFamily, 14F) }); }
 
         public void lttc_AsyncResult(object sender, RxMS.Loadbank.LoadbankEventArgs e)
         {
@@ -27,6 +28,6 @@ namespace LoadBankUI.Pages
     /// </summary>
     public class frmGroups : Form
     {
-        public frmGroups() { Text = "Groups"; }
+        public frmGroups() { Text = "Groups"; Controls.Add(new Label { Text = Text, Dock = DockStyle.Top, Height = 36, Font = new Font(Font.FontFamily, 14F) }); }
     }
 }

@@ -10,11 +10,15 @@ namespace RxMS.Loadbank.Extracted
   /// </summary>
   public abstract class aTCPThread
   {
-    protected aTCPThread(SynchronizationContext context, IPAddress ip)
+    protected aTCPThread(SynchronizationContext context, IPAddress ip, int port)
     {
       ThreadInvokerContext = context;
       TheIPAddress = ip;
+      Port = port;
     }
+
+    /// <summary>TCP port of the device.</summary>
+    public int Port { get; set; }
 
     /// <summary>Context the events are raised on; null raises them on the calling thread.</summary>
     protected SynchronizationContext ThreadInvokerContext { get; }

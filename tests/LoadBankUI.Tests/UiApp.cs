@@ -1,0 +1,68 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace LoadBankUI.Tests
+{
+    /// <summary>
+    /// Runs the program as its start does (Program.Main on an STA thread), hands the main
+    /// window to a test body on the UI thread, then closes it.
+    /// </summary>
+    public static class UiApp
+    {
+        private static readonly object oneAtATime = new object();
+
+        public static void Run(Action<MainForm> body)
+        {
+            lock (oneAtATime)
+            {
+                Exception failure = null;
+                var ui = new Thread(() =>
+                {
+                    try { typeof(Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null); }
+                    catch (Exception e) { failure = e; }
+                });
+                ui.SetApartmentState(ApartmentState.STA);
+                ui.Start();
+                var until = DateTime.Now.AddSeconds(30);
+                while (!(Program.frmMainForm?.IsHandleCreated == true && Program.frmMainForm.Visible) && ui.IsAlive && DateTime.Now < until)
+                    Thread.Sleep(50);
+                var form = Program.frmMainForm;
+                try
+                {
+                    if (failure == null)
+                        form.Invoke((Action)(() => body(form)));
+                }
+                catch (TargetInvocationException e) { failure = e.InnerException; }
+                finally
+                {
+                    if (form != null && ui.IsAlive)
+                        form.BeginInvoke((Action)(() => form.Close()));
+                    ui.Join(30000);
+                    Program.frmMainForm = null;
+                }
+                if (failure != null)
+                    throw new Exception("UI run failed", failure);
+            }
+        }
+
+        /// <summary>Answers the next modal dialog of type T that opens, on the UI thread.</summary>
+        public static void AnswerNextDialog<T>(Action<T> answer) where T : Form
+        {
+            var tmr = new System.Windows.Forms.Timer { Interval = 100 };
+            tmr.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms)
+                    if (f is T t && t.Visible)
+                    {
+                        tmr.Stop();
+                        tmr.Dispose();
+                        answer(t);
+                        return;
+                    }
+            };
+            tmr.Start();
+        }
+    }
+}
