@@ -29,6 +29,8 @@ namespace LoadBankUI
         private readonly Label lblSplash = new Label { Dock = DockStyle.Bottom, Height = 24, TextAlign = ContentAlignment.MiddleLeft };
         private readonly Button btESTOP = new Button { Text = "E-STOP", BackColor = Color.Red, ForeColor = Color.White, Dock = DockStyle.Bottom, Height = 50 };
         private readonly System.Windows.Forms.Timer tmrPoll = new System.Windows.Forms.Timer();
+        private Windows.FeatureControlWindow frmFeatures;
+        private Windows.TemperatureProbeWindow frmProbes;
 
         public event EventHandler ESTOPClicked;
 
@@ -45,6 +47,10 @@ namespace LoadBankUI
             pbAdmin = MakeLeftButton("pbAdmin", "Unlock", 3);
             pbAdmin.ActLikeRadioButton = false;
             pbAdmin.SelectOnClick = false;
+            AddLeftBarButton("Features", 4, LaunchFeatureControlWindow);
+            if (Program.OPTION_AllowTemperatureDevices)
+                AddLeftBarButton("Probes", 5, () => LaunchTemperatureProbeWindow(true));
+            AddLeftBarButton("Reset", 6, ResetClicked);
             pnlLeft.Controls.Add(btESTOP);
             btESTOP.Click += (s, e) => ESTOPClicked?.Invoke(this, e);
             UITheme.ThemeMasterPictureButtons(Properties.Buttons.ResourceManager, pnlLeft, (s, e) => Program.MasterButtons_Click(s, pbAdmin));
@@ -60,7 +66,11 @@ namespace LoadBankUI
             Program.AddFormToSidePanel(pnlPages, frmLoadbanks, pbLoadBanks);
             Program.AddFormToSidePanel(pnlPages, frmGroups, pbGroups);
 
-            Program.AttachHandlerToLockStatusChangedEvent((s, e) => SetLeftBarLockState(Program.UserState.State == StateEnum.RegularUser));
+            Program.AttachHandlerToLockStatusChangedEvent((s, e) =>
+            {
+                SetLeftBarLockState(Program.UserState.State == StateEnum.RegularUser);
+                frmFeatures?.RefreshList();
+            });
             SetLeftBarLockState(true);
 
             tmrPoll.Interval = Nodes.GetTimerPollRate();
@@ -70,6 +80,21 @@ namespace LoadBankUI
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
             Load += (s, e) => { pbConnect.PerformClick(); tmrPoll.Start(); };
+            if (Program.OPTION_AllowTemperatureDevices)
+                RxMS.Loadbank.UDPLBNetworkScan.Start(SettingsHandler.Connection.TemperatureProbeUDPPort);
+        }
+
+        private void AddLeftBarButton(string text, int index, Action onClick)
+        {
+            var bt = new Button { Text = text, Size = new Size(120, 30), Location = new Point(5, 130 + index * 35) };
+            bt.Click += (s, e) => onClick();
+            pnlLeft.Controls.Add(bt);
+        }
+
+        private void ResetClicked()
+        {
+            if (UITheme.MessageBox().ShowDialog(this, "Reset all groups, unit details and settings to their defaults?", "Reset", true) == DialogResult.OK)
+                Nodes.ResetAllData();
         }
 
         private PictureButton MakeLeftButton(string name, string text, int index)
@@ -104,10 +129,31 @@ namespace LoadBankUI
             return Program.FindCustomOverrideLogo() ?? UITheme.GetLogoBMP();
         }
 
-        public void LaunchFeatureControlWindow() { throw new NotImplementedException(); }
-        public void CloseFeatureControlWindow() { throw new NotImplementedException(); }
-        public void LaunchTemperatureProbeWindow(bool ShowDetails) { throw new NotImplementedException(); }
-        public void CloseTemperatureProbeWindow() { throw new NotImplementedException(); }
+        public void LaunchFeatureControlWindow()
+        {
+            CloseFeatureControlWindow();
+            frmFeatures = new Windows.FeatureControlWindow();
+            frmFeatures.Show(this);
+        }
+
+        public void CloseFeatureControlWindow()
+        {
+            frmFeatures?.Close();
+            frmFeatures = null;
+        }
+
+        public void LaunchTemperatureProbeWindow(bool ShowDetails)
+        {
+            CloseTemperatureProbeWindow();
+            frmProbes = new Windows.TemperatureProbeWindow(ShowDetails);
+            frmProbes.Show(this);
+        }
+
+        public void CloseTemperatureProbeWindow()
+        {
+            frmProbes?.Close();
+            frmProbes = null;
+        }
         public void LaunchLiveChartWindow() { throw new NotImplementedException(); }
         public void CloseLiveChartWindow() { throw new NotImplementedException(); }
 
@@ -117,6 +163,7 @@ namespace LoadBankUI
             Nodes.AutoSaveCluster();
             Nodes.LoadBanks.CloseOutEveryone();
             Nodes.Cxs.Cx_CloseEveryone();
+            RxMS.Loadbank.UDPLBNetworkScan.Stop();
             base.OnFormClosing(e);
         }
     }

@@ -401,7 +401,7 @@ namespace RxMS.Loadbank
     public static Version ToVersion(string text)
     {
       if (string.IsNullOrWhiteSpace(text)) return null;
-      string[] nums = System.Text.RegularExpressions.Regex.Matches(text, @"\d+").Cast<System.Text.RegularExpressions.Match>().Select(m => m.Value).Take(4).ToArray();
+      string[] nums = System.Text.RegularExpressions.Regex.Match(text, @"\d+(\.\d+){0,3}").Value.Split('.');
       if (nums.Length < 2) return null;
       int[] n = new int[nums.Length];
       for (int i = 0; i < nums.Length; i++)
