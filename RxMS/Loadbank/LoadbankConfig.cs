@@ -8,6 +8,9 @@ namespace RxMS.Loadbank
   /// </summary>
   public class LoadbankConfig
   {
+    public byte[] ToBytes() => LoadbankProtocol.ToBytes(w => LoadbankProtocol.Write(w, this));
+    public static LoadbankConfig FromBytes(byte[] bytes) => LoadbankProtocol.FromBytes(bytes, r => LoadbankProtocol.Read(r, new LoadbankConfig()));
+
     public ValidParseEnum ValidParse { get; set; } = ValidParseEnum.NotChecked;
     public uint ConfigVersion { get; set; }
 

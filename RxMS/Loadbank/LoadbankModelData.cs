@@ -8,6 +8,14 @@ namespace RxMS.Loadbank
   /// </summary>
   public class LoadbankModelData
   {
+    public byte[] ToBytes() => LoadbankProtocol.ToBytes(w => LoadbankProtocol.Write(w, this));
+    public static LoadbankModelData FromBytes(byte[] bytes)
+    {
+      LoadbankModelData m = LoadbankProtocol.FromBytes(bytes, r => LoadbankProtocol.Read(r, new LoadbankModelData()));
+      m.oVersion.ParseVersion(m.Version);
+      return m;
+    }
+
     public ValidParseEnum ValidParse { get; set; } = ValidParseEnum.NotChecked;
 
     /// <summary>Model number (a SupportedHWConfigs value); -1 when no model is known.</summary>

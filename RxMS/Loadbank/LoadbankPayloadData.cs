@@ -8,6 +8,9 @@ namespace RxMS.Loadbank
   /// </summary>
   public class LoadbankPayloadData
   {
+    public byte[] ToBytes() => LoadbankProtocol.ToBytes(w => LoadbankProtocol.Write(w, this));
+    public static LoadbankPayloadData FromBytes(byte[] bytes) => LoadbankProtocol.FromBytes(bytes, r => LoadbankProtocol.Read(r, new LoadbankPayloadData()));
+
     public ValidParseEnum ValidParse { get; set; } = ValidParseEnum.NotChecked;
 
     /// <summary>Soft IO word (see SoftIOBitMask).</summary>
@@ -45,6 +48,8 @@ namespace RxMS.Loadbank
 
     public int Sockets_Active { get; set; }
     public int Sockets_Max { get; set; }
+    /// <summary>Seconds the unit still blinks its locate light (PageUnitQueued).</summary>
+    public uint PageSecondsLeft { get; set; }
 
     public double KW => TotalWatts / 1000.0;
     public double KVAR => TotalVAR / 1000.0;

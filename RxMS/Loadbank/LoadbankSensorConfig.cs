@@ -7,6 +7,14 @@ namespace RxMS.Loadbank
   /// </summary>
   public class LoadbankSensorConfig
   {
+    public byte[] ToBytes() => LoadbankProtocol.ToBytes(w => { LoadbankProtocol.Write(w, this); foreach (var s in Sensors) LoadbankProtocol.Write(w, s); });
+    public static LoadbankSensorConfig FromBytes(byte[] bytes) => LoadbankProtocol.FromBytes(bytes, r =>
+    {
+      LoadbankSensorConfig c = LoadbankProtocol.Read(r, new LoadbankSensorConfig());
+      foreach (var s in c.Sensors) LoadbankProtocol.Read(r, s);
+      return c;
+    });
+
     /// <summary>Header word a valid configuration carries.</summary>
     internal const uint TestPattern = 0x98765432;
     internal const int SlotCount = 10;
@@ -80,6 +88,14 @@ namespace RxMS.Loadbank
   /// </summary>
   public class LoadbankSensorValues
   {
+    public byte[] ToBytes() => LoadbankProtocol.ToBytes(w => { w.Write(Values.Length); foreach (double v in Values) w.Write(v); });
+    public static LoadbankSensorValues FromBytes(byte[] bytes) => LoadbankProtocol.FromBytes(bytes, r =>
+    {
+      LoadbankSensorValues sv = new LoadbankSensorValues { Values = new double[r.ReadInt32()] };
+      for (int i = 0; i < sv.Values.Length; i++) sv.Values[i] = r.ReadDouble();
+      return sv;
+    });
+
     public LoadbankSensorValues()
     {
       Values = new double[LoadbankSensorConfig.SlotCount];

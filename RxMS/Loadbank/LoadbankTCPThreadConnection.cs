@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Linq;
 using System.Threading;
 using RxMS.Loadbank.Extracted;
 
@@ -18,14 +22,19 @@ namespace RxMS.Loadbank
     /// remote temperature trim sent to the unit once connected.
     /// </summary>
     public LoadbankTCPThreadConnection(SynchronizationContext context, IPAddress ip, ushort ratedVolts, double trimTempF)
-      : base(context, ip, DefaultPort)
+      : base(context, ip, ConnectPort)
     {
       RatedVolts = ratedVolts;
       TrimTemperatureF = trimTempF;
+      new Thread(Run) { IsBackground = true, Name = "LB " + ip }.Start();
     }
 
     /// <summary>TCP port a load bank unit listens on.</summary>
     public const int DefaultPort = 10001;
+    /// <summary>Port new connections use (tests point it at a stand-in).</summary>
+    public static int ConnectPort { get; set; } = DefaultPort;
+    /// <summary>Pause between two polls, ms.</summary>
+    public static int PollRateMS { get; set; } = 250;
 
     /// <summary>Rated voltage given at construction.</summary>
     protected ushort RatedVolts { get; }
@@ -102,7 +111,7 @@ namespace RxMS.Loadbank
     /// <summary>Queues an IO word, written after delayMS; cde (if any) is signalled once when written.</summary>
     public void SetIOState(uint io, uint delayMS, CountdownEvent cde)
     {
-      throw new NotImplementedException();
+      Queue(LoadbankCommand.SetIO, BitConverter.GetBytes(io), delayMS, cde);
     }
 
     /// <summary>Queues a load set-point (W, VAR), written after delayMS.</summary>
@@ -114,96 +123,284 @@ namespace RxMS.Loadbank
     /// <summary>Queues a load set-point (W, VAR); cde (if any) is signalled once when written.</summary>
     public void SetLoadPower(double watts, double vars, uint delayMS, CountdownEvent cde)
     {
-      throw new NotImplementedException();
+      Queue(LoadbankCommand.SetLoadPower, BitConverter.GetBytes(watts).Concat(BitConverter.GetBytes(vars)).ToArray(), delayMS, cde);
     }
 
     /// <summary>Queues a locate (blink) request for the given seconds.</summary>
     public ResultStatus PageUnitQueued(uint seconds)
     {
-      throw new NotImplementedException();
+      Queue(LoadbankCommand.PageUnit, BitConverter.GetBytes(seconds), 0, null);
+      return ResultStatus.NoError;
     }
 
     /// <summary>Switches between asynchronous polling and synchronous request/response.</summary>
     public void SetSocketStyle(bool isASync)
     {
-      throw new NotImplementedException();
+      pollPaused = !isASync;
     }
 
     public ResultStatus SetLoadbankConfig(LoadbankConfig config)
     {
-      throw new NotImplementedException();
+      return Request(_sockASYNC, LoadbankCommand.SetLoadbankConfig, config.ToBytes(), out byte[] _);
     }
 
     public ResultStatus GetLoadbankConfig(out LoadbankConfig config)
     {
-      throw new NotImplementedException();
+      ResultStatus rs = Request(_sockASYNC, LoadbankCommand.GetLoadbankConfig, null, out byte[] d);
+      config = rs == ResultStatus.NoError ? LoadbankConfig.FromBytes(d) : null;
+      if (config != null) LastConfig = config;
+      return rs;
     }
 
     public ResultStatus GetModelData(out LoadbankModelData model)
     {
-      throw new NotImplementedException();
+      ResultStatus rs = Request(_sockASYNC, LoadbankCommand.GetModelData, null, out byte[] d);
+      model = rs == ResultStatus.NoError ? LoadbankModelData.FromBytes(d) : null;
+      if (model != null) { LastModel = model; dtLastModelUpdated = DateTime.Now; ModelDataIsDirty = true; }
+      return rs;
     }
 
     public ResultStatus GetPayloadData(out LoadbankPayloadData payload)
     {
-      throw new NotImplementedException();
+      ResultStatus rs = Request(_sockASYNC, LoadbankCommand.GetPayloadData, null, out byte[] d);
+      payload = rs == ResultStatus.NoError ? LoadbankPayloadData.FromBytes(d) : null;
+      if (payload != null) { LastPayload = payload; LastPayloadResponse = DateTime.Now; }
+      return rs;
     }
 
     public ResultStatus SetArbitraryStorage(ArbitraryStorage storage)
     {
-      throw new NotImplementedException();
+      return Request(_sockASYNC, LoadbankCommand.SetArbitraryStorage, storage.ToBytes(), out byte[] _);
     }
 
     public ResultStatus GetArbitraryStorage(out ArbitraryStorage storage)
     {
-      throw new NotImplementedException();
+      ResultStatus rs = Request(_sockASYNC, LoadbankCommand.GetArbitraryStorage, null, out byte[] d);
+      storage = rs == ResultStatus.NoError ? ArbitraryStorage.FromBytes(d) : null;
+      if (storage != null) LastArbitraryStorage = storage;
+      return rs;
     }
 
     /// <summary>Sends a sensor configuration over the given socket and reads the reply.</summary>
     public ResultStatus SetPeriphSensorConfig(Socket socket, LoadbankSensorConfig config)
     {
-      throw new NotImplementedException();
+      return Request(socket, LoadbankCommand.SetSensorConfig, config.ToBytes(), out byte[] _);
     }
 
     /// <summary>Asks the polling thread to re-read the sensor configuration.</summary>
     public void SetRequest_RefreshPeripheralConfig()
     {
-      throw new NotImplementedException();
+      refreshSensorConfig = true;
     }
 
     /// <summary>A second socket to the unit, for one exchange outside the polling thread.</summary>
     public Socket GiveMeAnotherSocket(bool connect)
     {
-      throw new NotImplementedException();
+      Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp) { ReceiveTimeout = TimeoutMS, SendTimeout = TimeoutMS };
+      try
+      {
+        if (connect) s.Connect(TheIPAddress, Port);
+      }
+      catch (SocketException ex)
+      {
+        OnDeviceError("GiveMeAnotherSocket", ex);
+      }
+      return s;
     }
 
     /// <summary>Writes the extended-outputs word.</summary>
     public ResultStatus SetEXTIOState(uint extendedOutputs)
     {
-      throw new NotImplementedException();
+      return Request(_sockASYNC, LoadbankCommand.SetEXTIO, BitConverter.GetBytes(extendedOutputs), out byte[] _);
     }
 
     /// <summary>Extended-outputs word with the model's bit for the action set or cleared.</summary>
     public uint ComputeIO2ForChange(aHardwareConfig.ModelSpecificActionEnum action, bool on)
     {
-      throw new NotImplementedException();
+      uint bit = action == aHardwareConfig.ModelSpecificActionEnum.SET_MasterContactor ? LoadbankProtocol.ExtOut_MasterContactor : 0;
+      uint now = LastPayload?.ExtendedOutputsBits ?? 0;
+      return on ? now | bit : now & ~bit;
     }
 
     /// <summary>Master contactor state from the last payload; null when unknown.</summary>
     public bool? GetMasterContactorState()
     {
-      throw new NotImplementedException();
+      LoadbankPayloadData lpd = LastPayload;
+      if (!SocketConnected || lpd == null || lpd.ValidParse != ValidParseEnum.Valid) return null;
+      return (lpd.ExtendedOutputsBits & LoadbankProtocol.ExtOut_MasterContactor) != 0;
     }
 
     public aHardwareConfig.LouverBitState GetLouverControlState()
     {
-      throw new NotImplementedException();
+      uint o = LastPayload?.ExtendedOutputsBits ?? 0;
+      if ((o & LoadbankProtocol.ExtOut_LouverOpen) != 0) return aHardwareConfig.LouverBitState.Opening;
+      if ((o & LoadbankProtocol.ExtOut_LouverClose) != 0) return aHardwareConfig.LouverBitState.Closing;
+      return aHardwareConfig.LouverBitState.Idle;
     }
 
     /// <summary>Opens or closes the louver, powering it for the given seconds.</summary>
     public ResultStatus SetLouverWithTimer(bool open, uint seconds)
     {
-      throw new NotImplementedException();
+      return Request(_sockASYNC, LoadbankCommand.SetLouver, BitConverter.GetBytes(open).Concat(BitConverter.GetBytes(seconds)).ToArray(), out byte[] _);
+    }
+
+    public override void StopThread()
+    {
+      base.StopThread();
+      CloseSocket();
+    }
+
+    private const int TimeoutMS = 2000;
+    private readonly object lockExchange = new object();
+    private readonly List<Queued> queued = new List<Queued>();
+    private volatile bool pollPaused, refreshSensorConfig = true;
+    private double totalRoundTripMS;
+    private long roundTrips;
+    private bool everConnected;
+
+    private class Queued
+    {
+      public LoadbankCommand Cmd;
+      public byte[] Body;
+      public DateTime Due;
+      public CountdownEvent Cde;
+    }
+
+    private void Queue(LoadbankCommand cmd, byte[] body, uint delayMS, CountdownEvent cde)
+    {
+      lock (queued)
+      {
+        DateTime due = DateTime.Now.AddMilliseconds(delayMS);
+        if (queued.Count > 0 && queued[queued.Count - 1].Due > due) due = queued[queued.Count - 1].Due;
+        queued.Add(new Queued { Cmd = cmd, Body = body, Due = due, Cde = cde });
+        MessagesWaiting = queued.Count;
+        isBusy_SettingLoad = true;
+      }
+    }
+
+    /// <summary>One exchange under the exchange lock; a failure drops the socket and is reported.</summary>
+    private ResultStatus Request(Socket socket, LoadbankCommand cmd, byte[] body, out byte[] data)
+    {
+      data = null;
+      if (socket == null) return ResultStatus.UnknownError_Negative10;
+      lock (lockExchange)
+      {
+        Stopwatch sw = Stopwatch.StartNew();
+        try
+        {
+          ResultStatus rs = LoadbankProtocol.Exchange(socket, cmd, body, out data);
+          double ms = sw.Elapsed.TotalMilliseconds;
+          MaxRoundTripMS = Math.Max(MaxRoundTripMS, ms);
+          AvgRoundTripMS = (totalRoundTripMS += ms) / ++roundTrips;
+          return rs;
+        }
+        catch (Exception ex) when (ex is IOException || ex is SocketException || ex is ObjectDisposedException)
+        {
+          if (socket == _sockASYNC) CloseSocket();
+          OnDeviceError(cmd.ToString(), ex);
+          OnAsyncResult(LoadbankNotifyEventType.TransactionInterrupted);
+          return ResultStatus.UnknownError_Negative10;
+        }
+      }
+    }
+
+    private void CloseSocket()
+    {
+      Socket s = _sockASYNC;
+      _sockASYNC = null;
+      bool was = SocketConnected;
+      SocketConnected = false;
+      s?.Close();
+      if (was) OnAsyncResult(LoadbankNotifyEventType.StatusChanged);
+    }
+
+    private void Run()
+    {
+      while (!StopRequested)
+      {
+        if (_sockASYNC == null && !Connect())
+        {
+          Thread.Sleep(500);
+          continue;
+        }
+        RunQueued();
+        if (!pollPaused) Poll();
+        Thread.Sleep(PollRateMS);
+      }
+      CloseSocket();
+    }
+
+    private bool Connect()
+    {
+      Socket s = GiveMeAnotherSocket(false);
+      try
+      {
+        IAsyncResult ar = s.BeginConnect(TheIPAddress, Port, null, null);
+        if (!ar.AsyncWaitHandle.WaitOne(TimeoutMS) || StopRequested) { s.Close(); return false; }
+        s.EndConnect(ar);
+      }
+      catch (SocketException)
+      {
+        s.Close();
+        return false;
+      }
+      bool again = everConnected;
+      if (again) TotalReconnectCount++;
+      everConnected = true;
+      _sockASYNC = s;
+      SocketConnected = true;
+      refreshSensorConfig = true;
+      if (RatedVolts != 0)
+        Request(s, LoadbankCommand.SetRatedVolts, BitConverter.GetBytes(RatedVolts).Concat(BitConverter.GetBytes(TrimTemperatureF)).ToArray(), out byte[] _);
+      if (GetModelData(out LoadbankModelData lmd) == ResultStatus.NoError)
+      {
+        GetLoadbankConfig(out LoadbankConfig _);
+        GetArbitraryStorage(out ArbitraryStorage _);
+      }
+      if (again) OnReconnected(lmd?.SerialNumber, "Reconnected after " + TotalReconnectCount + " drop(s)");
+      OnDeviceMessage("Connected to " + lmd?.SerialNumber);
+      OnAsyncResult(LoadbankNotifyEventType.StatusChanged);
+      return SocketConnected;
+    }
+
+    /// <summary>Writes the queued commands that are due, in order; each cde is signalled once.</summary>
+    private void RunQueued()
+    {
+      while (true)
+      {
+        Queued q;
+        lock (queued)
+        {
+          if (queued.Count == 0 || queued[0].Due > DateTime.Now) break;
+          q = queued[0];
+          queued.RemoveAt(0);
+        }
+        if (Request(_sockASYNC, q.Cmd, q.Body, out byte[] _) != ResultStatus.NoError) TriggerTimeoutCount++;
+        q.Cde?.Signal();
+        lock (queued)
+        {
+          MessagesWaiting = queued.Count;
+          isBusy_SettingLoad = queued.Count > 0;
+        }
+      }
+    }
+
+    private void Poll()
+    {
+      if (LastModel.ValidParse != ValidParseEnum.Valid) GetModelData(out LoadbankModelData _);
+      if (GetPayloadData(out LoadbankPayloadData _) != ResultStatus.NoError) return;
+      if (refreshSensorConfig && LastModel.supportsFeature(aHardwareConfig.FeatureEnum.PeripheralConfig))
+      {
+        if (Request(_sockASYNC, LoadbankCommand.GetSensorConfig, null, out byte[] d) == ResultStatus.NoError)
+        {
+          LastSensorConfig = LoadbankSensorConfig.FromBytes(d);
+          refreshSensorConfig = false;
+        }
+      }
+      if (LastModel.supportsFeature(aHardwareConfig.FeatureEnum.UseSensorConfigPayloads)
+        && Request(_sockASYNC, LoadbankCommand.GetSensorValues, null, out byte[] v) == ResultStatus.NoError)
+        LastSensorValues = LoadbankSensorValues.FromBytes(v);
+      OnAsyncResult(LoadbankNotifyEventType.ReadComplete);
     }
   }
 }

@@ -1,0 +1,214 @@
+// Stands in for one load bank unit (its controller board, run as an emulator): it listens on
+// its TCP port at one address and answers the RxMS.Loadbank protocol from the state it keeps
+// (IO bits, extended IO, config, storage, sensor config, locate and louver timers).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using RxMS.Loadbank;
+
+namespace DeviceStandIn
+{
+  public class LoadbankUnit : IStandIn
+  {
+    /// <summary>Options: model (SupportedHWConfigs name or number), serial, version.</summary>
+    public static IStandIn Create(IPAddress ip, int? port, Dictionary<string, string> opts)
+    {
+      string v;
+      SupportedHWConfigs model = opts.TryGetValue("model", out v) ? (SupportedHWConfigs)Enum.Parse(typeof(SupportedHWConfigs), v, true) : SupportedHWConfigs.LC20;
+      return new LoadbankUnit(ip, port ?? LoadbankTCPThreadConnection.DefaultPort, model,
+        opts.TryGetValue("serial", out v) ? v : "1000", opts.TryGetValue("version", out v) ? v : "5.2.0 EMU");
+    }
+
+    public LoadbankUnit(IPAddress ip, int port, SupportedHWConfigs model, string serial, string version)
+    {
+      listener = new TcpListener(ip, port);
+      byte[] mac = new byte[] { 2, 0 }.Concat(ip.GetAddressBytes()).ToArray();
+      Model = new LoadbankModelData { ValidParse = ValidParseEnum.Valid, iModel = (int)model, SerialNumber = serial, Version = version,
+        _BoardGeneration = BoardRevision.Emulator, supportsPagingCommand = true };
+      Model.SetMAC(mac, 0);
+      Model.oVersion.ParseVersion(version);
+      Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 1, Model = (int)model, RxSerialNumber = serial };
+      Config.SetMAC(Model.MAC);
+      aHardwareConfig hw = aHardwareConfig.GetAConfigFromModelIndex((int)model);
+      Storage = ArbitraryStorage.FromBytes(hw.tnsDefaultType.ToBytes());
+      SensorConfig = abaseSensorStruct.GetPreBuiltSensorConfig(model, hw.Name);
+    }
+
+    public LoadbankModelData Model { get; private set; }
+    public LoadbankConfig Config { get; private set; }
+    public ArbitraryStorage Storage { get; private set; }
+    public LoadbankSensorConfig SensorConfig { get; private set; }
+    public uint IO { get; private set; }
+    public uint ExtendedOutputs { get; private set; }
+    public uint ExtendedInputs { get; private set; }
+    public ushort RatedVolts { get; private set; }
+
+    private readonly TcpListener listener;
+    private readonly List<TcpClient> clients = new List<TcpClient>();
+    private readonly object lockState = new object();
+    private double cmdWatts, cmdVars;
+    private DateTime pagedUntil = DateTime.MinValue, louverUntil = DateTime.MinValue;
+
+    public void Start()
+    {
+      listener.Server.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+      listener.Start();
+      new Thread(() =>
+      {
+        try
+        {
+          while (true)
+          {
+            TcpClient c = listener.AcceptTcpClient();
+            lock (clients) clients.Add(c);
+            new Thread(() => Serve(c)) { IsBackground = true }.Start();
+          }
+        }
+        catch (Exception ex) when (ex is SocketException || ex is ObjectDisposedException || ex is InvalidOperationException) { }
+      }) { IsBackground = true }.Start();
+    }
+
+    public void Stop()
+    {
+      listener.Stop();
+      lock (clients)
+      {
+        foreach (TcpClient c in clients) c.Close();
+        clients.Clear();
+      }
+    }
+
+    private void Serve(TcpClient c)
+    {
+      try
+      {
+        NetworkStream ns = c.GetStream();
+        while (true)
+        {
+          LoadbankCommand cmd = LoadbankProtocol.ReadFrame(ns, out byte[] body);
+          byte[] reply;
+          lock (lockState) reply = Answer(cmd, body);
+          LoadbankProtocol.WriteFrame(ns, cmd, reply);
+        }
+      }
+      catch (Exception ex) when (ex is IOException || ex is SocketException || ex is ObjectDisposedException || ex is InvalidOperationException) { }
+      lock (clients) clients.Remove(c);
+      c.Close();
+    }
+
+    private byte[] Answer(LoadbankCommand cmd, byte[] body)
+    {
+      byte[] data = null;
+      switch (cmd)
+      {
+        case LoadbankCommand.GetModelData: data = Model.ToBytes(); break;
+        case LoadbankCommand.GetPayloadData: data = Payload().ToBytes(); break;
+        case LoadbankCommand.GetLoadbankConfig: data = Config.ToBytes(); break;
+        case LoadbankCommand.SetLoadbankConfig:
+          Config = LoadbankConfig.FromBytes(body);
+          Model.iModel = Config.Model;
+          Model.SerialNumber = Config.RxSerialNumber;
+          break;
+        case LoadbankCommand.GetArbitraryStorage: data = Storage.ToBytes(); break;
+        case LoadbankCommand.SetArbitraryStorage: Storage = ArbitraryStorage.FromBytes(body); break;
+        case LoadbankCommand.GetSensorConfig: data = SensorConfig.ToBytes(); break;
+        case LoadbankCommand.SetSensorConfig: SensorConfig = LoadbankSensorConfig.FromBytes(body); break;
+        case LoadbankCommand.GetSensorValues: data = SensorValues().ToBytes(); break;
+        case LoadbankCommand.SetIO: IO = BitConverter.ToUInt32(body, 0); break;
+        case LoadbankCommand.SetLoadPower: SetLoadPower(BitConverter.ToDouble(body, 0), BitConverter.ToDouble(body, 8)); break;
+        case LoadbankCommand.PageUnit: pagedUntil = DateTime.Now.AddSeconds(BitConverter.ToUInt32(body, 0)); break;
+        case LoadbankCommand.SetEXTIO: ExtendedOutputs = BitConverter.ToUInt32(body, 0); break;
+        case LoadbankCommand.SetLouver: SetLouver(BitConverter.ToBoolean(body, 0), BitConverter.ToUInt32(body, 1)); break;
+        case LoadbankCommand.SetRatedVolts: RatedVolts = BitConverter.ToUInt16(body, 0); break;
+        default: return LoadbankProtocol.Reply(ResultStatus.UnknownError_Negative10, null);
+      }
+      return LoadbankProtocol.Reply(ResultStatus.NoError, data);
+    }
+
+    private aHardwareConfig HW => aHardwareConfig.GetAConfigFromModelIndex(Model.iModel);
+
+    /// <summary>Tap 1 when the range switch is on and the model has a second tap.</summary>
+    private int Tap => IO.IsSet(SoftIOBitMask.is240) && HW.GetTapPositionPowerValuesBase(1).Length > 0 ? 1 : 0;
+
+    /// <summary>Steps switched on carry load only while the unit is powered and its blowers run.</summary>
+    private LoadbankPayloadData Payload()
+    {
+      TickLouver();
+      PowerTriangle none = HW.GetComputedTapPositionCapacityBase(Tap);
+      PowerTriangle pt = IO.IsSet(SoftIOBitMask.powerON) && IO.IsSet(SoftIOBitMask.powerFans)
+        ? HW.GetPowerValuesFromIO(Tap, IO, double.NaN, null, true)
+        : new PowerTriangle(0, 0, none.SystemVolts, none.Frequency);
+      float volts = (float)pt.SystemVolts, amps = (float)pt.SystemAmps;
+      double left = (pagedUntil - DateTime.Now).TotalSeconds;
+      lock (clients)
+      {
+        return new LoadbankPayloadData
+        {
+          ValidParse = ValidParseEnum.Valid, IO = IO, ExtendedOutputsBits = ExtendedOutputs, ExtendedInputsBits = ExtendedInputs,
+          supportsExtendedInputs = true, supportsOperatingVoltage = true,
+          VoltsAB = volts, VoltsBC = volts, VoltsCA = volts, AverageVoltage = volts,
+          CurrentA = amps, CurrentB = amps, CurrentC = amps, AverageCurrent = amps,
+          TotalWatts = (float)pt.W, TotalVAR = (float)pt.VAR, TotalVA = (float)pt.VA,
+          TotalPowerFactor = pt.VA > 0 ? (float)(pt.W / pt.VA) : 1f, Frequency = (float)pt.Frequency,
+          OperatingVoltage = RatedVolts != 0 ? RatedVolts : volts, TemperatureF = 70,
+          appwatts = (float)pt.W, appvars = (float)pt.VAR, cmdwatts = (float)cmdWatts, cmdvars = (float)cmdVars,
+          Sockets_Active = clients.Count, Sockets_Max = 8, PageSecondsLeft = left > 0 ? (uint)Math.Ceiling(left) : 0,
+        };
+      }
+    }
+
+    /// <summary>Valid sensors read mid-way between their alarm limits; flow reads 0 while the blowers (pump) are off.</summary>
+    private LoadbankSensorValues SensorValues()
+    {
+      LoadbankSensorValues ret = new LoadbankSensorValues();
+      for (int i = 0; i < SensorConfig.Sensors.Length && i < ret.Values.Length; i++)
+      {
+        LoadbankSensorConfigItem s = SensorConfig.Sensors[i];
+        if (!s.isProbablyAValidSensor) continue;
+        bool noFlow = s.SensorType == SupportedSensorType.FlowRateStandard && !IO.IsSet(SoftIOBitMask.powerFans);
+        ret.Values[i] = noFlow ? 0 : (s.AlarmLow + s.AlarmHigh) / 2;
+      }
+      return ret;
+    }
+
+    /// <summary>Switches on the largest steps that fit within the asked watts (and VARs, when asked).</summary>
+    private void SetLoadPower(double watts, double vars)
+    {
+      cmdWatts = watts;
+      cmdVars = vars;
+      PowerTriangle[] steps = HW.GetTapPositionPowerValuesBase(Tap);
+      double w = 0, var = 0;
+      uint io = IO & ~(uint)SoftIOBitMask.MaskEverythingInThisRowRamOnly;
+      foreach (int i in Enumerable.Range(0, Math.Min(steps.Length, 28)).OrderByDescending(i => steps[i].W))
+      {
+        if (w + steps[i].W > watts + 1e-6 || (vars > 0 && var + steps[i].VAR > vars + 1e-6)) continue;
+        w += steps[i].W;
+        var += steps[i].VAR;
+        io |= 1u << (4 + i);
+      }
+      IO = io;
+    }
+
+    /// <summary>Powers the louver motor one way for the seconds given; 0 seconds stops it.</summary>
+    private void SetLouver(bool open, uint seconds)
+    {
+      ExtendedOutputs &= ~(LoadbankProtocol.ExtOut_LouverOpen | LoadbankProtocol.ExtOut_LouverClose);
+      if (seconds == 0) return;
+      ExtendedOutputs |= open ? LoadbankProtocol.ExtOut_LouverOpen : LoadbankProtocol.ExtOut_LouverClose;
+      ExtendedInputs &= ~(uint)HardwareConfigs.DPSVelterexSELBits.LouverClosed;
+      louverUntil = DateTime.Now.AddSeconds(seconds);
+    }
+
+    /// <summary>A louver run that has ended leaves the louver open or closed (closed sets the input bit).</summary>
+    private void TickLouver()
+    {
+      if (louverUntil > DateTime.Now) return;
+      if ((ExtendedOutputs & LoadbankProtocol.ExtOut_LouverClose) != 0) ExtendedInputs |= (uint)HardwareConfigs.DPSVelterexSELBits.LouverClosed;
+      ExtendedOutputs &= ~(LoadbankProtocol.ExtOut_LouverOpen | LoadbankProtocol.ExtOut_LouverClose);
+    }
+  }
+}
