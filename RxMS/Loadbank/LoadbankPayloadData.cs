@@ -50,6 +50,8 @@ namespace RxMS.Loadbank
     public int Sockets_Max { get; set; }
     /// <summary>Seconds the unit still blinks its locate light (PageUnitQueued).</summary>
     public uint PageSecondsLeft { get; set; }
+    /// <summary>The unit's real-time clock, Unix seconds UTC.</summary>
+    public long RTC_UnixSeconds { get; set; }
 
     public double KW => TotalWatts / 1000.0;
     public double KVAR => TotalVAR / 1000.0;

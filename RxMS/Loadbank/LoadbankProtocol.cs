@@ -30,6 +30,8 @@ namespace RxMS.Loadbank
     SetLouver,
     /// <summary>Body: ushort rated volts, double temperature trim °F.</summary>
     SetRatedVolts,
+    /// <summary>Body: long clock, Unix seconds UTC.</summary>
+    SetRTC,
   }
 
   /// <summary>

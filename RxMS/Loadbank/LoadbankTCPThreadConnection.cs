@@ -156,7 +156,14 @@ namespace RxMS.Loadbank
     {
       ResultStatus rs = Request(_sockASYNC, LoadbankCommand.GetModelData, null, out byte[] d);
       model = rs == ResultStatus.NoError ? LoadbankModelData.FromBytes(d) : null;
-      if (model != null) { LastModel = model; dtLastModelUpdated = DateTime.Now; ModelDataIsDirty = true; }
+      LoadbankModelData was = LastModel;
+      if (model != null && !(was.ValidParse == model.ValidParse && was.iModel == model.iModel && was.SerialNumber == model.SerialNumber
+        && was.MAC == model.MAC && was.Version == model.Version))
+      {
+        LastModel = model;
+        dtLastModelUpdated = DateTime.Now;
+        ModelDataIsDirty = true;
+      }
       return rs;
     }
 
@@ -253,10 +260,15 @@ namespace RxMS.Loadbank
     private const int TimeoutMS = 2000;
     private readonly object lockExchange = new object();
     private readonly List<Queued> queued = new List<Queued>();
-    private volatile bool pollPaused, refreshSensorConfig = true;
+    private volatile bool pollPaused, refreshSensorConfig;
     private double totalRoundTripMS;
     private long roundTrips;
     private bool everConnected;
+    private int polls;
+    /// <summary>Polls between two reads of model, config, storage and sensor config.</summary>
+    private const int SlowPollEvery = 20;
+    /// <summary>A unit clock further than this from the PC's is set (seconds).</summary>
+    private const long RTCToleranceSeconds = 60;
 
     private class Queued
     {
@@ -349,14 +361,10 @@ namespace RxMS.Loadbank
       everConnected = true;
       _sockASYNC = s;
       SocketConnected = true;
-      refreshSensorConfig = true;
+      polls = 0;
       if (RatedVolts != 0)
         Request(s, LoadbankCommand.SetRatedVolts, BitConverter.GetBytes(RatedVolts).Concat(BitConverter.GetBytes(TrimTemperatureF)).ToArray(), out byte[] _);
-      if (GetModelData(out LoadbankModelData lmd) == ResultStatus.NoError)
-      {
-        GetLoadbankConfig(out LoadbankConfig _);
-        GetArbitraryStorage(out ArbitraryStorage _);
-      }
+      GetModelData(out LoadbankModelData lmd);
       if (again) OnReconnected(lmd?.SerialNumber, "Reconnected after " + TotalReconnectCount + " drop(s)");
       OnDeviceMessage("Connected to " + lmd?.SerialNumber);
       OnAsyncResult(LoadbankNotifyEventType.StatusChanged);
@@ -385,10 +393,21 @@ namespace RxMS.Loadbank
       }
     }
 
+    /// <summary>Payload and sensor values every poll; model, config, storage and sensor config every SlowPollEvery polls.</summary>
     private void Poll()
     {
-      if (LastModel.ValidParse != ValidParseEnum.Valid) GetModelData(out LoadbankModelData _);
-      if (GetPayloadData(out LoadbankPayloadData _) != ResultStatus.NoError) return;
+      if (polls++ % SlowPollEvery == 0)
+      {
+        GetModelData(out LoadbankModelData _);
+        GetLoadbankConfig(out LoadbankConfig _);
+        GetArbitraryStorage(out ArbitraryStorage _);
+        refreshSensorConfig = true;
+      }
+      if (GetPayloadData(out LoadbankPayloadData lpd) != ResultStatus.NoError) return;
+      long now = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+      if (Math.Abs(now - lpd.RTC_UnixSeconds) > RTCToleranceSeconds
+        && Request(_sockASYNC, LoadbankCommand.SetRTC, BitConverter.GetBytes(now), out byte[] _) == ResultStatus.NoError)
+        OnTimeResetOnRTC("Unit clock " + DateTimeOffset.FromUnixTimeSeconds(lpd.RTC_UnixSeconds).ToString("u") + " set to " + DateTimeOffset.FromUnixTimeSeconds(now).ToString("u"));
       if (refreshSensorConfig && LastModel.supportsFeature(aHardwareConfig.FeatureEnum.PeripheralConfig))
       {
         if (Request(_sockASYNC, LoadbankCommand.GetSensorConfig, null, out byte[] d) == ResultStatus.NoError)

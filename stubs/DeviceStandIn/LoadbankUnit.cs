@@ -51,6 +51,8 @@ namespace DeviceStandIn
     private readonly List<TcpClient> clients = new List<TcpClient>();
     private readonly object lockState = new object();
     private double cmdWatts, cmdVars;
+    /// <summary>Clock minus PC time, Unix seconds; the clock starts at 2000-01-01 (no RTC battery).</summary>
+    private long rtcOffset = 946684800 - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     private DateTime pagedUntil = DateTime.MinValue, louverUntil = DateTime.MinValue;
 
     public void Start()
@@ -124,6 +126,7 @@ namespace DeviceStandIn
         case LoadbankCommand.SetEXTIO: ExtendedOutputs = BitConverter.ToUInt32(body, 0); break;
         case LoadbankCommand.SetLouver: SetLouver(BitConverter.ToBoolean(body, 0), BitConverter.ToUInt32(body, 1)); break;
         case LoadbankCommand.SetRatedVolts: RatedVolts = BitConverter.ToUInt16(body, 0); break;
+        case LoadbankCommand.SetRTC: rtcOffset = BitConverter.ToInt64(body, 0) - DateTimeOffset.UtcNow.ToUnixTimeSeconds(); break;
         default: return LoadbankProtocol.Reply(ResultStatus.UnknownError_Negative10, null);
       }
       return LoadbankProtocol.Reply(ResultStatus.NoError, data);
@@ -157,6 +160,7 @@ namespace DeviceStandIn
           OperatingVoltage = RatedVolts != 0 ? RatedVolts : volts, TemperatureF = 70,
           appwatts = (float)pt.W, appvars = (float)pt.VAR, cmdwatts = (float)cmdWatts, cmdvars = (float)cmdVars,
           Sockets_Active = clients.Count, Sockets_Max = 8, PageSecondsLeft = left > 0 ? (uint)Math.Ceiling(left) : 0,
+          RTC_UnixSeconds = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + rtcOffset,
         };
       }
     }
