@@ -13,7 +13,9 @@ namespace RxMS.Loadbank
   /// <summary>
   /// Connection to one load bank unit: keeps the last model, payload, configuration, storage and
   /// sensor records read from it, and queues IO and load commands. Events are raised on the
-  /// context given at construction.
+  /// context given at construction. A thread started at construction connects to the unit's port
+  /// (ConnectPort), polls it every PollRateMS, runs the queued commands when due and reconnects
+  /// after a drop; the protocol is LoadbankProtocol's.
   /// </summary>
   public class LoadbankTCPThreadConnection : aTCPThread
   {
@@ -332,6 +334,7 @@ namespace RxMS.Loadbank
       {
         if (_sockASYNC == null && !Connect())
         {
+          RunQueued(); // not connected: due commands fail (counted) and are dropped
           Thread.Sleep(500);
           continue;
         }
