@@ -5,7 +5,10 @@ namespace RxMS.Modbus
   /// </summary>
   public enum ExceptionCode : byte
   {
+    IllegalFunction = 1,
     IllegalDataAddress = 2,
+    IllegalDataValue = 3,
+    SlaveDeviceFailure = 4,
     Acknowledge = 5,
   }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 
 namespace RxMS.Modbus
 {
@@ -41,6 +42,36 @@ namespace RxMS.Modbus
       var req = new RequestPDU { FunctionCode = frame[7], Data = new byte[frame.Length - 8] };
       Array.Copy(frame, 8, req.Data, 0, req.Data.Length);
       return req;
+    }
+
+    /// <summary>
+    /// Reads one whole frame from a stream into mtcp's header and gives its PDU; null when the
+    /// stream ends first.
+    /// </summary>
+    public static RequestPDU ReadFrame(Stream stream, ModbusTCP mtcp)
+    {
+      byte[] head = ReadExactly(stream, 6);
+      if (head == null)
+        return null;
+      byte[] rest = ReadExactly(stream, abaseModbus.ToUI16(head, 4));
+      if (rest == null)
+        return null;
+      byte[] frame = new byte[6 + rest.Length];
+      Array.Copy(head, frame, 6);
+      Array.Copy(rest, 0, frame, 6, rest.Length);
+      return mtcp.Parse(frame);
+    }
+
+    private static byte[] ReadExactly(Stream stream, int count)
+    {
+      byte[] ret = new byte[count];
+      for (int got = 0, n; got < count; got += n)
+      {
+        n = stream.Read(ret, got, count - got);
+        if (n <= 0)
+          return null;
+      }
+      return ret;
     }
   }
 }

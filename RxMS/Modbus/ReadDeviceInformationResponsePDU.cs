@@ -25,5 +25,22 @@ namespace RxMS.Modbus
   public class ReadDeviceInformationResponsePDU
   {
     public DeviceInfoObject[] aryDeviceInfoObjects = new DeviceInfoObject[0];
+
+    /// <summary>
+    /// The answer's data after the function code: MEI type 14, read code 1, conformity 1, no
+    /// more to follow, then each object as id, length and ASCII text.
+    /// </summary>
+    public byte[] ToResponseData()
+    {
+      var ret = new System.Collections.Generic.List<byte> { 0x0E, 1, 1, 0, 0, (byte)aryDeviceInfoObjects.Length };
+      foreach (DeviceInfoObject o in aryDeviceInfoObjects)
+      {
+        byte[] text = System.Text.Encoding.ASCII.GetBytes(o.Value);
+        ret.Add((byte)o.ObjectID);
+        ret.Add((byte)text.Length);
+        ret.AddRange(text);
+      }
+      return ret.ToArray();
+    }
   }
 }

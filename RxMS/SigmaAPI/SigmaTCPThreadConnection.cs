@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Net;
 using System.Threading;
 using RxMS.Loadbank;
@@ -17,8 +18,10 @@ namespace Velterex.SigmaAPI
   }
 
   /// <summary>
-  /// Connection to one Sigma gateway, a Modbus TCP server (port 502). It keeps what it last
-  /// read from the gateway; each Last* object is null until its first read.
+  /// Connection to one Sigma gateway, a Modbus TCP server (port 502), polled on its own thread
+  /// through the registers of SigmaModbusMap. It keeps what it last read from the gateway; until
+  /// the first read each Last* object is empty (payloads ValidParse Invalid, values NaN) and
+  /// LastModbusDeviceID is null (also when the gateway has no device identification).
   /// </summary>
   public class SigmaTCPThreadConnection : aTCPThread
   {
@@ -27,12 +30,12 @@ namespace Velterex.SigmaAPI
     /// </summary>
     public static bool SensorUnitsAreInCByDefault = false;
 
-    public SigmaFullPayload LastGlobalPayload { get; private set; } = null;
-    public SigmaSensors LastGlobalSensors { get; private set; } = null;
-    public SigmaVersion LastVersion { get; private set; } = null;
-    public SigmaFullPayload LastPrimaryLB { get; private set; } = null;
+    public SigmaFullPayload LastGlobalPayload { get; private set; } = new SigmaFullPayload();
+    public SigmaSensors LastGlobalSensors { get; private set; } = new SigmaSensors();
+    public SigmaVersion LastVersion { get; private set; } = new SigmaVersion();
+    public SigmaFullPayload LastPrimaryLB { get; private set; } = new SigmaFullPayload();
     public SigmaFullPayload[] LastChildren { get; private set; } = new SigmaFullPayload[0];
-    public SigmaLoadSync LastLoadSync { get; private set; } = null;
+    public SigmaLoadSync LastLoadSync { get; private set; } = new SigmaLoadSync();
     public ReadDeviceInformationResponsePDU LastModbusDeviceID { get; private set; } = null;
     public SigmaAlarmFlags LastLatchedAlarms { get; private set; } = 0;
 
@@ -58,6 +61,96 @@ namespace Velterex.SigmaAPI
     public SigmaTCPThreadConnection(SynchronizationContext ThreadInvokerContext, IPAddress ip, int port)
       : base(ThreadInvokerContext, ip, port)
     {
+      new Thread(PollLoop) { IsBackground = true, Name = "Sigma " + ip }.Start();
+    }
+
+    /// <summary>Pause between polls, and before a reconnect, in ms.</summary>
+    public static int PollIntervalMS = 250;
+
+    /// <summary>Writes waiting for the poll thread.</summary>
+    private readonly ConcurrentQueue<Action<ModbusTCPClient>> commands = new ConcurrentQueue<Action<ModbusTCPClient>>();
+    private ModbusTCPClient client = null;
+
+    private void PollLoop()
+    {
+      bool everConnected = false;
+      while (!StopRequested)
+      {
+        try
+        {
+          using (client = new ModbusTCPClient(TheIPAddress, Port, 2000))
+          {
+            byte[] id = client.ReadInputRegisters(SigmaModbusMap.IdentityStart, SigmaModbusMap.IdentityCount);
+            string serial;
+            LastVersion = SigmaModbusMap.RegistersToVersion(id, out serial);
+            SerialNumber = serial;
+            try { LastModbusDeviceID = client.ReadDeviceIdentification(); }
+            catch (ModbusException) { LastModbusDeviceID = null; }
+            client.WriteSingleRegister(SigmaModbusMap.TemperatureUnitRegister, (ushort)(SensorUnitsAreInCByDefault ? 1 : 0));
+            SocketConnected = true;
+            if (everConnected)
+            {
+              TotalReconnectCount++;
+              LastReconnectTime = DateTime.Now;
+              OnReconnected(SerialNumber, "Sigma gateway reconnected");
+            }
+            everConnected = true;
+            while (!StopRequested)
+            {
+              Action<ModbusTCPClient> cmd;
+              while (commands.TryDequeue(out cmd))
+                cmd(client);
+              Poll(client);
+              Thread.Sleep(PollIntervalMS);
+            }
+          }
+        }
+        catch (Exception ex)
+        {
+          if (!StopRequested)
+            OnDeviceError("Sigma gateway " + IPAddressString, ex);
+        }
+        SocketConnected = false;
+        // Writes asked for while disconnected are dropped, not sent late on a reconnect.
+        while (commands.TryDequeue(out _)) { }
+        if (!StopRequested)
+          Thread.Sleep(PollIntervalMS * 8);
+      }
+    }
+
+    private void Poll(ModbusTCPClient c)
+    {
+      SigmaFullPayload global = SigmaModbusMap.RegistersToPayload(c.ReadInputRegisters(SigmaModbusMap.GlobalPayloadStart, SigmaModbusMap.BlockCount));
+      SigmaFullPayload primary = SigmaModbusMap.RegistersToPayload(c.ReadInputRegisters(SigmaModbusMap.PrimaryLBStart, SigmaModbusMap.BlockCount));
+      SigmaLoadSync sync;
+      SigmaAlarmFlags latched;
+      SigmaSensors sensors = SigmaModbusMap.RegistersToSensors(c.ReadInputRegisters(SigmaModbusMap.SensorsStart, SigmaModbusMap.SensorsCount), out sync, out latched);
+      var children = new SigmaFullPayload[global.LoadbankCount];
+      for (int n = 0; n < children.Length; n++)
+        children[n] = SigmaModbusMap.RegistersToPayload(c.ReadInputRegisters((ushort)(SigmaModbusMap.ChildStart + SigmaModbusMap.BlockCount * n), SigmaModbusMap.BlockCount));
+      LastPrimaryLB = primary;
+      LastGlobalSensors = sensors;
+      LastLoadSync = sync;
+      LastLatchedAlarms = latched;
+      LastChildren = children;
+      LastGlobalPayload = global;
+      LastPayloadResponse = DateTime.Now;
+    }
+
+    /// <summary>
+    /// Queues a write for the poll thread; it is sent before the next poll, or dropped when the
+    /// connection is down.
+    /// </summary>
+    private void Send(Action<ModbusTCPClient> cmd)
+    {
+      if (SocketConnected)
+        commands.Enqueue(cmd);
+    }
+
+    public override void QuickStopNoWait()
+    {
+      base.QuickStopNoWait();
+      client?.Dispose();
     }
 
     /// <summary>
@@ -67,8 +160,6 @@ namespace Velterex.SigmaAPI
     public PowerTriangle ProduceOperatingCapacity()
     {
       SigmaFullPayload sfp = LastGlobalPayload;
-      if (sfp == null)
-        return PowerTriangle.CreateFromWAndVAR(0, 0, 0, 0);
       return PowerTriangle.CreateFromWAndVAR(sfp.OperatingVolts, sfp.NominalFrequency, sfp.AvailableWatts, sfp.AvailableVARl);
     }
 
@@ -88,7 +179,7 @@ namespace Velterex.SigmaAPI
     /// </summary>
     public void LocateAll(ushort seconds)
     {
-      throw new NotImplementedException();
+      Send(c => c.WriteSingleRegister(SigmaModbusMap.LocateRegister, seconds));
     }
 
     /// <summary>
@@ -96,7 +187,8 @@ namespace Velterex.SigmaAPI
     /// </summary>
     public void TriggerSetLoad(double kW, double kVARl, double kVARc)
     {
-      throw new NotImplementedException();
+      aryPlaceHolderPower = new double[] { kW, kVARl, kVARc };
+      Send(c => c.WriteMultipleRegisters(SigmaModbusMap.LoadStart, SigmaModbusMap.FloatsToRegisters(kW, kVARl, kVARc)));
     }
 
     /// <summary>
@@ -104,7 +196,7 @@ namespace Velterex.SigmaAPI
     /// </summary>
     public void SetOperatingTAP(double volts, double frequency)
     {
-      throw new NotImplementedException();
+      Send(c => c.WriteMultipleRegisters(SigmaModbusMap.TapStart, SigmaModbusMap.FloatsToRegisters(volts, frequency)));
     }
 
     /// <summary>
@@ -112,7 +204,7 @@ namespace Velterex.SigmaAPI
     /// </summary>
     public void TriggerSetFreedomUnit(bool unitsAreInC)
     {
-      throw new NotImplementedException();
+      Send(c => c.WriteSingleRegister(SigmaModbusMap.TemperatureUnitRegister, (ushort)(unitsAreInC ? 1 : 0)));
     }
   }
 }
