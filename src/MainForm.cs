@@ -66,10 +66,13 @@ namespace LoadBankUI
             tmrPoll.Interval = Nodes.GetTimerPollRate();
             tmrPoll.Tick += (s, e) =>
             {
+                frmLoadbanks.HoldGridUpdates(true);
                 Nodes.ThingsThatHappenWithoutUI("MainForm::tmrPoll");
+                frmLoadbanks.HoldGridUpdates(false);
+                frmConnect.RefreshMonitors();
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
-            Load += (s, e) => { pbConnect.PerformClick(); tmrPoll.Start(); };
+            Load += (s, e) => { pbConnect.PerformClick(); frmConnect.ReconnectSaved(); tmrPoll.Start(); };
         }
 
         private PictureButton MakeLeftButton(string name, string text, int index)

@@ -95,6 +95,27 @@ namespace LoadBankUI
                 }
             }
 
+            /// <summary>Addresses of the Cx monitors kept in the CxEntry table.</summary>
+            public static string[] GetCxEntryIPs()
+            {
+                lock (lockGroups)
+                {
+                    List<string> ips = new List<string>();
+                    foreach (DataRow dr in dtCxEntry.Rows) { ips.Add(dr["IPAddress"]?.ToString() ?? ""); }
+                    return ips.ToArray();
+                }
+            }
+
+            /// <summary>Keeps (isKept) or drops a Cx monitor's address in the CxEntry table.</summary>
+            public static void SetCxEntry(string strIP, bool isKept)
+            {
+                lock (lockGroups)
+                {
+                    foreach (DataRow dr in dtCxEntry.Select("IPAddress = '" + strIP.Replace("'", "''") + "'")) { dtCxEntry.Rows.Remove(dr); }
+                    if (isKept) { dtCxEntry.Rows.Add(NoGroupName, strIP); }
+                }
+            }
+
             /// <summary>
             /// Takes the tables read from a save; a null table leaves that part as it is. With
             /// ReplaceExisting the given tables replace the held rows, otherwise they are added.

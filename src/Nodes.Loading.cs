@@ -59,7 +59,8 @@ namespace LoadBankUI
             /// <summary>
             /// Sends the load the operator accepted in the load dialog to a load bank: the queued IO
             /// word, and the watt/VAR command on units that take one. Nothing is sent unless
-            /// OkToSet; a unit that is not connected gets the reason shown instead.
+            /// OkToSet; a unit that is disconnected, not in remote mode or without blowers gets the
+            /// reason shown instead.
             /// </summary>
             public static void ApplyLoadFromPopup(IWin32Window owner, MsgBox myMsgBox, aTCPThread connection, LoadBankUI.Dialogs.LoadSelectionPopupObject oSSPO)
             {
@@ -67,7 +68,10 @@ namespace LoadBankUI
                 if (connection is LoadbankTCPThreadConnection lttc)
                 {
                     uint uFlags = 0;
+                    uint lastIO = lttc.LastPayload.IO;
                     uFlags = uFlags.SetBitState(SwitchResultFlags.Disconnected, !lttc.SocketConnected);
+                    uFlags = uFlags.SetBitState(SwitchResultFlags.NeedRemoteMode, !lastIO.IsSet(SoftIOBitMask.powerON));
+                    uFlags = uFlags.SetBitState(SwitchResultFlags.NeedBlowers, !lastIO.IsSet(SoftIOBitMask.powerFans));
                     if (uFlags != 0)
                     {
                         myMsgBox?.ShowDialog(owner, SwitchTextFlagStuff.swFlagsToString(uFlags), "Select Load", orCancel: false);
