@@ -76,10 +76,13 @@ namespace LoadBankUI
             tmrPoll.Interval = Nodes.GetTimerPollRate();
             tmrPoll.Tick += (s, e) =>
             {
+                frmLoadbanks.HoldGridUpdates(true);
                 Nodes.ThingsThatHappenWithoutUI("MainForm::tmrPoll");
+                frmLoadbanks.HoldGridUpdates(false);
+                frmConnect.RefreshMonitors();
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
-            Load += (s, e) => { pbConnect.PerformClick(); tmrPoll.Start(); };
+            Load += (s, e) => { pbConnect.PerformClick(); frmConnect.ReconnectSaved(); tmrPoll.Start(); };
             if (Program.OPTION_AllowTemperatureDevices)
                 RxMS.Loadbank.UDPLBNetworkScan.Start(SettingsHandler.Connection.TemperatureProbeUDPPort);
         }

@@ -22,6 +22,8 @@ namespace DeviceStandIn
       new Dictionary<string, Func<IPAddress, int?, Dictionary<string, string>, IStandIn>>
       {
         { "lb", LoadbankUnit.Create },
+        { "sigma", SigmaGateway.Create },
+        { "cx", CxMonitor.Create },
       };
 
     /// <summary>Starts one device per spec "kind@ip[:port],key=value,..." and runs until Enter (without a console, until killed).</summary>
