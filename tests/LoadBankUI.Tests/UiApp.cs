@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -26,7 +27,7 @@ namespace LoadBankUI.Tests
                 ui.SetApartmentState(ApartmentState.STA);
                 ui.Start();
                 var until = DateTime.Now.AddSeconds(30);
-                while (!(Program.frmMainForm?.IsHandleCreated == true && Program.frmMainForm.Visible) && ui.IsAlive && DateTime.Now < until)
+                while (!(Program.frmMainForm != null && Application.OpenForms.Cast<Form>().Contains(Program.frmMainForm)) && ui.IsAlive && DateTime.Now < until)
                     Thread.Sleep(50);
                 var form = Program.frmMainForm;
                 try
