@@ -32,7 +32,6 @@ namespace LoadBankUI.Tests
         [Fact]
         public void ResetEmptiesGroupsAndDetailsAndRestoresSettings()
         {
-            SettingsHandler.RunOnLoadForForce();
             var groups = Nodes.Groups.GetSaveData();
             groups[0].Rows.Add("Bay 9");
             groups[1].Rows.Add("Bay 9", "00AA00AA00AA");

@@ -12,6 +12,10 @@ namespace LoadBankUI.Tests
     /// </summary>
     public static class UiApp
     {
+        /// <summary>The start takes the settings' defaults before anything changes them; so do the tests.</summary>
+        [System.Runtime.CompilerServices.ModuleInitializer]
+        internal static void TakeSettingsDefaults() { SettingsHandler.RunOnLoadForForce(); }
+
         private static readonly object oneAtATime = new object();
 
         public static void Run(Action<MainForm> body)
@@ -66,4 +70,10 @@ namespace LoadBankUI.Tests
             tmr.Start();
         }
     }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute { }
 }
