@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -62,9 +63,11 @@ namespace LoadBankUI
             frmConnect = new Pages.frmConnect();
             frmLoadbanks = new Pages.frmLoadbanks();
             frmGroups = new Pages.frmGroups();
-            Program.AddFormToSidePanel(pnlPages, frmConnect, pbConnect);
-            Program.AddFormToSidePanel(pnlPages, frmLoadbanks, pbLoadBanks);
-            Program.AddFormToSidePanel(pnlPages, frmGroups, pbGroups);
+            // The pages are shown once this window is, so that it stays the first open form
+            // (Program.FormForIOwner), whose state gates the poll grid's updates.
+            Program.AddFormToSidePanel(pnlPages, frmConnect, pbConnect, false);
+            Program.AddFormToSidePanel(pnlPages, frmLoadbanks, pbLoadBanks, false);
+            Program.AddFormToSidePanel(pnlPages, frmGroups, pbGroups, false);
 
             Program.AttachHandlerToLockStatusChangedEvent((s, e) =>
             {
@@ -82,7 +85,16 @@ namespace LoadBankUI
                 frmConnect.RefreshMonitors();
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
-            Load += (s, e) => { pbConnect.PerformClick(); frmConnect.ReconnectSaved(); tmrPoll.Start(); };
+            Shown += (s, e) =>
+            {
+                Console.WriteLine("Shown: " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)));
+                frmConnect.Show();
+                frmLoadbanks.Show();
+                frmGroups.Show();
+                pbConnect.PerformClick();
+                frmConnect.ReconnectSaved();
+                tmrPoll.Start();
+            };
             if (Program.OPTION_AllowTemperatureDevices)
                 RxMS.Loadbank.UDPLBNetworkScan.Start(SettingsHandler.Connection.TemperatureProbeUDPPort);
         }
