@@ -29,6 +29,9 @@ namespace LoadBankUI
         private readonly Label lblSplash = new Label { Dock = DockStyle.Bottom, Height = 24, TextAlign = ContentAlignment.MiddleLeft };
         private readonly Button btESTOP = new Button { Text = "E-STOP", BackColor = Color.Red, ForeColor = Color.White, Dock = DockStyle.Bottom, Height = 50 };
         private readonly System.Windows.Forms.Timer tmrPoll = new System.Windows.Forms.Timer();
+        private readonly System.Windows.Forms.Timer tmrTrending = new System.Windows.Forms.Timer { Interval = 500 };
+        private readonly Button btLiveChart = new Button { Text = "Live Chart", Dock = DockStyle.Bottom, Height = 30 };
+        private LiveCharts.frmLiveChart frmLiveChart;
 
         public event EventHandler ESTOPClicked;
 
@@ -46,6 +49,9 @@ namespace LoadBankUI
             pbAdmin.ActLikeRadioButton = false;
             pbAdmin.SelectOnClick = false;
             pnlLeft.Controls.Add(btESTOP);
+            btLiveChart.Visible = Program.OPTION_AllowLiveCharts;
+            btLiveChart.Click += (s, e) => Program.LaunchLiveChartWindow();
+            pnlLeft.Controls.Add(btLiveChart);
             btESTOP.Click += (s, e) => ESTOPClicked?.Invoke(this, e);
             UITheme.ThemeMasterPictureButtons(Properties.Buttons.ResourceManager, pnlLeft, (s, e) => Program.MasterButtons_Click(s, pbAdmin));
 
@@ -67,9 +73,13 @@ namespace LoadBankUI
             tmrPoll.Tick += (s, e) =>
             {
                 Nodes.ThingsThatHappenWithoutUI("MainForm::tmrPoll");
+                LiveCharts.LiveChartHandler.AddPoll(DateTime.Now);
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
-            Load += (s, e) => { pbConnect.PerformClick(); tmrPoll.Start(); };
+            tmrTrending.Tick += (s, e) => { Nodes.LogEntryDickery(); Nodes.HandleWritingTrendingLogs(); };
+            Program.LiveChartSettings = LiveCharts._SettingsLiveChart.Load();
+            Http.TheHTTPServer.GetSysLog = SysLogger.ReadLocal;
+            Load += (s, e) => { pbConnect.PerformClick(); tmrPoll.Start(); tmrTrending.Start(); Http.TheHTTPServer.StartUp(SettingsHandler.HttpServer.Port); };
         }
 
         private PictureButton MakeLeftButton(string name, string text, int index)
@@ -108,12 +118,30 @@ namespace LoadBankUI
         public void CloseFeatureControlWindow() { throw new NotImplementedException(); }
         public void LaunchTemperatureProbeWindow(bool ShowDetails) { throw new NotImplementedException(); }
         public void CloseTemperatureProbeWindow() { throw new NotImplementedException(); }
-        public void LaunchLiveChartWindow() { throw new NotImplementedException(); }
-        public void CloseLiveChartWindow() { throw new NotImplementedException(); }
+        public void LaunchLiveChartWindow()
+        {
+            try
+            {
+                if (frmLiveChart == null || frmLiveChart.IsDisposed) { frmLiveChart = new LiveCharts.frmLiveChart(); }
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's System.Windows.Forms.DataVisualization is a stub whose charts throw.
+                SetSplash("Live Chart: this runtime has no working System.Windows.Forms.DataVisualization charts; /livechart.json has the data.");
+                return;
+            }
+            frmLiveChart.Show(this);
+            frmLiveChart.Activate();
+        }
+        public void CloseLiveChartWindow() { frmLiveChart?.Close(); }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             tmrPoll.Stop();
+            tmrTrending.Stop();
+            Http.TheHTTPServer.Stop();
+            CloseLiveChartWindow();
+            Program.LiveChartSettings?.Save();
             Nodes.AutoSaveCluster();
             Nodes.LoadBanks.CloseOutEveryone();
             Nodes.Cxs.Cx_CloseEveryone();

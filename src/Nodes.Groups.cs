@@ -283,9 +283,59 @@ namespace LoadBankUI
                 }
             }
 
+            /// <summary>Each group's last totals: applied kW, applied kVAR, measured kW, measured kVAR.</summary>
+            public static Dictionary<string, double[]> GetGroupTotals()
+            {
+                Dictionary<string, double[]> result = new Dictionary<string, double[]>();
+                lock (lockGroups)
+                {
+                    foreach (DataRow dr in dtGroup.Rows)
+                    {
+                        if (dr.RowState == DataRowState.Deleted || !(dr["GroupName"] is string strName)) { continue; }
+                        dicTotals.TryGetValue(strName, out GroupTotals gt);
+                        result[strName] = new double[] { gt?.AppliedKW ?? 0, gt?.AppliedKVAR ?? 0, gt?.MeasuredKW ?? 0, gt?.MeasuredKVAR ?? 0 };
+                    }
+                }
+                return result;
+            }
+
+            /// <summary>The groups with their settings and last totals, as a JSON array
+            /// (an unlimited maximum is written as null).</summary>
             public static void GroupsDataToJSON(StringBuilder sbJSON)
             {
-                throw new NotImplementedException();
+                sbJSON.AppendLine("[");
+                lock (lockGroups)
+                {
+                    bool needsComma = false;
+                    foreach (DataRow dr in dtGroup.Rows)
+                    {
+                        GroupObject go = (dr.RowState == DataRowState.Deleted) ? null : GetGroupByName(dr["GroupName"] as string);
+                        if (go == null) { continue; }
+                        dicTotals.TryGetValue(go.GroupName, out GroupTotals gt);
+                        double v = go.RatedVoltage;
+                        double k = go.UseSinglePhaseMode ? 1.0 : Math.Sqrt(3.0);
+                        var o = new LoadBankUI.Http.REST.GroupObject()
+                        {
+                            GroupName = go.GroupName,
+                            RatedVoltage = v,
+                            MaxKW = double.IsInfinity(go.MaxKW) ? double.NaN : go.MaxKW,
+                            MaxKVAR = double.IsInfinity(go.MaxKVAR) ? double.NaN : go.MaxKVAR,
+                            OffsetKW = go.OffsetKW,
+                            OffsetKVAR = go.OffsetKVAR,
+                            AppliedKW = gt?.AppliedKW ?? 0,
+                            MeasuredKW = gt?.MeasuredKW ?? 0,
+                            AppliedKVAR = gt?.AppliedKVAR ?? 0,
+                            MeasuredKVAR = gt?.MeasuredKVAR ?? 0,
+                            Mode_1P = go.UseSinglePhaseMode,
+                        };
+                        o.AppliedAmpsComputed = (v > 0) ? (Math.Sqrt(o.AppliedKW * o.AppliedKW + o.AppliedKVAR * o.AppliedKVAR) * 1000.0 / (k * v)) : 0;
+                        o.MeasuredAmpsComputed = (v > 0) ? (Math.Sqrt(o.MeasuredKW * o.MeasuredKW + o.MeasuredKVAR * o.MeasuredKVAR) * 1000.0 / (k * v)) : 0;
+                        if (needsComma) { sbJSON.Append(", "); }
+                        o.AppendJSON(sbJSON);
+                        needsComma = true;
+                    }
+                }
+                sbJSON.AppendLine("]");
             }
 
             public static void SetEveryonesRemoteTemperatureSetupForGroup(List<aTCPThread> connections, GroupObject go)

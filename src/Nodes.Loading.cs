@@ -15,9 +15,48 @@ namespace LoadBankUI
     {
         public static partial class Poller
         {
+            /// <summary>One poller row as a JSON object: the row's cells, then the unit's payload,
+            /// hardware config, capacity, applied power and step values.</summary>
             public static void PollerRowToJSON(StringBuilder sbJSON, DataRow dr)
             {
-                throw new NotImplementedException();
+                aTCPThread con = dr["Obj"] as aTCPThread;
+                string strIP = con?.IPAddressString ?? "";
+                uint uIP = System.Net.IPAddress.TryParse(strIP, out System.Net.IPAddress ipa) ? BitConverter.ToUInt32(ipa.GetAddressBytes(), 0) : 0;
+                sbJSON.Append("{");
+                sbJSON.AppendFormat("\"IPAddress\":\"{0}\", \"uIPAddress\":{1}, \"SocketConnected\":\"{2}\"", strIP, uIP, con?.SocketConnected ?? false);
+                sbJSON.AppendFormat(", \"GroupName\":\"{0}\", \"Nickname\":\"{1}\", \"ConnectonType\":\"{2}\"", dr["Group"], dr["Nickname"], con?.GetType().Name ?? "");
+                sbJSON.AppendFormat(", \"MAC\":\"{0}\", \"Model\":\"{1}\", \"SerialNumber\":\"{2}\", \"Version\":\"{3}\"", dr["MAC"], dr["Model"], dr["Serial#"], dr["Version"]);
+                sbJSON.AppendFormat(", \"Mode\":\"{0}\", \"IO\":\"{1}\", \"Alarms\":\"{2}\"", dr["Mode"], dr["IO"], dr["Alarms"]);
+                sbJSON.AppendFormat(", \"LastResponse\":\"{0:yyyy-MM-dd HH:mm:ss}\"", dr["LastResponse"]);
+                if (con is LoadbankTCPThreadConnection lttc)
+                {
+                    aHardwareConfig ahc = lttc.LastHardwareConfig;
+                    LoadbankPayloadData lpd = lttc.LastPayload;
+                    bool UseSinglePhaseMode = lpd?.IO.IsSet(SoftIOBitMask.SinglePhaseModeEnable) ?? false;
+                    sbJSON.Append(", \"Payload\":");
+                    ToJSON(sbJSON, lpd);
+                    if (ahc != null && lpd != null)
+                    {
+                        int tap = LoadbankDetails.GetCurrentTapPosition(lttc);
+                        SwitchEnableStates[] ses = lttc.GetSwitchEnableStates();
+                        PowerTriangle cap = ahc.GetComputedTapPositionCapacity(tap, ses, !UseSinglePhaseMode);
+                        sbJSON.Append(", \"HWConfig\":");
+                        ToJSON(sbJSON, ahc);
+                        sbJSON.Append(", \"Capacity\":");
+                        ToJSON(sbJSON, cap, UseSinglePhaseMode);
+                        sbJSON.Append(", \"Applied\":");
+                        ToJSON(sbJSON, ahc.GetPowerValuesFromIO(tap, lpd.IO, cap.SystemVolts, ses, !UseSinglePhaseMode), UseSinglePhaseMode);
+                        sbJSON.Append(", \"SwitchValues\":[");
+                        ToJSON(sbJSON, ahc.GetTapPositionPowerValues(tap, ses));
+                        sbJSON.Append("]");
+                    }
+                }
+                else if (con is SigmaTCPThreadConnection stc)
+                {
+                    sbJSON.Append(", \"Capacity\":");
+                    ToJSON(sbJSON, stc.ProduceOperatingCapacity(), false);
+                }
+                sbJSON.Append("}");
             }
         }
 

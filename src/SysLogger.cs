@@ -26,5 +26,15 @@ namespace LoadBankUI
                 Console.WriteLine(DateTime.Now.ToString() + " ::: SysLogger.SendLocal() => " + ex.Message);
             }
         }
+
+        /// <summary>A file of the SysLog folder (TheHTTPServer.GetSysLog); empty when it is absent.</summary>
+        public static byte[] ReadLocal(string strFilename)
+        {
+            string strFile = Path.Combine(Nodes.GetSysLogsDirectory(), Path.GetFileName(strFilename));
+            lock (lockFile)
+            {
+                return File.Exists(strFile) ? File.ReadAllBytes(strFile) : new byte[0];
+            }
+        }
     }
 }

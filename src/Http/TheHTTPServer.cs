@@ -424,8 +424,8 @@ namespace LoadBankUI.Http
 
                 string strSortName = "Name";
                 string strDirection = "ASC";
-                string strUsername = "";
-                string strPassword = "";
+                string strUsername = REST.RESTActions.GetPair(qs_Split, "Username");
+                string strPassword = REST.RESTActions.GetPair(qs_Split, "Password");
                 {
                     if (qs_Split.Contains("DIR=DES"))
                     {
@@ -843,18 +843,26 @@ namespace LoadBankUI.Http
 
                     if (bAuthA && bAuthB)
                     {
+                        string sAction = null;
                         if (sREST.StartsWith("/ESTOP/"))
                         {
-
+                            sAction = REST.RESTActions.ESTOP();
                         }
                         else if (sREST.StartsWith("/SetLoad/"))
                         {
+                            sAction = REST.RESTActions.SetLoad(qs_Split);
                         }
                         else if (sREST.StartsWith("/SetFANS/"))
                         {
+                            sAction = REST.RESTActions.SetFANS(qs_Split);
                         }
                         else if (sREST.StartsWith("/LocateUnit/"))
                         {
+                            sAction = REST.RESTActions.LocateUnit(qs_Split);
+                        }
+                        if (sAction != null)
+                        {
+                            baResponse = Encoding.UTF8.GetBytes("{" + System.Environment.NewLine + "\"REST\":1" + System.Environment.NewLine + sAction + System.Environment.NewLine + "}" + System.Environment.NewLine);
                         }
                     }
                     if (baResponse.Length == 0)
