@@ -1011,7 +1011,7 @@ namespace LoadBankUI.Http
 
         private static void SendData(HttpListenerContext ctx, string ContentType, byte[] Data, HttpStatusCode hsc = HttpStatusCode.OK)
         {
-            using (HttpListenerResponse response = ctx.Response)
+            HttpListenerResponse response = ctx.Response; // not disposed: closing its OutputStream ends it, and a second close breaks keep-alive under Mono
             {
                 if (!string.IsNullOrEmpty(ContentType))
                 {
