@@ -31,15 +31,36 @@ namespace LoadBankUI.Tests
                 return wc.DownloadString("http://127.0.0.1:" + TheHTTPServer.ActivePort + path);
         }
 
-        /// <summary>A fresh start (no AutoSave.xml) with the HTTP server on a free port.</summary>
+        /// <summary>
+        /// A fresh start (no AutoSave.xml) with the HTTP server on a free port; the settings,
+        /// groups and poller rows a test changes are put back before the close saves them.
+        /// </summary>
         private static void RunFresh(Action<MainForm> body)
         {
             File.Delete(Path.Combine(Nodes.GetDocumentsStorageDirectory(), "AutoSave.xml"));
+            ushort port = SettingsHandler.HttpServer.Port;
+            bool enableTrending = SettingsHandler.Nodes.EnableTrendingLogs;
+            uint interval = SettingsHandler.Nodes.TrendingLogInterval;
             SettingsHandler.HttpServer.Port = FreePort();
             UiApp.Run(main =>
             {
-                Pump(() => TheHTTPServer.AmIRunning(), 5000);
-                body(main);
+                DataTable[] groups = Nodes.Groups.GetSaveData();
+                try
+                {
+                    Pump(() => TheHTTPServer.AmIRunning(), 5000);
+                    body(main);
+                }
+                finally
+                {
+                    DataTable dtPoller = Nodes.Poller.GetPollerDataTable();
+                    lock (Nodes.Poller.lock_dtPoller)
+                        foreach (DataRow dr in dtPoller.Rows.Cast<DataRow>().Where(r => r["Obj"] == DBNull.Value).ToList())
+                            dtPoller.Rows.Remove(dr);
+                    Nodes.Groups.SetDataFromSave(groups[0], groups[1], groups[2], groups[3], true);
+                    SettingsHandler.HttpServer.Port = port;
+                    SettingsHandler.Nodes.EnableTrendingLogs = enableTrending;
+                    SettingsHandler.Nodes.TrendingLogInterval = interval;
+                }
             });
         }
 
@@ -123,12 +144,12 @@ namespace LoadBankUI.Tests
         [Fact]
         public void TrendTimerWritesAGroupRecordEachInterval()
         {
-            SettingsHandler.Nodes.EnableTrendingLogs = true;
-            SettingsHandler.Nodes.TrendingLogInterval = 1000;
             string csv = Path.Combine(Nodes.GetTrendingDirectory_Groups(), "TrendG.csv");
             File.Delete(csv);
             RunFresh(main =>
             {
+                SettingsHandler.Nodes.EnableTrendingLogs = true;
+                SettingsHandler.Nodes.TrendingLogInterval = 1000;
                 AddGroupWithRow("TrendG", 20, 18);
                 Pump(() => File.Exists(csv) && File.ReadAllLines(csv).Any(l => l.Contains(",RegularGroup,")), 6000);
                 Assert.Contains(",RegularGroup,", Get("/Trending/Groups/TrendG.csv"));
