@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
@@ -32,6 +31,8 @@ namespace LoadBankUI
         private readonly System.Windows.Forms.Timer tmrPoll = new System.Windows.Forms.Timer();
         private Windows.FeatureControlWindow frmFeatures;
         private Windows.TemperatureProbeWindow frmProbes;
+        private readonly System.Windows.Forms.Timer tmrTrending = new System.Windows.Forms.Timer { Interval = 500 };
+        private LiveCharts.frmLiveChart frmLiveChart;
 
         public event EventHandler ESTOPClicked;
 
@@ -51,7 +52,9 @@ namespace LoadBankUI
             AddLeftBarButton("Features", 4, LaunchFeatureControlWindow);
             if (Program.OPTION_AllowTemperatureDevices)
                 AddLeftBarButton("Probes", 5, () => LaunchTemperatureProbeWindow(true));
-            AddLeftBarButton("Reset", 6, ResetClicked);
+            if (Program.OPTION_AllowLiveCharts)
+                AddLeftBarButton("Live Chart", 6, LaunchLiveChartWindow);
+            AddLeftBarButton("Reset", 7, ResetClicked);
             pnlLeft.Controls.Add(btESTOP);
             btESTOP.Click += (s, e) => ESTOPClicked?.Invoke(this, e);
             UITheme.ThemeMasterPictureButtons(Properties.Buttons.ResourceManager, pnlLeft, (s, e) => Program.MasterButtons_Click(s, pbAdmin));
@@ -83,17 +86,22 @@ namespace LoadBankUI
                 Nodes.ThingsThatHappenWithoutUI("MainForm::tmrPoll");
                 frmLoadbanks.HoldGridUpdates(false);
                 frmConnect.RefreshMonitors();
+                LiveCharts.LiveChartHandler.AddPoll(DateTime.Now);
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
+            tmrTrending.Tick += (s, e) => { Nodes.LogEntryDickery(); Nodes.HandleWritingTrendingLogs(); };
+            Program.LiveChartSettings = LiveCharts._SettingsLiveChart.Load();
+            Http.TheHTTPServer.GetSysLog = SysLogger.ReadLocal;
             Shown += (s, e) =>
             {
-                Console.WriteLine("Shown: " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name)));
                 frmConnect.Show();
                 frmLoadbanks.Show();
                 frmGroups.Show();
                 pbConnect.PerformClick();
                 frmConnect.ReconnectSaved();
                 tmrPoll.Start();
+                tmrTrending.Start();
+                Http.TheHTTPServer.StartUp(SettingsHandler.HttpServer.Port);
             };
             if (Program.OPTION_AllowTemperatureDevices)
                 RxMS.Loadbank.UDPLBNetworkScan.Start(SettingsHandler.Connection.TemperatureProbeUDPPort);
@@ -169,12 +177,30 @@ namespace LoadBankUI
             frmProbes?.Close();
             frmProbes = null;
         }
-        public void LaunchLiveChartWindow() { throw new NotImplementedException(); }
-        public void CloseLiveChartWindow() { throw new NotImplementedException(); }
+        public void LaunchLiveChartWindow()
+        {
+            try
+            {
+                if (frmLiveChart == null || frmLiveChart.IsDisposed) { frmLiveChart = new LiveCharts.frmLiveChart(); }
+            }
+            catch (NotImplementedException)
+            {
+                // Mono's System.Windows.Forms.DataVisualization is a stub whose charts throw.
+                SetSplash("Live Chart: this runtime has no working System.Windows.Forms.DataVisualization charts; /livechart.json has the data.");
+                return;
+            }
+            frmLiveChart.Show(this);
+            frmLiveChart.Activate();
+        }
+        public void CloseLiveChartWindow() { frmLiveChart?.Close(); }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             tmrPoll.Stop();
+            tmrTrending.Stop();
+            Http.TheHTTPServer.Stop();
+            CloseLiveChartWindow();
+            Program.LiveChartSettings?.Save();
             Nodes.AutoSaveCluster();
             Nodes.LoadBanks.CloseOutEveryone();
             Nodes.Cxs.Cx_CloseEveryone();
