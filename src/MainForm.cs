@@ -102,6 +102,9 @@ namespace LoadBankUI
                 tmrPoll.Start();
                 tmrTrending.Start();
                 Http.TheHTTPServer.StartUp(SettingsHandler.HttpServer.Port);
+                // E-STOP sheds every unit as /REST/ESTOP/ does, off the UI thread so that the
+                // splash messages show while it runs.
+                Program.AttachHandlerToESTOPClickedEvent((s2, e2) => ThreadPool.QueueUserWorkItem(o => Http.REST.RESTActions.ESTOP()));
             };
             if (Program.OPTION_AllowTemperatureDevices)
                 RxMS.Loadbank.UDPLBNetworkScan.Start(SettingsHandler.Connection.TemperatureProbeUDPPort);
