@@ -37,6 +37,7 @@ namespace LoadBankUI.Tests
             Assert.Equal("Bay 1", Nodes.Groups.GetGroupInfoFromMAC("0011223344AA").GroupName);
             Assert.Equal("North", Nodes.LoadbankDetails.GetObjectFromConnection(unit).Nickname);
             File.Delete(file);
+            Nodes.ResetAllData();
         }
     }
 }
