@@ -86,6 +86,7 @@ namespace LoadBankUI
                 Nodes.ThingsThatHappenWithoutUI("MainForm::tmrPoll");
                 frmLoadbanks.HoldGridUpdates(false);
                 frmConnect.RefreshMonitors();
+                frmGroups.RefreshTotals();
                 LiveCharts.LiveChartHandler.AddPoll(DateTime.Now);
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };

@@ -33,6 +33,8 @@ namespace LoadBankUI
                 public string GroupName = NoGroupName;
                 public bool isRealGroup = false;
                 public double RatedVoltage = double.NaN;
+                public double VoltMode = double.NaN;
+                public double TapPositionFrequency = double.NaN;
                 public bool UseSinglePhaseMode = false;
                 public double MaxKW = double.PositiveInfinity;
                 public double MaxKVAR = double.PositiveInfinity;
@@ -43,11 +45,15 @@ namespace LoadBankUI
                 public double TemperatureTrimInF = double.NaN;
                 public double AppliedKW = 0;
                 public double AppliedKVAR = 0;
+                public double MeasuredKW = 0;
+                public double MeasuredKVAR = 0;
+                public uint ActiveUnits = 0;
+                public uint UnitsInAlarm = 0;
             }
 
             private class GroupTotals
             {
-                public uint ActiveUnits;
+                public uint ActiveUnits, UnitsInAlarm;
                 public double AppliedKW, AppliedKVAR, MeasuredKW, MeasuredKVAR, CapacityKW, CapacityKVAR;
             }
 
@@ -61,6 +67,8 @@ namespace LoadBankUI
                 dt.Columns.Add("MaxKVAR", typeof(double)).DefaultValue = double.PositiveInfinity;
                 dt.Columns.Add("OffsetKW", typeof(double)).DefaultValue = 0.0;
                 dt.Columns.Add("OffsetKVAR", typeof(double)).DefaultValue = 0.0;
+                dt.Columns.Add("VoltMode", typeof(double)).DefaultValue = double.NaN;
+                dt.Columns.Add("TapPositionFrequency", typeof(double)).DefaultValue = double.NaN;
                 return dt;
             }
             private static DataTable CreateEntryTable()
@@ -212,6 +220,8 @@ namespace LoadBankUI
                     go.GroupName = strName;
                     go.isRealGroup = true;
                     go.RatedVoltage = ToDouble(dr["RatedVoltage"], double.NaN);
+                    go.VoltMode = ToDouble(dr["VoltMode"], double.NaN);
+                    go.TapPositionFrequency = ToDouble(dr["TapPositionFrequency"], double.NaN);
                     go.UseSinglePhaseMode = dr["UseSinglePhaseMode"] is bool b && b;
                     go.MaxKW = ToDouble(dr["MaxKW"], double.PositiveInfinity);
                     go.MaxKVAR = ToDouble(dr["MaxKVAR"], double.PositiveInfinity);
@@ -229,6 +239,10 @@ namespace LoadBankUI
                     {
                         go.AppliedKW = gt.AppliedKW;
                         go.AppliedKVAR = gt.AppliedKVAR;
+                        go.MeasuredKW = gt.MeasuredKW;
+                        go.MeasuredKVAR = gt.MeasuredKVAR;
+                        go.ActiveUnits = gt.ActiveUnits;
+                        go.UnitsInAlarm = gt.UnitsInAlarm;
                     }
                     return go;
                 }
@@ -260,6 +274,7 @@ namespace LoadBankUI
                         gt.AppliedKVAR += ToDouble(dr["Applied(KVAR)"], 0);
                         gt.MeasuredKW += ToDouble(dr["Avg KW"], 0);
                         gt.MeasuredKVAR += ToDouble(dr["Avg KVAR"], 0);
+                        if ((dr["Alarms"] as string ?? "").Contains("1")) { gt.UnitsInAlarm++; }
                     }
                 }
                 List<KeyValuePair<GroupObject, GroupTotals>> toLog = new List<KeyValuePair<GroupObject, GroupTotals>>();
@@ -287,6 +302,8 @@ namespace LoadBankUI
                     gr.EntryType = LoadBankUI.Trending.EntryTypeEnum.RegularGroup;
                     gr.ActiveUnits = gt.ActiveUnits;
                     gr.RatedVoltage = go.RatedVoltage;
+                    gr.VoltMode = go.VoltMode;
+                    gr.TapPositionFrequency = go.TapPositionFrequency;
                     gr.MaxKW = go.MaxKW;
                     gr.MaxKVAR = go.MaxKVAR;
                     gr.OffsetKW = go.OffsetKW;
@@ -338,6 +355,8 @@ namespace LoadBankUI
                         var o = new LoadBankUI.Http.REST.GroupObject()
                         {
                             GroupName = go.GroupName,
+                            VoltMode = go.VoltMode,
+                            TapPositionFrequency = go.TapPositionFrequency,
                             RatedVoltage = v,
                             MaxKW = double.IsInfinity(go.MaxKW) ? double.NaN : go.MaxKW,
                             MaxKVAR = double.IsInfinity(go.MaxKVAR) ? double.NaN : go.MaxKVAR,
@@ -359,9 +378,104 @@ namespace LoadBankUI
                 sbJSON.AppendLine("]");
             }
 
+            /// <summary>
+            /// Sends the group's rated voltage and temperature trim (ForceTempTrim 0: 180 °F, 1: the
+            /// group's TemperatureTrimInF, other: none) to each load bank of the list.
+            /// </summary>
             public static void SetEveryonesRemoteTemperatureSetupForGroup(List<aTCPThread> connections, GroupObject go)
             {
-                throw new NotImplementedException();
+                if (go == null || !go.isRealGroup || double.IsNaN(go.RatedVoltage)) { return; }
+                double trimF = (go.ForceTempTrim == 0) ? 180.0 : (go.ForceTempTrim == 1) ? go.TemperatureTrimInF : double.NaN;
+                foreach (aTCPThread con in connections)
+                {
+                    (con as LoadbankTCPThreadConnection)?.SetRatedVoltsAndTrim((ushort)go.RatedVoltage, trimF);
+                }
+            }
+
+            /// <summary>Full records (settings and last totals) of every group.</summary>
+            public static List<GroupObject> GetGroupObjects()
+            {
+                List<GroupObject> list = new List<GroupObject>();
+                lock (lockGroups)
+                {
+                    foreach (DataRow dr in dtGroup.Rows)
+                    {
+                        GroupObject go = (dr.RowState == DataRowState.Deleted) ? null : GetGroupByName(dr["GroupName"] as string);
+                        if (go != null) { list.Add(go); }
+                    }
+                }
+                return list;
+            }
+
+            /// <summary>
+            /// Adds the group (strOldName null) or replaces the settings and name of group strOldName,
+            /// its members and temperature setup following a new name. False when the name is
+            /// empty, "--" or taken by another group.
+            /// </summary>
+            public static bool SetGroup(string strOldName, GroupObject go)
+            {
+                string strName = (go.GroupName ?? "").Trim();
+                lock (lockGroups)
+                {
+                    if (strName == "" || strName == NoGroupName) { return false; }
+                    if (strName != strOldName && GetGroupByName(strName) != null) { return false; }
+                    DataRow dr = FindRow(dtGroup, strOldName);
+                    if (dr == null) { dr = dtGroup.NewRow(); dtGroup.Rows.Add(dr); }
+                    dr["GroupName"] = strName;
+                    dr["RatedVoltage"] = go.RatedVoltage;
+                    dr["VoltMode"] = go.VoltMode;
+                    dr["TapPositionFrequency"] = go.TapPositionFrequency;
+                    dr["UseSinglePhaseMode"] = go.UseSinglePhaseMode;
+                    dr["MaxKW"] = go.MaxKW;
+                    dr["MaxKVAR"] = go.MaxKVAR;
+                    dr["OffsetKW"] = go.OffsetKW;
+                    dr["OffsetKVAR"] = go.OffsetKVAR;
+                    DataRow drT = FindRow(dtTemperatureSetup, strOldName);
+                    if (drT == null) { drT = dtTemperatureSetup.NewRow(); dtTemperatureSetup.Rows.Add(drT); }
+                    drT["GroupName"] = strName;
+                    drT["ForceTempTrim"] = go.ForceTempTrim;
+                    drT["TemperatureTrimInF"] = go.TemperatureTrimInF;
+                    if (strOldName != null)
+                    {
+                        foreach (DataRow drE in dtEntry.Select("GroupName = '" + strOldName.Replace("'", "''") + "'")) { drE["GroupName"] = strName; }
+                    }
+                }
+                return true;
+            }
+
+            /// <summary>Drops a group, its temperature setup and its members' entries.</summary>
+            public static void DeleteGroup(string strName)
+            {
+                lock (lockGroups)
+                {
+                    foreach (DataTable dt in new[] { dtGroup, dtEntry, dtTemperatureSetup })
+                    {
+                        foreach (DataRow dr in dt.Select("GroupName = '" + (strName ?? "").Replace("'", "''") + "'")) { dt.Rows.Remove(dr); }
+                    }
+                    dicTotals.Remove(strName ?? "");
+                }
+            }
+
+            /// <summary>Puts the unit with this MAC into the group, or into none when strGroupName is null.</summary>
+            public static void SetEntry(string mac, string strGroupName)
+            {
+                string strMAC = CleanMAC(mac);
+                lock (lockGroups)
+                {
+                    foreach (DataRow dr in dtEntry.Select())
+                    {
+                        if (CleanMAC(dr["MAC"] as string) == strMAC) { dtEntry.Rows.Remove(dr); }
+                    }
+                    if (strGroupName != null && strMAC != "") { dtEntry.Rows.Add(strGroupName, strMAC); }
+                }
+            }
+
+            /// <summary>Call with lockGroups held; the table's row for that group, or null.</summary>
+            private static DataRow FindRow(DataTable dt, string strName)
+            {
+                if (strName == null) { return null; }
+                DataRow[] rows = dt.Select("GroupName = '" + strName.Replace("'", "''") + "'");
+                return rows.Length > 0 ? rows[0] : null;
             }
         }
     }

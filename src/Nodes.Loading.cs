@@ -98,8 +98,9 @@ namespace LoadBankUI
             /// <summary>
             /// Sends the load the operator accepted in the load dialog to a load bank: the queued IO
             /// word, and the watt/VAR command on units that take one. Nothing is sent unless
-            /// OkToSet; a unit that is disconnected, not in remote mode or without blowers gets the
-            /// reason shown instead.
+            /// OkToSet; a unit that is disconnected, not in remote mode, without blowers, or in a group
+            /// whose max it would pass, whose rated voltage its tap does not match, over voltage or
+            /// with no tap selected gets the reason shown instead.
             /// </summary>
             public static void ApplyLoadFromPopup(IWin32Window owner, MsgBox myMsgBox, aTCPThread connection, LoadBankUI.Dialogs.LoadSelectionPopupObject oSSPO)
             {
@@ -111,6 +112,33 @@ namespace LoadBankUI
                     uFlags = uFlags.SetBitState(SwitchResultFlags.Disconnected, !lttc.SocketConnected);
                     uFlags = uFlags.SetBitState(SwitchResultFlags.NeedRemoteMode, !lastIO.IsSet(SoftIOBitMask.powerON));
                     uFlags = uFlags.SetBitState(SwitchResultFlags.NeedBlowers, !lastIO.IsSet(SoftIOBitMask.powerFans));
+                    Groups.GroupObject go = Groups.GetGroupInfoFromLoadbank(lttc);
+                    if (go.isRealGroup && lttc.SocketConnected)
+                    {
+                        // The unit's applied load is replaced by the new one in the group's total.
+                        double unitKW = 0, unitKVAR = 0;
+                        lock (Poller.lock_dtPoller)
+                        {
+                            foreach (DataRow dr in Poller.GetPollerDataTable().Select())
+                            {
+                                if (dr["Obj"] == lttc) { unitKW = (double)dr["Applied(KW)"]; unitKVAR = (double)dr["Applied(KVAR)"]; }
+                            }
+                        }
+                        bool overKW = go.AppliedKW + go.OffsetKW - unitKW + oSSPO.TargetKW > go.MaxKW;
+                        bool overKVAR = go.AppliedKVAR + go.OffsetKVAR - unitKVAR + (oSSPO.TargetKVARl - oSSPO.TargetKVARc) > go.MaxKVAR;
+                        uFlags = uFlags.SetBitState(SwitchResultFlags.GroupMaxViolation, overKW || overKVAR);
+                        double tapVolts = lttc.LastHardwareConfig.GetComputedTapPositionCapacityBase(LoadbankDetails.GetCurrentTapPosition(lttc)).SystemVolts;
+                        if (double.IsNaN(tapVolts) || tapVolts <= 0)
+                        {
+                            uFlags = uFlags.SetBitState(SwitchResultFlags.NoTapSetting, true);
+                        }
+                        else
+                        {
+                            LoadBanks.OverVoltageConditions ovc = LoadBanks.OverVoltageCheck(lttc, LoadbankDetails.GetObjectFromConnection(lttc), go, tapVolts);
+                            uFlags = uFlags.SetBitState(SwitchResultFlags.GroupTapMismatch, ovc.isTapMismatch);
+                            uFlags = uFlags.SetBitState(SwitchResultFlags.TapOverVoltageDetected, ovc.isOverVolt);
+                        }
+                    }
                     if (uFlags != 0)
                     {
                         myMsgBox?.ShowDialog(owner, SwitchTextFlagStuff.swFlagsToString(uFlags), "Select Load", orCancel: false);

@@ -128,6 +128,12 @@ namespace RxMS.Loadbank
       Queue(LoadbankCommand.SetLoadPower, BitConverter.GetBytes(watts).Concat(BitConverter.GetBytes(vars)).ToArray(), delayMS, cde);
     }
 
+    /// <summary>Queues the group's rated voltage and remote temperature trim (°F).</summary>
+    public void SetRatedVoltsAndTrim(ushort ratedVolts, double trimTempF)
+    {
+      Queue(LoadbankCommand.SetRatedVolts, BitConverter.GetBytes(ratedVolts).Concat(BitConverter.GetBytes(trimTempF)).ToArray(), 0, null);
+    }
+
     /// <summary>Queues a locate (blink) request for the given seconds.</summary>
     public ResultStatus PageUnitQueued(uint seconds)
     {

@@ -31,9 +31,9 @@ namespace DeviceStandIn
         _BoardGeneration = BoardRevision.Emulator, supportsPagingCommand = true };
       Model.SetMAC(mac, 0);
       Model.oVersion.ParseVersion(version);
-      Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 1, Model = (int)model, RxSerialNumber = serial };
-      Config.SetMAC(Model.MAC);
       aHardwareConfig hw = aHardwareConfig.GetAConfigFromModelIndex((int)model);
+      Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 1, Model = (int)model, RxSerialNumber = serial, OverVoltPercent = hw.OverVoltagePercent };
+      Config.SetMAC(Model.MAC);
       Storage = ArbitraryStorage.FromBytes(hw.tnsDefaultType.ToBytes());
       SensorConfig = abaseSensorStruct.GetPreBuiltSensorConfig(model, hw.Name);
     }
