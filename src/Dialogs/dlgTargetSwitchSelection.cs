@@ -142,6 +142,7 @@ namespace LoadBankUI.Dialogs
             }
             UITheme.UpdateSwitchButtons(btSteps, steps, pc.isAlarms, bSinglePhase, ref pc.SmallestKW, ref pc.SmallestKVAR);
             lblCapacity.Text = pc.GetTapInfo() + "\r\n\r\n" + pc.GetLoadstepInfo();
+            if (oGO.isRealGroup) { lblCapacity.Text += "\r\n\r\n[Group " + oGO.GroupName + "]\r\n" + pc.GetGroupSettings(); }
 
             nudDeltaT.Value = ToNumber(TargetDeltaT);
             nudHeatCapacity.Value = ToNumber(HeatCapacity);

@@ -206,6 +206,31 @@ namespace LoadBankUI.Tests
             finally { unit.Stop(); }
         }
 
+        /// <summary>A 600 V group holding a unit on its 480 V tap: the tap is past the group's voltage.</summary>
+        [Fact]
+        public void UnitWhoseTapDoesNotMatchItsGroupIsRefused()
+        {
+            var unit = Unit("127.0.3.5", "3005");
+            try
+            {
+                UiApp.Run(main =>
+                {
+                    var lttc = Add("127.0.3.5");
+                    try
+                    {
+                        Nodes.Groups.SetGroup(null, new Nodes.Groups.GroupObject { GroupName = "Tap G", RatedVoltage = 600 });
+                        Nodes.Groups.SetEntry(lttc.LastModel.MAC, "Tap G");
+                        string shown = null;
+                        UiApp.AnswerNextDialog<MsgBox>(box => { shown = box.Controls.OfType<Label>().Single().Text; box.AcceptButton.PerformClick(); });
+                        Load(lttc, SoftIOBitMask.WhatStep16b, UITheme.MessageBox());
+                        Assert.Equal("[Group Tap Mismatch]", shown?.Trim());
+                    }
+                    finally { Nodes.Groups.SetDataFromSave(savedGroups[0], savedGroups[1], savedGroups[2], savedGroups[3], true); Drop(lttc); }
+                });
+            }
+            finally { unit.Stop(); }
+        }
+
         [Fact]
         public void GroupsSurviveAutoSaveSaveAndLoad()
         {
