@@ -95,9 +95,11 @@ namespace LoadBankUI
             Http.TheHTTPServer.GetSysLog = SysLogger.ReadLocal;
             Shown += (s, e) =>
             {
-                frmConnect.Show();
-                frmLoadbanks.Show();
-                frmGroups.Show();
+                foreach (Form page in new Form[] { frmConnect, frmLoadbanks, frmGroups })
+                {
+                    page.Show();
+                    page.SendToBack();
+                }
                 pbConnect.PerformClick();
                 frmConnect.ReconnectSaved();
                 tmrPoll.Start();
