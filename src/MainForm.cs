@@ -182,16 +182,7 @@ namespace LoadBankUI
         }
         public void LaunchLiveChartWindow()
         {
-            try
-            {
-                if (frmLiveChart == null || frmLiveChart.IsDisposed) { frmLiveChart = new LiveCharts.frmLiveChart(); }
-            }
-            catch (NotImplementedException)
-            {
-                // Mono's System.Windows.Forms.DataVisualization is a stub whose charts throw.
-                SetSplash("Live Chart: this runtime has no working System.Windows.Forms.DataVisualization charts; /livechart.json has the data.");
-                return;
-            }
+            if (frmLiveChart == null || frmLiveChart.IsDisposed) { frmLiveChart = new LiveCharts.frmLiveChart(); }
             frmLiveChart.Show(this);
             frmLiveChart.Activate();
         }

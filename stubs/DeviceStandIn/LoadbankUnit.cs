@@ -1,4 +1,5 @@
-// Stands in for one load bank unit (its controller board, run as an emulator): it listens on
+// Stands in for one load bank unit (its controller board, an emulator unless the firmware version
+// given lacks "EMU": then a K64 board for 1.x, an RT1024 board after): it listens on
 // its TCP port at one address and answers the RxMS.Loadbank protocol from the state it keeps
 // (IO bits, extended IO, config, storage, sensor config, locate and louver timers).
 using System;
@@ -28,7 +29,8 @@ namespace DeviceStandIn
       listener = new TcpListener(ip, port);
       byte[] mac = new byte[] { 2, 0 }.Concat(ip.GetAddressBytes()).ToArray();
       Model = new LoadbankModelData { ValidParse = ValidParseEnum.Valid, iModel = (int)model, SerialNumber = serial, Version = version,
-        _BoardGeneration = BoardRevision.Emulator, supportsPagingCommand = true };
+        _BoardGeneration = version.Contains("EMU") ? BoardRevision.Emulator : version.StartsWith("1.") ? BoardRevision.RT1020 : BoardRevision.RT1024,
+        supportsPagingCommand = true };
       Model.SetMAC(mac, 0);
       Model.oVersion.ParseVersion(version);
       Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 1, Model = (int)model, RxSerialNumber = serial };

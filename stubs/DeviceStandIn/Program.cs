@@ -24,6 +24,7 @@ namespace DeviceStandIn
         { "lb", LoadbankUnit.Create },
         { "sigma", SigmaGateway.Create },
         { "cx", CxMonitor.Create },
+        { "probe", TemperatureProbe.Create },
       };
 
     /// <summary>Starts one device per spec "kind@ip[:port],key=value,..." and runs until Enter (without a console, until killed).</summary>
