@@ -47,21 +47,9 @@ namespace LoadBankUI.Tests
             return u;
         }
 
-        /// <summary>
-        /// Posts to the main window. Under Mono a WindowsFormsSynchronizationContext posts through
-        /// a control made on the first UI thread, so after a test's earlier UI runs the program's
-        /// context no longer reaches this run's window.
-        /// </summary>
-        private class MainFormContext : SynchronizationContext
-        {
-            public override void Post(SendOrPostCallback d, object state) { Program.frmMainForm.BeginInvoke(d, state); }
-            public override void Send(SendOrPostCallback d, object state) { Program.frmMainForm.Invoke(d, state); }
-        }
-
         /// <summary>Connects the unit as the Connect page does and waits for its poll row.</summary>
         private static LoadbankTCPThreadConnection Add(string ip)
         {
-            Program.UIContext = new MainFormContext();
             var lttc = Nodes.LoadBanks.AddLoadBankToDiscovered(Program.UIContext, IPAddress.Parse(ip), Program.lttc_AsyncResult, new LoadbankModelData());
             Assert.True(Pump(() => lttc.LastPayload.ValidParse == ValidParseEnum.Valid && Row(lttc) != null));
             return lttc;

@@ -38,7 +38,6 @@ namespace LoadBankUI.Tests
                 UiApp.Run(main =>
                 {
                     DataTable[] groups = Nodes.Groups.GetSaveData();
-                    Program.UIContext = new FormContext(main);
                     try
                     {
                         Pump(() => TheHTTPServer.AmIRunning());
@@ -63,17 +62,6 @@ namespace LoadBankUI.Tests
             }
         }
 
-        /// <summary>
-        /// Mono's WindowsFormsSynchronizationContext posts through one control made on the first UI
-        /// thread of the process, which is gone after the first run; this one posts to this run's window.
-        /// </summary>
-        private class FormContext : SynchronizationContext
-        {
-            private readonly Control form;
-            public FormContext(Control form) { this.form = form; }
-            public override void Post(SendOrPostCallback d, object state) { form.BeginInvoke(d, state); }
-            public override void Send(SendOrPostCallback d, object state) { form.Invoke(d, state); }
-        }
 
         private static ushort FreePort()
         {

@@ -34,6 +34,7 @@ namespace LoadBankUI.Tests
                 while (!(Program.frmMainForm != null && Application.OpenForms.Cast<Form>().Contains(Program.frmMainForm)) && ui.IsAlive && DateTime.Now < until)
                     Thread.Sleep(50);
                 var form = Program.frmMainForm;
+                if (form != null) Program.UIContext = new FormContext(form);
                 try
                 {
                     if (failure == null)
@@ -50,6 +51,18 @@ namespace LoadBankUI.Tests
                 if (failure != null)
                     throw new Exception("UI run failed", failure);
             }
+        }
+
+        /// <summary>
+        /// Mono's WindowsFormsSynchronizationContext posts through a control made on the first UI
+        /// thread of the process, which is gone after the first run; this one posts to this run's window.
+        /// </summary>
+        private class FormContext : SynchronizationContext
+        {
+            private readonly Control form;
+            public FormContext(Control form) { this.form = form; }
+            public override void Post(SendOrPostCallback d, object state) { form.BeginInvoke(d, state); }
+            public override void Send(SendOrPostCallback d, object state) { form.Invoke(d, state); }
         }
 
         /// <summary>Answers the next modal dialog of type T that opens, on the UI thread.</summary>
