@@ -86,6 +86,7 @@ namespace LoadBankUI
                 Nodes.ThingsThatHappenWithoutUI("MainForm::tmrPoll");
                 frmLoadbanks.HoldGridUpdates(false);
                 frmConnect.RefreshMonitors();
+                Program.MBTCP?.Poll();
                 LiveCharts.LiveChartHandler.AddPoll(DateTime.Now);
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
@@ -102,6 +103,8 @@ namespace LoadBankUI
                 tmrPoll.Start();
                 tmrTrending.Start();
                 Http.TheHTTPServer.StartUp(SettingsHandler.HttpServer.Port);
+                Program.MBTCP = new ModbusServer.ModbusTCPServer(SettingsHandler.ModbusServer.Port);
+                Program.MBTCP.Start();
                 // E-STOP sheds every unit as /REST/ESTOP/ does, off the UI thread so that the
                 // splash messages show while it runs.
                 Program.AttachHandlerToESTOPClickedEvent((s2, e2) => ThreadPool.QueueUserWorkItem(o => Http.REST.RESTActions.ESTOP()));
@@ -202,6 +205,7 @@ namespace LoadBankUI
             tmrPoll.Stop();
             tmrTrending.Stop();
             Http.TheHTTPServer.Stop();
+            Program.MBTCP?.Stop();
             CloseLiveChartWindow();
             Program.LiveChartSettings?.Save();
             Nodes.AutoSaveCluster();

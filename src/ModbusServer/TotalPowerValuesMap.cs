@@ -10,15 +10,15 @@ namespace LoadBankUI.ModbusServer
   public class TotalPowerValuesMap
   {
     /// <summary>
-    /// Starts at register 100; 50 bytes fill 25 registers.
+    /// Starts at register 100; 44 bytes fill 22 registers.
     /// </summary>
     public const UInt16 Address = 100;
 
     /// <summary>
-    /// 50 = 3 floats(12) + 2 UInt16(4) + 5 floats(20) + UInt32(4) + UInt16(2) + trailing pad(2),
+    /// 44 = 3 floats(12) + 2 UInt16(4) + 5 floats(20) + UInt32(4) + UInt16(2) + trailing pad(2),
     /// the same as ToBytes produces.
     /// </summary>
-    public const UInt16 TheByteCount = 50;
+    public const UInt16 TheByteCount = 44;
 
     public Single AverageVoltage = 0;         //4 bytes
     public Single AverageFrequency = 0;       //4 bytes
@@ -65,7 +65,7 @@ namespace LoadBankUI.ModbusServer
       ary.AddRange(abaseModbus.U32ToBytes(TotalAlarmState, variDef));
 
       ary.AddRange(abaseModbus.U16ToBytes(UnitsInAlarm));
-      // Trailing pad, also always 0, taking the output to 50 bytes.
+      // Trailing pad, also always 0, taking the output to 44 bytes.
       ary.AddRange(abaseModbus.U16ToBytes(0));
 
       return ary.ToArray();
@@ -77,7 +77,7 @@ namespace LoadBankUI.ModbusServer
 
       var variDef = Variation.Default;
 
-      // The outer check already demands the full 50 bytes, including the trailing pad.
+      // The outer check already demands the full 44 bytes, including the trailing pad.
       int theLength = (int)TotalPowerValuesMap.TheByteCount;
 
       if ((data.Length - startIDX) >= theLength) //Data Sanity check - not enough data in passed buffer for this structure
@@ -115,9 +115,7 @@ namespace LoadBankUI.ModbusServer
         UnitsInAlarm = abaseModbus.ToUI16(data, xIDX);
         xIDX += sizeof(UInt16);
 
-        // Needs 52 bytes, two more than the block, so a buffer of exactly 50 leaves _Unused2
-        // unread and FoundLength 48.
-        if ((data.Length - startIDX) >= (theLength+2)) //Data Sanity check - not enough data in passed buffer for this structure
+        if ((data.Length - startIDX) >= theLength) //Data Sanity check - not enough data in passed buffer for this structure
         {
           _Unused2 = abaseModbus.ToUI16(data, xIDX);
           xIDX += sizeof(UInt16);
