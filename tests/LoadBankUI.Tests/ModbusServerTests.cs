@@ -112,6 +112,11 @@ namespace LoadBankUI.Tests
                     {
                         Nodes.LoadBanks.RemoveAllLoadBanksByObject(a, true);
                         Nodes.LoadBanks.RemoveAllLoadBanksByObject(b, true);
+                        // Their grid rows go too, or the close saves them for the next start to reconnect.
+                        System.Data.DataTable dtPoller = Nodes.Poller.GetPollerDataTable();
+                        lock (Nodes.Poller.lock_dtPoller)
+                            foreach (System.Data.DataRow dr in dtPoller.Rows.Cast<System.Data.DataRow>().Where(r => r["Obj"] == a || r["Obj"] == b).ToList())
+                                dtPoller.Rows.Remove(dr);
                     }
                 });
             }
