@@ -87,6 +87,7 @@ namespace LoadBankUI
                 frmLoadbanks.HoldGridUpdates(false);
                 frmConnect.RefreshMonitors();
                 frmGroups.RefreshTotals();
+                Program.MBTCP?.Poll();
                 LiveCharts.LiveChartHandler.AddPoll(DateTime.Now);
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
@@ -105,6 +106,8 @@ namespace LoadBankUI
                 tmrPoll.Start();
                 tmrTrending.Start();
                 Http.TheHTTPServer.StartUp(SettingsHandler.HttpServer.Port);
+                Program.MBTCP = new ModbusServer.ModbusTCPServer(SettingsHandler.ModbusServer.Port);
+                Program.MBTCP.Start();
                 // E-STOP sheds every unit as /REST/ESTOP/ does, off the UI thread so that the
                 // splash messages show while it runs.
                 Program.AttachHandlerToESTOPClickedEvent((s2, e2) => ThreadPool.QueueUserWorkItem(o => Http.REST.RESTActions.ESTOP()));
@@ -196,6 +199,7 @@ namespace LoadBankUI
             tmrPoll.Stop();
             tmrTrending.Stop();
             Http.TheHTTPServer.Stop();
+            Program.MBTCP?.Stop();
             CloseLiveChartWindow();
             Program.LiveChartSettings?.Save();
             Nodes.AutoSaveCluster();
