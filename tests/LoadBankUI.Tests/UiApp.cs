@@ -16,12 +16,15 @@ namespace LoadBankUI.Tests
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void TakeSettingsDefaults() { SettingsHandler.RunOnLoadForForce(); }
 
+        /// <summary>Each run starts as a first start: no AutoSave.xml (the tests have a HOME of their own).</summary>
+
         private static readonly object oneAtATime = new object();
 
         public static void Run(Action<MainForm> body)
         {
             lock (oneAtATime)
             {
+                System.IO.File.Delete(System.IO.Path.Combine(Nodes.GetDocumentsStorageDirectory(), "AutoSave.xml"));
                 Exception failure = null;
                 var ui = new Thread(() =>
                 {
