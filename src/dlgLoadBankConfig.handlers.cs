@@ -1,5 +1,10 @@
 using System;
+using System.IO;
+using System.Linq;
+using System.Text;
 using System.Windows.Forms;
+using System.Xml.Serialization;
+using RxMS.Loadbank;
 
 namespace LoadBankUI
 {
@@ -64,27 +69,58 @@ namespace LoadBankUI
 
         private void btSensorsDefaultLC35_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException();
+            LoadAConfigByName(SupportedHWConfigs.ANY_LIQUID_COOLED, "LC35");
         }
 
+        /// <summary>Shows the unit's sensor config again, dropping the edits made in the tree.</summary>
         private void btSensorsRefreshConfig_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException();
+            if (lttc == null) return;
+            aHardwareConfig khwc = lttc.LastHardwareConfig;
+            SetSenorsUIFromConfig(lttc.LastSensorConfig, abaseSensorStruct.GetSensorConfigNames(khwc.HWConfig, khwc.Name));
+        }
+
+        // Debug "Output": the config as the form now holds it, written to the console.
+        LoadbankConfig OutputConfig()
+        {
+            return CreateLBCFromUI(lttc?.LastConfig ?? new LoadbankConfig(), out string _);
+        }
+
+        static string PropertiesAsText(object o)
+        {
+            return string.Join(Environment.NewLine, o.GetType().GetProperties().Select(p => p.Name + " = " + p.GetValue(o)));
         }
 
         private void xMLToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException();
+            StringWriter sw = new StringWriter();
+            new XmlSerializer(typeof(LoadbankConfig)).Serialize(sw, OutputConfig());
+            Console.WriteLine(sw);
         }
 
         private void simpleToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException();
+            Console.WriteLine(PropertiesAsText(OutputConfig()));
         }
 
+        /// <summary>The config, then the switch storage and the sensor slots, as the form holds them.</summary>
         private void completeToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            throw new NotImplementedException();
+            StringBuilder sb = new StringBuilder(PropertiesAsText(OutputConfig())).AppendLine();
+            TapAndNameStorage tns = CreateStorageFromUI(aHardwareConfig.GetAConfigFromModelIndex((int)GetSelectedModelAsENUM()));
+            sb.AppendLine("LoadbankModelName = " + tns.LoadbankModelName);
+            for (int i = 0; i < tns.TheTaps.Count; i++)
+            {
+                TapDefinitionDouble tap = tns.TheTaps[i];
+                sb.AppendFormat("Tap {0}: {1} V @ {2} Hz: ", i, tap.Voltage, tap.Frequency);
+                sb.AppendLine(string.Join(", ", tap.Values.Select(v => (v.W_Value / 1000) + " kW / " + (v.VAR_Value / 1000) + " kVAR")));
+            }
+            LoadbankSensorConfigItem[] sensors = CreateSensorConfigFromUI().Sensors;
+            for (int i = 0; i < sensors.Length; i++)
+            {
+                sb.AppendLine("Sensor " + (i + 1) + ": " + sensors[i]);
+            }
+            Console.WriteLine(sb);
         }
     }
 }

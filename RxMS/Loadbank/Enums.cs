@@ -97,8 +97,8 @@ namespace RxMS.Loadbank
   }
 
   /// <summary>
-  /// Layout of a unit's switch/name storage. The first set names the default layout a model is
-  /// built from, the second set (Type*) the layout that is stored.
+  /// Layout of a unit's switch/name storage. The Type* names are the same layouts as drawn:
+  /// the single-tap layouts, then the two-tap layouts.
   /// </summary>
   public enum ArbitraryStorageTypeEnum
   {
@@ -111,14 +111,14 @@ namespace RxMS.Loadbank
     DoubleTap_Labels__KW = 7,
     DoubleTap_Labels__KVAR = 8,
 
-    TypeSingleTapWPairs = 16,
-    TypeSingleTapWPairs_AndElapsedTime = 17,
-    TypeSingleTapWPairs_AndECUGateway = 18,
-    TypeDoubleTapWPairs = 19,
-    TypeDoubleTapWPairs_AndElapsedTime = 20,
-    TypeDoubleTapWPairs_AndECUGateway = 21,
-    TypeTripleTapWPairs = 22,
-    TypeTripleTapWPairs_AndECUGateway = 23,
+    TypeSingleTapWPairs = SingleTap_KW,
+    TypeSingleTapWPairs_AndElapsedTime = SingleTap_KVAR,
+    TypeSingleTapWPairs_AndECUGateway = SingleTap_Labels,
+    TypeDoubleTapWPairs = DoubleTap_KW,
+    TypeDoubleTapWPairs_AndElapsedTime = DoubleTap_KVAR,
+    TypeDoubleTapWPairs_AndECUGateway = ResolutionDoubleTap_KW,
+    TypeTripleTapWPairs = DoubleTap_Labels__KW,
+    TypeTripleTapWPairs_AndECUGateway = DoubleTap_Labels__KVAR,
   }
 
   /// <summary>

@@ -52,6 +52,25 @@ namespace LoadBankUI.Pages
                 if (con is LoadbankTCPThreadConnection lttc) { Nodes.LoadBanks.TurnDownForWhatS(lttc, false); }
                 else if (con is SigmaTCPThreadConnection sttc) { Nodes.LoadBanks.TurnDownForWhatG(new List<LoadbankTCPThreadConnection>(), new List<SigmaTCPThreadConnection> { sttc }, false); }
             });
+            AddButton(buttons, "btConfigure", "Configure", con =>
+            {
+                if (con is LoadbankTCPThreadConnection lttc)
+                {
+                    using (var dlg = new dlgLoadBankConfig { LoadBank = lttc }) { dlg.ShowDialog(this); }
+                }
+            });
+            AddButton(buttons, "btCommands", "Commands", con =>
+            {
+                bool again = true;
+                while (again)
+                {
+                    using (var dlg = new Dialogs.dlgModelSpecificCommands { theLoadbank = con })
+                    {
+                        dlg.ShowDialog(this);
+                        again = dlg.FLAG_ReOpenThisWhenItCloses;
+                    }
+                }
+            });
             AddButton(buttons, "btRemove", "Remove", con =>
             {
                 if (con is LoadbankTCPThreadConnection lttc)

@@ -31,7 +31,7 @@ namespace DeviceStandIn
         _BoardGeneration = BoardRevision.Emulator, supportsPagingCommand = true };
       Model.SetMAC(mac, 0);
       Model.oVersion.ParseVersion(version);
-      Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 1, Model = (int)model, RxSerialNumber = serial };
+      Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 11, Model = (int)model, RxSerialNumber = serial };
       Config.SetMAC(Model.MAC);
       aHardwareConfig hw = aHardwareConfig.GetAConfigFromModelIndex((int)model);
       Storage = ArbitraryStorage.FromBytes(hw.tnsDefaultType.ToBytes());
