@@ -34,7 +34,7 @@ namespace DeviceStandIn
       Model.SetMAC(mac, 0);
       Model.oVersion.ParseVersion(version);
       aHardwareConfig hw = aHardwareConfig.GetAConfigFromModelIndex((int)model);
-      Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 1, Model = (int)model, RxSerialNumber = serial, OverVoltPercent = hw.OverVoltagePercent };
+      Config = new LoadbankConfig { ValidParse = ValidParseEnum.Valid, ConfigVersion = 11, Model = (int)model, RxSerialNumber = serial, OverVoltPercent = hw.OverVoltagePercent };
       Config.SetMAC(Model.MAC);
       Storage = ArbitraryStorage.FromBytes(hw.tnsDefaultType.ToBytes());
       SensorConfig = abaseSensorStruct.GetPreBuiltSensorConfig(model, hw.Name);
