@@ -96,7 +96,11 @@ namespace RxMS.Loadbank
 
     protected void OnAsyncResult(LoadbankNotifyEventType type)
     {
-      EventSync.SyncEvent(ThreadInvokerContext, AsyncResult, this, new LoadbankEventArgs(type));
+      // The handlers are read when the event is delivered, so a handler attached right after the
+      // connection is made still hears of its first connect.
+      LoadbankEventArgs e = new LoadbankEventArgs(type);
+      if (ThreadInvokerContext == null) AsyncResult?.Invoke(this, e);
+      else ThreadInvokerContext.Post(_ => AsyncResult?.Invoke(this, e), null);
     }
 
     protected void OnTimeResetOnRTC(string message)
