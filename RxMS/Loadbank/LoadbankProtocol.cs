@@ -32,6 +32,8 @@ namespace RxMS.Loadbank
     SetRatedVolts,
     /// <summary>Body: long clock, Unix seconds UTC.</summary>
     SetRTC,
+    /// <summary>Emulator only. Body: EmulatorSettings to set, or empty to read; reply: the settings.</summary>
+    EmulatorSettings,
   }
 
   /// <summary>
@@ -39,6 +41,32 @@ namespace RxMS.Loadbank
   /// endian) and the body. A reply echoes the command; its body is a ResultStatus (int32) and
   /// then the data asked for.
   /// </summary>
+  /// <summary>What an emulator board emulates of its supply, blowers and probes.</summary>
+  public class EmulatorSettings
+  {
+    /// <summary>Temperature read from a remote probe (the trim °F added) rather than the board's own.</summary>
+    public bool RemoteTemperature;
+    /// <summary>Power the blowers draw while on.</summary>
+    public double FanKW, FanKVAR;
+    /// <summary>Input volts of the emulated supply; 0 is the tap's own volts.</summary>
+    public ushort NominalVolts;
+    /// <summary>RMS volts wobble at random within ±RMSFudge percent while on.</summary>
+    public bool UseRMSFudge;
+    public double RMSFudge;
+
+    public byte[] ToBytes()
+    {
+      return BitConverter.GetBytes(RemoteTemperature).Concat(BitConverter.GetBytes(FanKW)).Concat(BitConverter.GetBytes(FanKVAR))
+        .Concat(BitConverter.GetBytes(NominalVolts)).Concat(BitConverter.GetBytes(UseRMSFudge)).Concat(BitConverter.GetBytes(RMSFudge)).ToArray();
+    }
+
+    public static EmulatorSettings FromBytes(byte[] b)
+    {
+      return new EmulatorSettings { RemoteTemperature = BitConverter.ToBoolean(b, 0), FanKW = BitConverter.ToDouble(b, 1), FanKVAR = BitConverter.ToDouble(b, 9),
+        NominalVolts = BitConverter.ToUInt16(b, 17), UseRMSFudge = BitConverter.ToBoolean(b, 19), RMSFudge = BitConverter.ToDouble(b, 20) };
+    }
+  }
+
   public static class LoadbankProtocol
   {
     /// <summary>Extended-output bits: master contactor closed, louver opening, louver closing.</summary>

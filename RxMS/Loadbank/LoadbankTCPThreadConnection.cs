@@ -253,6 +253,21 @@ namespace RxMS.Loadbank
       return Request(_sockASYNC, LoadbankCommand.SetLouver, BitConverter.GetBytes(open).Concat(BitConverter.GetBytes(seconds)).ToArray(), out byte[] _);
     }
 
+    /// <summary>Sets the operating (rated) volts the unit reports, keeping the temperature trim.</summary>
+    public ResultStatus SetOperatingVoltage(ushort volts)
+    {
+      return Request(_sockASYNC, LoadbankCommand.SetRatedVolts, BitConverter.GetBytes(volts).Concat(BitConverter.GetBytes(TrimTemperatureF)).ToArray(), out byte[] _);
+    }
+
+    /// <summary>Writes an emulator's settings (null only reads them) and gives back what the unit then holds.</summary>
+    public ResultStatus EmulatorSettings(EmulatorSettings set, out EmulatorSettings now)
+    {
+      now = null;
+      ResultStatus rs = Request(_sockASYNC, LoadbankCommand.EmulatorSettings, set?.ToBytes(), out byte[] data);
+      if (rs == ResultStatus.NoError && data != null && data.Length >= 28) now = Loadbank.EmulatorSettings.FromBytes(data);
+      return rs;
+    }
+
     public override void StopThread()
     {
       base.StopThread();

@@ -18,5 +18,17 @@ namespace Velterex.SigmaAPI
   {
     DisableModbusWriteFromNetwork = 1u << 0,
     Faulted = 1u << 1,
+    /// <summary>The children are driven as one three-phase connection.</summary>
+    ThreePhaseMode = 1u << 2,
+  }
+
+  /// <summary>
+  /// Commands written to the gateway's command register.
+  /// </summary>
+  public enum SigmaCommand : ushort
+  {
+    ScanForChildren = 1,
+    RefreshChildren = 2,
+    ForceThreePhaseMode = 3,
   }
 }

@@ -21,7 +21,8 @@ namespace Velterex.SigmaAPI
   /// Holding registers (functions 3, 6, 16):
   ///   0-5 load kW, kVARl, kVARc (floats; a write of all six sets the load);
   ///   10-13 operating tap volts and Hz (floats; a write of all four sets the tap);
-  ///   20 locate seconds (a write blinks the displays); 30 temperature unit (1: °C).
+  ///   20 locate seconds (a write blinks the displays); 30 temperature unit (1: °C);
+  ///   31 command (SigmaCommand).
   /// Function 43 / MEI 14 gives the basic device identification.
   /// </summary>
   public static class SigmaModbusMap
@@ -32,7 +33,7 @@ namespace Velterex.SigmaAPI
     public const ushort IdentityStart = 0, IdentityCount = 20;
     public const ushort GlobalPayloadStart = 100, PrimaryLBStart = 200, ChildStart = 1000, BlockCount = 80;
     public const ushort SensorsStart = 300, SensorsCount = 44;
-    public const ushort LoadStart = 0, TapStart = 10, LocateRegister = 20, TemperatureUnitRegister = 30;
+    public const ushort LoadStart = 0, TapStart = 10, LocateRegister = 20, TemperatureUnitRegister = 30, CommandRegister = 31;
 
     /// <summary>The float fields of a payload block, in register order from register 20.</summary>
     private static readonly string[] PayloadFloats =

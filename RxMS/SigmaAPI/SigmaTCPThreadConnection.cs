@@ -206,5 +206,13 @@ namespace Velterex.SigmaAPI
     {
       Send(c => c.WriteSingleRegister(SigmaModbusMap.TemperatureUnitRegister, (ushort)(unitsAreInC ? 1 : 0)));
     }
+
+    /// <summary>
+    /// Asks the gateway to scan for children, re-read them, or drive them as three-phase.
+    /// </summary>
+    public void TriggerCommand(SigmaCommand cmd)
+    {
+      Send(c => c.WriteSingleRegister(SigmaModbusMap.CommandRegister, (ushort)cmd));
+    }
   }
 }

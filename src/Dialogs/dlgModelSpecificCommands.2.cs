@@ -1089,14 +1089,14 @@ namespace LoadBankUI.Dialogs
                             // Label Updates
                             //
 
-                            if (mt.NiceName == "Tank1 Pressure")
+                            if (mt.NiceName.StartsWith("Tank1 Pressure"))
                             {
 
                                 uE(gbWaterCooledVessel1, $"Tank 1{(vesselEmpty ? " *Empty Pipe*" : "")}");
 
 
                             }
-                            else if (mt.NiceName == "Tank2 Pressure")
+                            else if (mt.NiceName.StartsWith("Tank2 Pressure"))
                             {
 
                                 uE(gbWaterCooledVessel2, $"Tank 2{(vesselEmpty ? " *Empty Pipe*" : "")}");
@@ -1111,10 +1111,9 @@ namespace LoadBankUI.Dialogs
                         // Updating the table.
                         //
 
-                        if (dtBaseSensors.Rows.Count > i)
+                        foreach (DataRow dr in dtBaseSensors.Select("SensorIDX = " + i))
                         {
 
-                            DataRow dr = dtBaseSensors.Rows[i];
 
                             // The cell is written only when the value changed, which avoids
                             // needless table change events.

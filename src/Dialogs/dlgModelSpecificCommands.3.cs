@@ -115,27 +115,24 @@ namespace LoadBankUI.Dialogs
                                     // A tank reading above the empty-tank option is taken to mean
                                     // an empty pipe, and the group header is flagged.
                                     var presumedETV = (Actual > OPTION_EmptyTankValue);
-                                    // The header is matched on the display name, so it only
-                                    // follows sensors named exactly "Tank1 Pressure" or "Tank2
-                                    // Pressure". The global build names its tank sensors with a "
-                                    // Max" suffix, so those never match.
-                                    if (sensorGaugeTag.NiceName == "Tank1 Pressure")
+                                    // The header is matched on the display name, which the
+                                    // global build gives a " Max" suffix.
+                                    if (sensorGaugeTag.NiceName.StartsWith("Tank1 Pressure"))
                                     {
                                         SetHeader(gbWaterCooledVessel1, "Tank 1" + ((presumedETV) ? " *Empty Pipe*" : ""));
                                     }
-                                    else if (sensorGaugeTag.NiceName == "Tank2 Pressure")
+                                    else if (sensorGaugeTag.NiceName.StartsWith("Tank2 Pressure"))
                                     {
                                         SetHeader(gbWaterCooledVessel2, "Tank 2" + ((presumedETV) ? " *Empty Pipe*" : ""));
                                     }
 
                                 }
 
-                                // Table rows are matched to sensors by index. Writing only on
-                                // change avoids raising a row-change notification on every tick
-                                // for an unchanged value.
-                                if (dtBaseSensors.Rows.Count > i)
+                                // Table rows are matched to sensors by their SensorIDX. Writing
+                                // only on change avoids raising a row-change notification on
+                                // every tick for an unchanged value.
+                                foreach (System.Data.DataRow risActive in dtBaseSensors.Select("SensorIDX = " + i))
                                 {
-                                    var risActive = dtBaseSensors.Rows[i];
                                     if (sensorGaugeTag.oGauge.Value.Equals(risActive["Value"]) == false)
                                     {
                                         risActive["Value"] = sensorGaugeTag.oGauge.Value;

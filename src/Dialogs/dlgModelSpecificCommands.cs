@@ -121,12 +121,11 @@ namespace LoadBankUI.Dialogs
             for (int i = 0; i < sensors.Length; i++)
             {
                 SigmaSingleSensor sss = sensors[i];
-                if (sss != null && sss.SensorType != SigmaSensorType.NotAvailable)
+                // The sensor index i also indexes arySensorGaugeTags; a sensor with no gauge gets
+                // no row.
+                SensorGaugeTag sgt = i < arySensorGaugeTags.Length ? this.arySensorGaugeTags[i] : null;
+                if (sss != null && sss.SensorType != SigmaSensorType.NotAvailable && sgt != null)
                 {
-                    // The sensor index i also indexes arySensorGaugeTags, which holds ten entries,
-                    // so a payload reporting more than ten sensors throws here. The tags are
-                    // expected to be filled by the gauge build that runs first in Load.
-                    SensorGaugeTag sgt = this.arySensorGaugeTags[i];
                     // The Sigma path has no per-sensor user limits, so the safety range from
                     // GetAlarmLowHighFromType is copied into the User Min and User Max columns;
                     // 32.0 and 120.0 are passed to it as the fallback low and high.
@@ -183,14 +182,13 @@ namespace LoadBankUI.Dialogs
                 {
                     LoadbankSensorConfigItem sensor = i < sensorConfig.Sensors.Length ? sensorConfig.Sensors[i] : null;
                     // Safety limits come from the prebuilt default config for this model and
-                    // hardware name, while the user limits come from what the unit reports. The
-                    // default config must have at least as many sensors as there are values, or
-                    // this index throws.
-                    LoadbankSensorConfigItem idealSensor = lscDefault.Sensors[i];
+                    // hardware name, while the user limits come from what the unit reports. A
+                    // sensor with no default or no gauge gets no row.
+                    LoadbankSensorConfigItem idealSensor = i < lscDefault.Sensors.Length ? lscDefault.Sensors[i] : null;
                     double val = sensorValues.Values[i];
-                    SensorGaugeTag sgt = this.arySensorGaugeTags[i];
+                    SensorGaugeTag sgt = i < arySensorGaugeTags.Length ? this.arySensorGaugeTags[i] : null;
 
-                    if (sensor != null && sensor.SensorType != SupportedSensorType.NotConfigured)
+                    if (sensor != null && sensor.SensorType != SupportedSensorType.NotConfigured && idealSensor != null && sgt != null)
                     {
                         double alarmLow = idealSensor.AlarmLow;
                         double alarmHigh = idealSensor.AlarmHigh;

@@ -1,6 +1,8 @@
 // Stands in for one load bank unit (its controller board, run as an emulator): it listens on
 // its TCP port at one address and answers the RxMS.Loadbank protocol from the state it keeps
-// (IO bits, extended IO, config, storage, sensor config, locate and louver timers).
+// (IO bits, extended IO, config, storage, sensor config, locate and louver timers, emulator
+// settings). An ohm meter model measures the phase pair its IO word selects on a cold load of
+// the phase resistances given (ohms=A/B/C).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,7 +22,8 @@ namespace DeviceStandIn
       string v;
       SupportedHWConfigs model = opts.TryGetValue("model", out v) ? (SupportedHWConfigs)Enum.Parse(typeof(SupportedHWConfigs), v, true) : SupportedHWConfigs.LC20;
       return new LoadbankUnit(ip, port ?? LoadbankTCPThreadConnection.DefaultPort, model,
-        opts.TryGetValue("serial", out v) ? v : "1000", opts.TryGetValue("version", out v) ? v : "5.2.0 EMU");
+        opts.TryGetValue("serial", out v) ? v : "1000", opts.TryGetValue("version", out v) ? v : "5.2.0 EMU")
+      { PhaseOhms = opts.TryGetValue("ohms", out v) ? v.Split('/').Select(double.Parse).ToArray() : new double[] { 4.8, 4.8, 4.8 } };
     }
 
     public LoadbankUnit(IPAddress ip, int port, SupportedHWConfigs model, string serial, string version)
@@ -46,11 +49,15 @@ namespace DeviceStandIn
     public uint ExtendedOutputs { get; private set; }
     public uint ExtendedInputs { get; private set; }
     public ushort RatedVolts { get; private set; }
+    public EmulatorSettings Emulator { get; private set; } = new EmulatorSettings { FanKW = 3 };
+    /// <summary>Phase resistances A, B, C an ohm meter model measures, ohm.</summary>
+    public double[] PhaseOhms { get; set; } = { 4.8, 4.8, 4.8 };
 
     private readonly TcpListener listener;
     private readonly List<TcpClient> clients = new List<TcpClient>();
     private readonly object lockState = new object();
-    private double cmdWatts, cmdVars;
+    private double cmdWatts, cmdVars, trimF;
+    private readonly Random wobble = new Random();
     /// <summary>Clock minus PC time, Unix seconds; the clock starts at 2000-01-01 (no RTC battery).</summary>
     private long rtcOffset = 946684800 - DateTimeOffset.UtcNow.ToUnixTimeSeconds();
     private DateTime pagedUntil = DateTime.MinValue, louverUntil = DateTime.MinValue;
@@ -125,7 +132,11 @@ namespace DeviceStandIn
         case LoadbankCommand.PageUnit: pagedUntil = DateTime.Now.AddSeconds(BitConverter.ToUInt32(body, 0)); break;
         case LoadbankCommand.SetEXTIO: ExtendedOutputs = BitConverter.ToUInt32(body, 0); break;
         case LoadbankCommand.SetLouver: SetLouver(BitConverter.ToBoolean(body, 0), BitConverter.ToUInt32(body, 1)); break;
-        case LoadbankCommand.SetRatedVolts: RatedVolts = BitConverter.ToUInt16(body, 0); break;
+        case LoadbankCommand.SetRatedVolts: RatedVolts = BitConverter.ToUInt16(body, 0); trimF = BitConverter.ToDouble(body, 2); break;
+        case LoadbankCommand.EmulatorSettings:
+          if (body.Length > 0) Emulator = EmulatorSettings.FromBytes(body);
+          data = Emulator.ToBytes();
+          break;
         case LoadbankCommand.SetRTC: rtcOffset = BitConverter.ToInt64(body, 0) - DateTimeOffset.UtcNow.ToUnixTimeSeconds(); break;
         default: return LoadbankProtocol.Reply(ResultStatus.UnknownError_Negative10, null);
       }
@@ -142,10 +153,22 @@ namespace DeviceStandIn
     {
       TickLouver();
       PowerTriangle none = HW.GetComputedTapPositionCapacityBase(Tap);
-      PowerTriangle pt = IO.IsSet(SoftIOBitMask.powerON) && IO.IsSet(SoftIOBitMask.powerFans)
+      bool fans = IO.IsSet(SoftIOBitMask.powerON) && IO.IsSet(SoftIOBitMask.powerFans);
+      PowerTriangle pt = fans && !Model.isOhmsMeter
         ? HW.GetPowerValuesFromIO(Tap, IO, double.NaN, null, true)
         : new PowerTriangle(0, 0, none.SystemVolts, none.Frequency);
+      double v = Emulator.NominalVolts != 0 ? Emulator.NominalVolts : pt.SystemVolts;
+      if (Emulator.UseRMSFudge) v *= 1 + (wobble.NextDouble() * 2 - 1) * Emulator.RMSFudge / 100;
+      pt = pt.DerateValues(v) + PowerTriangle.CreateFromWAndVAR(v, pt.Frequency, fans ? Emulator.FanKW * 1000 : 0, fans ? Emulator.FanKVAR * 1000 : 0);
       float volts = (float)pt.SystemVolts, amps = (float)pt.SystemAmps;
+      if (Model.isOhmsMeter)
+      {
+        // The meter's reading of the selected pair goes where the volts A-B go; Off reads open.
+        ThreePhaseTestPosition pos = (ThreePhaseTestPosition)IO;
+        int a = pos == ThreePhaseTestPosition.AB ? 0 : pos == ThreePhaseTestPosition.BC ? 1 : 2;
+        volts = pos == ThreePhaseTestPosition.Off || pos > ThreePhaseTestPosition.CA ? float.PositiveInfinity : (float)(PhaseOhms[a] + PhaseOhms[(a + 1) % 3]);
+        amps = 0;
+      }
       double left = (pagedUntil - DateTime.Now).TotalSeconds;
       lock (clients)
       {
@@ -157,7 +180,7 @@ namespace DeviceStandIn
           CurrentA = amps, CurrentB = amps, CurrentC = amps, AverageCurrent = amps,
           TotalWatts = (float)pt.W, TotalVAR = (float)pt.VAR, TotalVA = (float)pt.VA,
           TotalPowerFactor = pt.VA > 0 ? (float)(pt.W / pt.VA) : 1f, Frequency = (float)pt.Frequency,
-          OperatingVoltage = RatedVolts != 0 ? RatedVolts : volts, TemperatureF = 70,
+          OperatingVoltage = RatedVolts != 0 ? RatedVolts : volts, TemperatureF = (float)(70 + (Emulator.RemoteTemperature ? trimF : 0)),
           appwatts = (float)pt.W, appvars = (float)pt.VAR, cmdwatts = (float)cmdWatts, cmdvars = (float)cmdVars,
           Sockets_Active = clients.Count, Sockets_Max = 8, PageSecondsLeft = left > 0 ? (uint)Math.Ceiling(left) : 0,
           RTC_UnixSeconds = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + rtcOffset,

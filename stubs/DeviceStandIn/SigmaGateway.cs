@@ -1,6 +1,7 @@
 // Stands in for a Sigma gateway: a Modbus TCP server (port 502) serving the register map of
 // Velterex.SigmaAPI.SigmaModbusMap from the state of the child load banks it simulates, and
-// obeying the writes (load, operating tap, locate, temperature unit).
+// obeying the writes (load, operating tap, locate, temperature unit, commands: scan and refresh
+// re-read the children, force 3P sets the three-phase status).
 // Args: children (count, default 2), model (default LC20), serial, kw and kvar (rated per child
 // at the nominal volts, default 500 and 375), step (kW and kVAR step, default 5), volts (nominal
 // and first operating volts, default 480), hz (default 60).
@@ -30,7 +31,9 @@ namespace DeviceStandIn
     /// <summary>Applied load of each child at the operating volts: W, VARl, VARc.</summary>
     public readonly double[][] Children;
     public DateTime LocateUntil = DateTime.MinValue;
-    public bool UnitsAreInC = false;
+    public bool UnitsAreInC = false, ThreePhase = false;
+    /// <summary>Scans and refreshes of the children asked for.</summary>
+    public int ChildReads;
     /// <summary>Holding registers 0-39.</summary>
     readonly byte[] holding = new byte[80];
 
@@ -81,7 +84,7 @@ namespace DeviceStandIn
         ValidParse = ValidParseEnum.Full, Model = model, MACColons = mac, LoadbankCount = count, SensorCount = count > 0 ? 8 : 0,
         AverageVoltage = OperatingVolts, VoltsAB = OperatingVolts, VoltsBC = OperatingVolts, VoltsCA = OperatingVolts,
         AverageCurrent = applied.SystemAmps, CurrentA = applied.SystemAmps, CurrentB = applied.SystemAmps, CurrentC = applied.SystemAmps,
-        TotalWatts = applied.W, TotalVAR = applied.VAR, TotalVA = va, TotalPowerFactor = va > 0 ? applied.W / va : 1, Frequency = Hz,
+        Status = ThreePhase ? SigmaStatusFlags.ThreePhaseMode : 0, TotalWatts = applied.W, TotalVAR = applied.VAR, TotalVA = va, TotalPowerFactor = va > 0 ? applied.W / va : 1, Frequency = Hz,
         OperatingVolts = OperatingVolts, NominalVolts = NominalVolts, NominalFrequency = Hz,
         AvailableWatts = cap.W * scale, AvailableVARl = cap.VAR * scale, AvailableVARc = cap.VAR * scale,
         MinimumStepWatts = Step, MinimumStepVARl = Step, MinimumStepVARc = Step,
@@ -154,6 +157,13 @@ namespace DeviceStandIn
       }
       if (covers(SigmaModbusMap.TemperatureUnitRegister))
         UnitsAreInC = abaseModbus.ToUI16(holding, SigmaModbusMap.TemperatureUnitRegister * 2) == 1;
+      if (covers(SigmaModbusMap.CommandRegister))
+      {
+        var cmd = (SigmaCommand)abaseModbus.ToUI16(holding, SigmaModbusMap.CommandRegister * 2);
+        if (cmd == SigmaCommand.ForceThreePhaseMode) ThreePhase = true;
+        else ChildReads++;
+        Console.WriteLine($"sigma {Serial}: {cmd}, {Children.Length} children");
+      }
     }
 
     void Server_Request(object sender, ModbusServerRequestEventArgs e)
