@@ -51,7 +51,7 @@ namespace DeviceStandIn
     public uint ExtendedOutputs { get; private set; }
     public uint ExtendedInputs { get; private set; }
     public ushort RatedVolts { get; private set; }
-    public EmulatorSettings Emulator { get; private set; } = new EmulatorSettings { FanKW = 3 };
+    public EmulatorSettings Emulator { get; private set; } = new EmulatorSettings();
     /// <summary>Phase resistances A, B, C an ohm meter model measures, ohm.</summary>
     public double[] PhaseOhms { get; set; } = { 4.8, 4.8, 4.8 };
 

@@ -65,7 +65,7 @@ namespace LoadBankUI.Tests
             typeof(dlgModelSpecificCommands).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dlg, new object[] { dlg, EventArgs.Empty });
         }
 
-        [Fact(Skip = "Passes alone; the test host dies when a second Commands dialog test follows in one run (under investigation)")]
+        [Fact]
         public void ContactorAndLouverButtonsChangeTheUnitsIO()
         {
             WithDialog("127.0.2.11", SupportedHWConfigs.LC20, null, (unit, dlg) =>
@@ -81,7 +81,7 @@ namespace LoadBankUI.Tests
             });
         }
 
-        [Fact(Skip = "Passes alone; the test host dies when a second Commands dialog test follows in one run (under investigation)")]
+        [Fact]
         public void OhmMeterTestPositionIsReadBackFromTheUnit()
         {
             WithDialog("127.0.2.12", SupportedHWConfigs.OhmsMeter, u => u.PhaseOhms = new[] { 4.0, 5.0, 6.5 }, (unit, dlg) =>
@@ -96,7 +96,7 @@ namespace LoadBankUI.Tests
             });
         }
 
-        [Fact(Skip = "Passes alone; the test host dies when a second Commands dialog test follows in one run (under investigation)")]
+        [Fact]
         public void OpensForALiquidCooledModelWithGauges()
         {
             WithDialog("127.0.2.13", SupportedHWConfigs.LC20, null, (unit, dlg) =>
@@ -109,7 +109,7 @@ namespace LoadBankUI.Tests
             });
         }
 
-        [Fact(Skip = "Passes alone; the test host dies when a second Commands dialog test follows in one run (under investigation)")]
+        [Fact]
         public void OpensForAPlainModelWithoutGauges()
         {
             WithDialog("127.0.2.14", SupportedHWConfigs.ThreePhaseLoadbank_LL_New, null, (unit, dlg) =>

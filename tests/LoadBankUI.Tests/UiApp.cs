@@ -25,6 +25,7 @@ namespace LoadBankUI.Tests
             lock (oneAtATime)
             {
                 System.IO.File.Delete(System.IO.Path.Combine(Nodes.GetDocumentsStorageDirectory(), "AutoSave.xml"));
+                lock (Nodes.Poller.lock_dtPoller) Nodes.Poller.GetPollerDataTable().Rows.Clear();
                 Exception failure = null;
                 var ui = new Thread(() =>
                 {
