@@ -50,6 +50,8 @@ namespace LoadBankUI
 
             if (keepSelectedTab && selected != null && ctc.TabPages.Contains(selected) && ctc.SelectedTab != selected)
                 ctc.SelectedTab = selected;
+            // A page that takes the place of a removed selected one is selected without being shown.
+            ctc.SelectedTab?.Show();
         }
     }
 }
