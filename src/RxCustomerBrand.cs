@@ -9,11 +9,7 @@ namespace LoadBankUI
         public bool isValid = false;
         public string TitleText = "";
         public string AlternateSerialNumberText = "";
-        public string ResourceName;
 
-        public RxCustomerBrand(string resourceName)
-        {
-            ResourceName = resourceName;
-        }
+        public RxCustomerBrand(string resourceName) { }
     }
 }
