@@ -8,6 +8,7 @@ using LoadBankUI.Dialogs;
 using LoadBankUI.Gauges;
 using RxMS.Loadbank;
 using Xunit;
+using static LoadBankUI.Tests.UiApp;
 
 namespace LoadBankUI.Tests
 {
@@ -43,16 +44,6 @@ namespace LoadBankUI.Tests
                 });
             }
             finally { unit.Stop(); }
-        }
-
-        private static bool Pump(Func<bool> done)
-        {
-            for (var until = DateTime.Now.AddSeconds(5); !done(); System.Threading.Thread.Sleep(20))
-            {
-                Application.DoEvents();
-                if (DateTime.Now > until) return false;
-            }
-            return true;
         }
 
         private static T Field<T>(object o, string name)

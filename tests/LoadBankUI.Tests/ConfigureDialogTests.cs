@@ -7,6 +7,7 @@ using DeviceStandIn;
 using RxMS.Dialogs;
 using RxMS.Loadbank;
 using Xunit;
+using static LoadBankUI.Tests.UiApp;
 
 namespace LoadBankUI.Tests
 {
@@ -18,13 +19,6 @@ namespace LoadBankUI.Tests
         public ConfigureDialogTests() { LoadbankTCPThreadConnection.ConnectPort = Port; }
 
         public void Dispose() { LoadbankTCPThreadConnection.ConnectPort = LoadbankTCPThreadConnection.DefaultPort; }
-
-        private static bool Pump(Func<bool> done)
-        {
-            for (var until = DateTime.Now.AddSeconds(8); !done(); Application.DoEvents())
-                if (DateTime.Now > until) return false;
-            return true;
-        }
 
         private static void Click(Control parent, string name)
         {

@@ -10,6 +10,7 @@ using LoadBankUI.Dialogs;
 using RxMS.Dialogs;
 using RxMS.Loadbank;
 using Xunit;
+using static LoadBankUI.Tests.UiApp;
 
 namespace LoadBankUI.Tests
 {
@@ -77,16 +78,6 @@ namespace LoadBankUI.Tests
         {
             lock (Nodes.Poller.lock_dtPoller)
                 return Nodes.Poller.GetPollerDataTable().Select().FirstOrDefault(r => r["Obj"] == lttc);
-        }
-
-        private static bool Pump(Func<bool> done, int ms = 8000)
-        {
-            for (var until = DateTime.Now.AddMilliseconds(ms); !done(); Thread.Sleep(20))
-            {
-                if (DateTime.Now > until) return false;
-                Application.DoEvents();
-            }
-            return true;
         }
 
         private static T Find<T>(Control page, string name) where T : Control { return (T)page.Controls.Find(name, true).Single(); }

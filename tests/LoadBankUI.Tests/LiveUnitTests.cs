@@ -14,6 +14,7 @@ using LoadBankUI.Http;
 using RxMS.Dialogs;
 using RxMS.Loadbank;
 using Xunit;
+using static LoadBankUI.Tests.UiApp;
 
 namespace LoadBankUI.Tests
 {
@@ -62,25 +63,6 @@ namespace LoadBankUI.Tests
             }
         }
 
-
-        private static ushort FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            ushort port = (ushort)((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
-        private static bool Pump(Func<bool> until, int ms = 8000)
-        {
-            for (DateTime end = DateTime.Now.AddMilliseconds(ms); !until(); Thread.Sleep(20))
-            {
-                if (DateTime.Now > end) return false;
-                Application.DoEvents();
-            }
-            return true;
-        }
 
         private static string Get(string path)
         {

@@ -10,6 +10,7 @@ using LoadBankUI.ModbusServer;
 using RxMS.Loadbank;
 using RxMS.Modbus;
 using Xunit;
+using static LoadBankUI.Tests.UiApp;
 
 namespace LoadBankUI.Tests
 {
@@ -17,25 +18,6 @@ namespace LoadBankUI.Tests
     public class ModbusServerTests
     {
         private const int UnitPort = 10104;
-
-        private static ushort FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            ushort port = (ushort)((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
-        private static bool Pump(Func<bool> until)
-        {
-            for (DateTime end = DateTime.Now.AddSeconds(10); !until(); System.Threading.Thread.Sleep(20))
-            {
-                if (DateTime.Now > end) return false;
-                Application.DoEvents();
-            }
-            return true;
-        }
 
         /// <summary>
         /// A fresh start (no AutoSave.xml, whose port the start would take) with the Modbus server

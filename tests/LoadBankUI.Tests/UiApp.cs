@@ -1,5 +1,7 @@
 using System;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -67,6 +69,27 @@ namespace LoadBankUI.Tests
             public FormContext(Control form) { this.form = form; }
             public override void Post(SendOrPostCallback d, object state) { form.BeginInvoke(d, state); }
             public override void Send(SendOrPostCallback d, object state) { form.Invoke(d, state); }
+        }
+
+        /// <summary>Runs the calling thread's window messages until done() holds or ms pass; whether it held.</summary>
+        public static bool Pump(Func<bool> done, int ms = 10000)
+        {
+            for (var until = DateTime.Now.AddMilliseconds(ms); !done(); Thread.Sleep(20))
+            {
+                if (DateTime.Now > until) return false;
+                Application.DoEvents();
+            }
+            return true;
+        }
+
+        /// <summary>A loopback TCP port that nothing listens on now.</summary>
+        public static ushort FreePort()
+        {
+            var l = new TcpListener(IPAddress.Loopback, 0);
+            l.Start();
+            ushort port = (ushort)((IPEndPoint)l.LocalEndpoint).Port;
+            l.Stop();
+            return port;
         }
 
         /// <summary>Answers the next modal dialog of type T that opens, on the UI thread.</summary>

@@ -10,21 +10,13 @@ using System.Windows.Forms;
 using LoadBankUI.Http;
 using LoadBankUI.LiveCharts;
 using Xunit;
+using static LoadBankUI.Tests.UiApp;
 
 namespace LoadBankUI.Tests
 {
     /// <summary>HTTP server, syslog, live chart and trend logs, as the started program joins them.</summary>
     public class WebLogTests
     {
-        private static ushort FreePort()
-        {
-            var l = new TcpListener(IPAddress.Loopback, 0);
-            l.Start();
-            ushort port = (ushort)((IPEndPoint)l.LocalEndpoint).Port;
-            l.Stop();
-            return port;
-        }
-
         private static string Get(string path)
         {
             using (var wc = new WebClient())
@@ -81,12 +73,6 @@ namespace LoadBankUI.Tests
                 dtPoller.Rows.Add(dr);
                 return dr;
             }
-        }
-
-        private static void Pump(Func<bool> until, int ms)
-        {
-            DateTime end = DateTime.Now.AddMilliseconds(ms);
-            while (!until() && DateTime.Now < end) { Application.DoEvents(); System.Threading.Thread.Sleep(20); }
         }
 
         [Fact]
