@@ -249,11 +249,6 @@ namespace LoadBankUI
                 return null;
             }
 
-            private static double ToDouble(object o, double fallback)
-            {
-                return (o == null || o == DBNull.Value) ? fallback : Convert.ToDouble(o, System.Globalization.CultureInfo.InvariantCulture);
-            }
-
             /// <summary>
             /// Sums the poll table's applied and measured power per group (connected units only).
             /// With enableLogging, a trend record per real group is queued for the group logs.

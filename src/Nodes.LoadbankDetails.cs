@@ -157,12 +157,13 @@ namespace LoadBankUI
                 if (!dr.Table.Columns.Contains(col) || dr[col] == DBNull.Value) { return null; }
                 return dr[col];
             }
+        }
 
-            private static double ToDouble(object o, double fallback)
-            {
-                try { return o == null ? fallback : Convert.ToDouble(o, CultureInfo.InvariantCulture); }
-                catch (Exception) { return fallback; }
-            }
+        /// <summary>A saved or polled cell as a double; fallback when empty or not a number.</summary>
+        private static double ToDouble(object o, double fallback)
+        {
+            try { return (o == null || o == DBNull.Value) ? fallback : Convert.ToDouble(o, CultureInfo.InvariantCulture); }
+            catch (Exception) { return fallback; }
         }
     }
 }
