@@ -48,8 +48,6 @@ namespace RxMS.Loadbank
 
     public int Sockets_Active { get; set; }
     public int Sockets_Max { get; set; }
-    /// <summary>Seconds the unit still blinks its locate light (PageUnitQueued).</summary>
-    public uint PageSecondsLeft { get; set; }
     /// <summary>The unit's real-time clock, Unix seconds UTC.</summary>
     public long RTC_UnixSeconds { get; set; }
 

@@ -52,6 +52,8 @@ namespace DeviceStandIn
     public uint ExtendedInputs { get; private set; }
     public ushort RatedVolts { get; private set; }
     public EmulatorSettings Emulator { get; private set; } = new EmulatorSettings();
+    /// <summary>The locate light blinks (a PageUnit command's seconds have not run out).</summary>
+    public bool Paged => pagedUntil > DateTime.Now;
     /// <summary>Phase resistances A, B, C an ohm meter model measures, ohm.</summary>
     public double[] PhaseOhms { get; set; } = { 4.8, 4.8, 4.8 };
 
@@ -171,7 +173,6 @@ namespace DeviceStandIn
         volts = pos == ThreePhaseTestPosition.Off || pos > ThreePhaseTestPosition.CA ? float.PositiveInfinity : (float)(PhaseOhms[a] + PhaseOhms[(a + 1) % 3]);
         amps = 0;
       }
-      double left = (pagedUntil - DateTime.Now).TotalSeconds;
       lock (clients)
       {
         return new LoadbankPayloadData
@@ -184,7 +185,7 @@ namespace DeviceStandIn
           TotalPowerFactor = pt.VA > 0 ? (float)(pt.W / pt.VA) : 1f, Frequency = (float)pt.Frequency,
           OperatingVoltage = RatedVolts != 0 ? RatedVolts : volts, TemperatureF = (float)(70 + (Emulator.RemoteTemperature ? trimF : 0)),
           appwatts = (float)pt.W, appvars = (float)pt.VAR, cmdwatts = (float)cmdWatts, cmdvars = (float)cmdVars,
-          Sockets_Active = clients.Count, Sockets_Max = 8, PageSecondsLeft = left > 0 ? (uint)Math.Ceiling(left) : 0,
+          Sockets_Active = clients.Count, Sockets_Max = 8,
           RTC_UnixSeconds = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + rtcOffset,
         };
       }

@@ -177,8 +177,7 @@ namespace LoadBankUI.Tests
 
                     var located = (Dictionary<string, object>)GetObject("/control.cgi?Type=Object&LocateUnit=" + AsUint("127.0.5.33"))["LocateUnit"];
                     Assert.Equal("3003", located["SerialNumber"]);
-                    var lttc = (LoadbankTCPThreadConnection)Nodes.LoadBanks.GetConnectionByIP(IPAddress.Parse("127.0.5.33"));
-                    Assert.True(Pump(() => lttc.LastPayload.PageSecondsLeft > 0));
+                    Assert.True(Pump(() => unit.Paged));
                 });
             }
             finally { unit.Stop(); }

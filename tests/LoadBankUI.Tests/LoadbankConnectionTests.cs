@@ -99,7 +99,7 @@ namespace LoadBankUI.Tests
                 var box = new MsgBox();
                 box.Shown += (s, e) => box.DialogResult = DialogResult.OK;
                 Nodes.LocateUnit(null, box, lttc);
-                Assert.True(WaitFor(() => lttc.LastPayload.PageSecondsLeft > 0));
+                Assert.True(WaitFor(() => unit.Paged));
             }
             finally { unit.Stop(); }
         }
