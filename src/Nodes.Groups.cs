@@ -54,7 +54,7 @@ namespace LoadBankUI
             private class GroupTotals
             {
                 public uint ActiveUnits, UnitsInAlarm;
-                public double AppliedKW, AppliedKVAR, MeasuredKW, MeasuredKVAR, CapacityKW, CapacityKVAR;
+                public double AppliedKW, AppliedKVAR, MeasuredKW, MeasuredKVAR;
             }
 
             private static DataTable CreateGroupTable()
