@@ -1,7 +1,8 @@
 // Stands in for a Sigma gateway: a Modbus TCP server (port 502) serving the register map of
 // Velterex.SigmaAPI.SigmaModbusMap from the state of the child load banks it simulates, and
-// obeying the writes (load, operating tap, locate, temperature unit, commands: scan and refresh
-// re-read the children, force 3P sets the three-phase status).
+// obeying the writes (load, operating tap, locate; of the commands, force 3P sets the three-phase
+// status). The temperature unit and the scan and refresh commands are only kept as written: the
+// children are read afresh on every request and the sensors report in °F.
 // Args: children (count, default 2), model (default LC20), serial, kw and kvar (rated per child
 // at the nominal volts, default 500 and 375), step (kW and kVAR step, default 5), volts (nominal
 // and first operating volts, default 480), hz (default 60).
@@ -31,9 +32,7 @@ namespace DeviceStandIn
     /// <summary>Applied load of each child at the operating volts: W, VARl, VARc.</summary>
     public readonly double[][] Children;
     public DateTime LocateUntil = DateTime.MinValue;
-    public bool UnitsAreInC = false, ThreePhase = false;
-    /// <summary>Scans and refreshes of the children asked for.</summary>
-    public int ChildReads;
+    public bool ThreePhase = false;
     /// <summary>Holding registers 0-39.</summary>
     readonly byte[] holding = new byte[80];
 
@@ -155,13 +154,10 @@ namespace DeviceStandIn
         LocateUntil = DateTime.Now.AddSeconds(abaseModbus.ToUI16(holding, SigmaModbusMap.LocateRegister * 2));
         Console.WriteLine($"sigma {Serial}: locate until {LocateUntil:T}");
       }
-      if (covers(SigmaModbusMap.TemperatureUnitRegister))
-        UnitsAreInC = abaseModbus.ToUI16(holding, SigmaModbusMap.TemperatureUnitRegister * 2) == 1;
       if (covers(SigmaModbusMap.CommandRegister))
       {
         var cmd = (SigmaCommand)abaseModbus.ToUI16(holding, SigmaModbusMap.CommandRegister * 2);
         if (cmd == SigmaCommand.ForceThreePhaseMode) ThreePhase = true;
-        else ChildReads++;
         Console.WriteLine($"sigma {Serial}: {cmd}, {Children.Length} children");
       }
     }
