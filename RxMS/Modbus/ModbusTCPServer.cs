@@ -12,17 +12,13 @@ namespace RxMS.Modbus
   /// </summary>
   public class ModbusServerRequestEventArgs : EventArgs
   {
-    public Socket WhoFrom { get; }
-    public ModbusTCP MTCP { get; }
     public RequestPDU TheRequest { get; }
 
     /// <summary>The answer PDU (function code first), null until answered.</summary>
     public byte[] Response { get; private set; }
 
-    public ModbusServerRequestEventArgs(Socket whoFrom, ModbusTCP mtcp, RequestPDU request)
+    public ModbusServerRequestEventArgs(RequestPDU request)
     {
-      WhoFrom = whoFrom;
-      MTCP = mtcp;
       TheRequest = request;
     }
 
@@ -113,7 +109,7 @@ namespace RxMS.Modbus
             RequestPDU req = ModbusTCP.ReadFrame(ns, mtcp);
             if (req == null)
               return;
-            var e = new ModbusServerRequestEventArgs(s, mtcp, req);
+            var e = new ModbusServerRequestEventArgs(req);
             try
             {
               Request?.Invoke(this, e);
