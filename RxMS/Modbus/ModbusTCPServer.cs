@@ -12,13 +12,17 @@ namespace RxMS.Modbus
   /// </summary>
   public class ModbusServerRequestEventArgs : EventArgs
   {
+    public Socket WhoFrom { get; }
+    public ModbusTCP MTCP { get; }
     public RequestPDU TheRequest { get; }
 
     /// <summary>The answer PDU (function code first), null until answered.</summary>
     public byte[] Response { get; private set; }
 
-    public ModbusServerRequestEventArgs(RequestPDU request)
+    public ModbusServerRequestEventArgs(Socket whoFrom, ModbusTCP mtcp, RequestPDU request)
     {
+      WhoFrom = whoFrom;
+      MTCP = mtcp;
       TheRequest = request;
     }
 
@@ -109,7 +113,7 @@ namespace RxMS.Modbus
             RequestPDU req = ModbusTCP.ReadFrame(ns, mtcp);
             if (req == null)
               return;
-            var e = new ModbusServerRequestEventArgs(req);
+            var e = new ModbusServerRequestEventArgs(s, mtcp, req);
             try
             {
               Request?.Invoke(this, e);

@@ -15,6 +15,9 @@ namespace LoadBankUI.ModbusServer
   {
     public readonly AddressMap Map = new AddressMap();
 
+    /// <summary>Raised with each request before it is answered.</summary>
+    public event EventHandler<ModbusRequestEventArgs> Request;
+
     private readonly RxMS.Modbus.ModbusTCPServer server;
 
     public ModbusTCPServer(int port)
@@ -34,6 +37,7 @@ namespace LoadBankUI.ModbusServer
 
     private void Answer(ModbusServerRequestEventArgs e)
     {
+      Request?.Invoke(this, new ModbusRequestEventArgs { Tag = this, WhoFrom = e.WhoFrom, MTCP = e.MTCP, TheRequest = e.TheRequest });
       byte[] d = e.TheRequest.Data;
       ExceptionCode ec;
       lock (Map)
