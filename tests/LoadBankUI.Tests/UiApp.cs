@@ -18,10 +18,9 @@ namespace LoadBankUI.Tests
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void TakeSettingsDefaults() { SettingsHandler.RunOnLoadForForce(); }
 
-        /// <summary>Each run starts as a first start: no AutoSave.xml (the tests have a HOME of their own).</summary>
-
         private static readonly object oneAtATime = new object();
 
+        /// <summary>Each run starts as a first start: no AutoSave.xml (the tests have a HOME of their own).</summary>
         public static void Run(Action<MainForm> body)
         {
             lock (oneAtATime)
