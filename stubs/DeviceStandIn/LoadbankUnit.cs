@@ -183,7 +183,7 @@ namespace DeviceStandIn
           CurrentA = amps, CurrentB = amps, CurrentC = amps, AverageCurrent = amps,
           TotalWatts = (float)pt.W, TotalVAR = (float)pt.VAR, TotalVA = (float)pt.VA,
           TotalPowerFactor = pt.VA > 0 ? (float)(pt.W / pt.VA) : 1f, Frequency = (float)pt.Frequency,
-          OperatingVoltage = RatedVolts != 0 ? RatedVolts : volts, TemperatureF = (float)(70 + (Emulator.RemoteTemperature ? trimF : 0)),
+          OperatingVoltage = RatedVolts != 0 ? RatedVolts : volts, TemperatureF = (float)(70 + (none.W > 0 ? 50 * pt.W / none.W : 0) + (Emulator.RemoteTemperature ? trimF : 0)),
           appwatts = (float)pt.W, appvars = (float)pt.VAR, cmdwatts = (float)cmdWatts, cmdvars = (float)cmdVars,
           Sockets_Active = clients.Count, Sockets_Max = 8,
           RTC_UnixSeconds = DateTimeOffset.UtcNow.ToUnixTimeSeconds() + rtcOffset,
