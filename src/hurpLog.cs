@@ -138,7 +138,8 @@ namespace LoadBankUI
 
       /// <summary>
       /// Divides the sums in place, inside masterLB, so the returned record is the same object that
-      /// is cleared after writing. With a count of 0 the double divisions give NaN.
+      /// is cleared after writing. With a count of 0 the double divisions give NaN, so the writer
+      /// skips such entries.
       /// </summary>
       public static LoadbankRecord AverageLoadbankRecords2(DateTime dtEntry, trackingLB oTrack)
       {
@@ -188,6 +189,11 @@ namespace LoadBankUI
             foreach (RxMS.Loadbank.Extracted.aTCPThread ltCon in aryTrackingLB.Keys)
             {
                trackingLB T = aryTrackingLB[ltCon];
+               // A unit with no readings in this interval has nothing to average and gets no line.
+               if (T.countLB == 0)
+               {
+                  continue;
+               }
 
                LoadBankUI.Trending.LoadbankRecord lr = AverageLoadbankRecords2(dtEntry, T);
 
@@ -430,7 +436,11 @@ namespace LoadBankUI
                DataRow dtr = oTable.Rows[i];
                // A null cell becomes an empty group name.
                string GroupName = (dtr["GroupName"]?.ToString() ?? "");
-               BinaryTrending.Pushup_Group(GroupName, gr, LogIntervalMS);
+               Exception oEx = BinaryTrending.Pushup_Group(GroupName, gr, LogIntervalMS);
+               if (oEx != null && SettingsHandler.Nodes.EnableErrorReportIndividualTrendingLogs)
+               {
+                  SysLogger.SendLocal("GROUP [" + GroupName + "] => Failed to write trending log interval: " + oEx.Message);
+               }
             }
          }
       }

@@ -99,7 +99,16 @@ namespace LoadBankUI.Http
                     {
                         HttpListenerContext ctx = listener?.GetContext();
                         // Do Process
-                        ProcessContext(ctx);
+                        try
+                        {
+                            ProcessContext(ctx);
+                        }
+                        catch (Exception eP)
+                        {
+                            // One failed request is answered with 500; the loop goes on.
+                            Console.WriteLine(DateTime.Now.ToString() + " ::: TheHTTPServer.ProcessContext()=>" + eP.ToString());
+                            SendData(ctx, "text/plain", Encoding.UTF8.GetBytes("500 - error"), HttpStatusCode.InternalServerError);
+                        }
                     }
                 }
                 catch (Exception eE)
@@ -143,7 +152,8 @@ namespace LoadBankUI.Http
         public static byte[] GetFavIcon()
         {
             byte[] baImage = new byte[0];
-            using (Icon resizedIcon = GetIconSized(Properties.Resources.LogoIcon, new Size(16, 16)))
+            using (Icon logoIcon = Properties.Resources.LogoIcon)
+            using (Icon resizedIcon = GetIconSized(logoIcon, new Size(16, 16)))
             {
                 using (MemoryStream ms = new MemoryStream())
                 {
@@ -199,7 +209,7 @@ namespace LoadBankUI.Http
         public static byte[] GetDisconnectedImage()
         {
             byte[] baImage = new byte[0];
-            using (Bitmap bmpToDisplay = (Bitmap)LoadBankUI.Properties.Resources.Warning3D.Clone())
+            using (Bitmap bmpToDisplay = LoadBankUI.Properties.Resources.Warning3D)
             {
                 using (MemoryStream ms = new MemoryStream())
                 {
@@ -535,7 +545,7 @@ namespace LoadBankUI.Http
                 else if (myPath.StartsWith("/favicon.ico"))
                 {
                     baResponse = GetFavIcon();
-                    ContentType = "image/png";
+                    ContentType = "image/x-icon";
                 }
                 else if (myPath.Equals("/Files/"))
                 {
@@ -571,7 +581,7 @@ namespace LoadBankUI.Http
                         string sWhat = FigureOutWhat(path1, path2, bCaseSensitive, bCheckIndex, out PathAdj);
                         if (sWhat == "Dir")
                         {
-                            baResponse = Encoding.ASCII.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
+                            baResponse = Encoding.UTF8.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
                             ContentType = "text/html";
                         }
                         else if (sWhat == "File")
@@ -606,7 +616,7 @@ namespace LoadBankUI.Http
                         string sWhat = FigureOutWhat(path1, path2, bCaseSensitive, false, out PathAdj);
                         if (sWhat == "Dir")
                         {
-                            baResponse = Encoding.ASCII.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
+                            baResponse = Encoding.UTF8.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
                             ContentType = "text/html";
                         }
                         else if (sWhat == "File")
@@ -621,6 +631,8 @@ namespace LoadBankUI.Http
                                     while (loc < fslen)
                                     {
                                         int read = fs.Read(baResponse, loc, baResponse.Length - loc);
+                                        // A file cut short while it is read ends the read at what it still holds.
+                                        if (read == 0) { Array.Resize(ref baResponse, loc); break; }
                                         loc += read;
                                     }
                                 }
@@ -649,7 +661,7 @@ namespace LoadBankUI.Http
                         string sWhat = FigureOutWhat(path1, path2, bCaseSensitive, false, out PathAdj);
                         if (sWhat == "Dir")
                         {
-                            baResponse = Encoding.ASCII.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
+                            baResponse = Encoding.UTF8.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
                             ContentType = "text/html";
                         }
                         else if (sWhat == "File")
@@ -664,6 +676,8 @@ namespace LoadBankUI.Http
                                     while (loc < fslen)
                                     {
                                         int read = fs.Read(baResponse, loc, baResponse.Length - loc);
+                                        // A file cut short while it is read ends the read at what it still holds.
+                                        if (read == 0) { Array.Resize(ref baResponse, loc); break; }
                                         loc += read;
                                     }
                                 }
@@ -692,7 +706,7 @@ namespace LoadBankUI.Http
                         string sWhat = FigureOutWhat(path1, path2, bCaseSensitive, false, out PathAdj);
                         if (sWhat == "Dir")
                         {
-                            baResponse = Encoding.ASCII.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
+                            baResponse = Encoding.UTF8.GetBytes(GetHTMLDirectoryListing(PathAdj, myPath, strSortName, strDirection));
                             ContentType = "text/html";
                         }
                         else if (sWhat == "File")
@@ -707,6 +721,8 @@ namespace LoadBankUI.Http
                                     while (loc < fslen)
                                     {
                                         int read = fs.Read(baResponse, loc, baResponse.Length - loc);
+                                        // A file cut short while it is read ends the read at what it still holds.
+                                        if (read == 0) { Array.Resize(ref baResponse, loc); break; }
                                         loc += read;
                                     }
                                 }
@@ -730,7 +746,8 @@ namespace LoadBankUI.Http
                     try
                     {
                         string PathAdj = Path.GetFullPath(@"Http" + myPath);
-                        bool found = File.Exists(PathAdj);
+                        // Only files inside the web folder are served.
+                        bool found = PathAdj.StartsWith(Path.GetFullPath(@"Http/Files") + Path.DirectorySeparatorChar) && File.Exists(PathAdj);
                         if (found)
                         {
                             baResponse = File.ReadAllBytes(PathAdj);

@@ -140,6 +140,33 @@ namespace LoadBankUI.Tests
         }
 
         [Fact]
+        public void TrendLogGetsNoLineForAnIntervalWithoutReadings()
+        {
+            string csv = Path.Combine(Nodes.GetTrendingDirectory_Loadbanks(), "3009.csv");
+            File.Delete(csv);
+            uint interval = SettingsHandler.Nodes.TrendingLogInterval;
+            var unit = Unit("127.0.5.39", "3009");
+            try
+            {
+                Run(main =>
+                {
+                    SettingsHandler.Nodes.TrendingLogInterval = 1000;
+                    AddOnConnectPage(main, "127.0.5.39");
+                    Assert.True(Pump(() => File.Exists(csv) && File.ReadAllText(csv).Contains(",RegularLoadbank,")));
+                    unit.Stop();
+                    Assert.True(Pump(() => ((string)Rows("127.0.5.39")[0]["IPAddress"]).StartsWith("!!!")));
+                    Pump(() => false, 2500);
+                    Assert.DoesNotContain("NaN", File.ReadAllText(csv));
+                });
+            }
+            finally
+            {
+                unit.Stop();
+                SettingsHandler.Nodes.TrendingLogInterval = interval;
+            }
+        }
+
+        [Fact]
         public void AddedSigmaHasARowWithItsModelAndSerial()
         {
             var gw = SigmaGateway.Create(IPAddress.Parse("127.0.5.32"), null, new Dictionary<string, string> { { "model", "LC35" }, { "serial", "SG-3002" } });

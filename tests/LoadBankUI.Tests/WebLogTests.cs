@@ -115,6 +115,25 @@ namespace LoadBankUI.Tests
         }
 
         [Fact]
+        public void AFailedRequestIsAnsweredWithAnErrorAndTheNextIsServed()
+        {
+            RunFresh(main =>
+            {
+                var getSysLog = TheHTTPServer.GetSysLog;
+                TheHTTPServer.GetSysLog = null;
+                try
+                {
+                    var req = (HttpWebRequest)WebRequest.Create("http://127.0.0.1:" + TheHTTPServer.ActivePort + "/syslog.txt");
+                    req.Timeout = 5000;
+                    var e = Assert.Throws<WebException>(() => req.GetResponse().Dispose());
+                    Assert.Equal(HttpStatusCode.InternalServerError, (e.Response as HttpWebResponse)?.StatusCode);
+                }
+                finally { TheHTTPServer.GetSysLog = getSysLog; }
+                Assert.Contains("ServerInfo", Get("/data.json"));
+            });
+        }
+
+        [Fact]
         public void LiveChartJsonHoldsAGroupsTotalsPerPoll()
         {
             RunFresh(main =>
