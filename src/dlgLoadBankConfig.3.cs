@@ -44,11 +44,10 @@ namespace LoadBankUI
             {
                 strBulkResultsString += "Need to select a valid/supported Stops Bits.\r\n";
             }
-            // A save needs a parsed config already read from the unit, a chosen model and a
-            // defined power meter. Invalid baud or stop bits only add a message; they do not block
-            // the save.
+            // A save needs a parsed config already read from the unit, a chosen model, a defined
+            // power meter and defined baud and stop bits.
             var okToSave = (lttc != null && lttc.LastConfig != null && lttc.LastConfig.ValidParse== ValidParseEnum.Valid) &&
-                (isFINALModelSelected && isPowerDefined);
+                (isFINALModelSelected && isPowerDefined && isBaudDefined && isStopDefined);
 
             if (okToSave)
             {
@@ -162,8 +161,7 @@ namespace LoadBankUI
                     strBulkResultsString += string.Format("Could not save config.{0}MAC Address does not appear to be valid.{0}", Environment.NewLine);
                 }
             }// End working
-            // Any message collected above shows the failure box. Baud or stop-bit messages show
-            // even after a successful save has closed the dialog.
+            // Any message collected above shows the failure box.
             if (!string.IsNullOrEmpty(strBulkResultsString))
             {
                 myMsgBox.ShowDialog(this, strBulkResultsString, "Failed To Save", ok: false, error: true);
@@ -201,15 +199,15 @@ namespace LoadBankUI
         }
 
         /// <summary>
-        /// Whole numbers only, clamped to [MinValue, MaxValue]. With 2..3600, "1" becomes "2" and
-        /// "5000" becomes "3600". Input uint.TryParse rejects, such as "2.5", writes "0", which is
-        /// not clamped.
+        /// Whole numbers only (the prompt takes no decimal point), clamped to [MinValue, MaxValue].
+        /// With 2..3600, "1" becomes "2" and "5000" becomes "3600". Input uint.TryParse rejects
+        /// writes "0", which is not clamped.
         /// </summary>
         private void NumericTimePrompt(TextBox tb, string strTitle, string strMessage, uint MaxValue, uint MinValue)
         {
             var strCurrentValue = tb?.Text ?? "";
             myNIB.AllowDash = false;
-            myNIB.AllowDecimal = true;
+            myNIB.AllowDecimal = false;
             var res = myNIB.ShowDialog(this, strMessage, strTitle, strCurrentValue, showBlanks: false);
             if (res == System.Windows.Forms.DialogResult.OK)
             {

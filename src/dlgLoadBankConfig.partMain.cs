@@ -128,17 +128,16 @@ namespace LoadBankUI
                 }
                 
                 // When the ECU sits on the gateway, the taps are rebuilt from the connected unit's
-                // hardware config, tap positions 0 and 1, replacing whatever storage was picked
-                // above.
-                if (lmd?.isECUOnGateway == true)
+                // hardware config, tap positions 0 and 1, in a copy of whatever storage was picked
+                // above; a null storage stays null.
+                if (lmd?.isECUOnGateway == true && tnsToUse != null)
                 {
                     // remap
                     PowerTriangle[] pt0 = lttc.LastHardwareConfig.GetTapPositionPowerValues(0);
                     PowerTriangle[] pt1 = lttc.LastHardwareConfig.GetTapPositionPowerValues(1);
                     TapDefinitionDouble tapDouble0 = TapDefinitionDouble.CreateKWTapFromPowerSteps(pt0);
                     TapDefinitionDouble tapDouble1 = TapDefinitionDouble.CreateKWTapFromPowerSteps(pt1);
-                    // This dereferences tnsToUse, which can be null on the
-                    // BaseModelCannotBeSelected branch.
+                    tnsToUse = new TapAndNameStorage(tnsToUse.LoadbankModelName) { StorageType = tnsToUse.StorageType, storeKW = tnsToUse.storeKW, storeKVAR = tnsToUse.storeKVAR };
                     tnsToUse.TheTaps.Clear();
                     tnsToUse.TheTaps.Add(tapDouble0);
                     tnsToUse.TheTaps.Add(tapDouble1);

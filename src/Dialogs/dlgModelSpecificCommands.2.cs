@@ -381,11 +381,11 @@ namespace LoadBankUI.Dialogs
                                     strExtendedInputs += "\r\n" + aHardwareConfig.ValueToEnumString<HardwareConfigs.DPSVelterexSELBits>(lpd.ExtendedInputsBits, "\r\n");
 
                                     // The louver-closed bit is tested with mask equality, so only
-                                    // an exact match of that enum value counts; the result becomes
+                                    // an exact match of that enum value counts; its inverse becomes
                                     // louverOpenQ, which drives the Open/Closed text and button
                                     // states further down.
                                     bool b = ((lpd.ExtendedInputsBits & (uint)HardwareConfigs.DPSVelterexSELBits.LouverClosed) == (uint)HardwareConfigs.DPSVelterexSELBits.LouverClosed);
-                                    louverOpenQ = b;
+                                    louverOpenQ = !b;
 
                                     enableVelterexWaterCooledSensors = true;
 
@@ -396,7 +396,7 @@ namespace LoadBankUI.Dialogs
                                     strExtendedInputs += "\r\n" + aHardwareConfig.ValueToEnumString<HardwareConfigs.DPSJalrorelSELBits>(lpd.ExtendedInputsBits, "\r\n");
 
                                     bool b = ((lpd.ExtendedInputsBits & (uint)HardwareConfigs.DPSJalrorelSELBits.LouverClosed) == (uint)HardwareConfigs.DPSJalrorelSELBits.LouverClosed);
-                                    louverOpenQ = b;
+                                    louverOpenQ = !b;
 
                                 }
                                 else if (HWType == SupportedHWConfigs.OhmsMeter)

@@ -855,7 +855,7 @@ namespace LoadBankUI.Dialogs
                     {
                         // A separate socket is used for this one exchange so that the connection's
                         // own traffic is not interleaved, and it is closed once the reply arrives.
-                        System.Net.Sockets.Socket s = lttc.GiveMeAnotherSocket(true);
+                        using (System.Net.Sockets.Socket s = lttc.GiveMeAnotherSocket(true))
                         if ((s != null) && (s.Connected == true))
                         {
                             var rs = lttc.SetPeriphSensorConfig(s, lsc); // send on a local llevel, but get the response

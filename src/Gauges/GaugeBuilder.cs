@@ -98,10 +98,10 @@ namespace LoadBankUI.Gauges
             // LabInt 30 with HowFar left at 50. After the loop HowFar is only the leftover part,
             // not the full span, so later uses of HowFar see that leftover.
             while (HowFar > 100) { LabInt += 10; HowFar -= 100; }    //brute force gauge sizing!!!
-            // Caps the label interval at half the remaining span, so a span under the interval
-            // still gets a middle label. Example: 0 to 6 leaves HowFar 6, so LabInt becomes 3.
-            // This runs only in the right-hand gauge.
-            if (HowFar < LabInt) { LabInt = HowFar / 2; }
+            // Caps the label interval at half the full span, so a span under the interval still
+            // gets a middle label. Example: 0 to 6 gives LabInt 3. This runs only in the
+            // right-hand gauge.
+            if (HighestValue - LowestValue < LabInt) { LabInt = (HighestValue - LowestValue) / 2; }
 
             // Val is a by-value parameter, so assigning it here has no effect outside the method.
             Val = HighestValue;
@@ -179,9 +179,8 @@ namespace LoadBankUI.Gauges
                 Format = "0##",
                 PointerIndex = 1
             };
-            // HowFar here is the leftover after the sizing loop, not the full span. A span of 105
-            // therefore leaves 5 and also switches to one decimal place.
-            if (HowFar < 10) { SGT.oValueLabel.Format = "0.0"; }
+            // Only a full span under 10 switches to one decimal place.
+            if (HighestValue - LowestValue < 10) { SGT.oValueLabel.Format = "0.0"; }
 
             // Each alarm band runs from its scale end in to the alarm bound. CreateRange tapers it
             // wide to narrow according to direction.

@@ -101,6 +101,25 @@ namespace LoadBankUI.Tests
         }
 
         [Fact]
+        public void DpsLouverWhoseClosedInputIsClearShowsOpen()
+        {
+            WithDialog("127.0.2.15", SupportedHWConfigs.DPSVelterexSEL, null, (unit, dlg) =>
+            {
+                var louver = Field<LoadBankUI.CustomControls.OnOffControlBox>(dlg, "oocbLouver");
+                Assert.True(Pump(() => louver.StateValue == "Open"), louver.StateValue);
+            });
+        }
+
+        [Fact]
+        public void RightGaugeOfATankPressureInKPaKeepsAWholeLabelInterval()
+        {
+            // The Sigma build's tank pressure gauge: -20..100 PSI is -138..690 kPa, a span of 828.
+            var tag = new SensorGaugeTag { SensorIndex = 4, sss = new Velterex.SigmaAPI.SigmaSingleSensor { SensorType = Velterex.SigmaAPI.SigmaSensorType.TankPressure }, UseSIUnits = true, ShrinkTotalRange = true };
+            var gauge = GaugeBuilder.CreateRadialRight(tag, 0);
+            Assert.Equal(90, gauge.Decorators.OfType<C1.Win.C1Gauge.C1GaugeLabels>().Single().Interval);
+        }
+
+        [Fact]
         public void OpensForAPlainModelWithoutGauges()
         {
             WithDialog("127.0.2.14", SupportedHWConfigs.ThreePhaseLoadbank_LL_New, null, (unit, dlg) =>

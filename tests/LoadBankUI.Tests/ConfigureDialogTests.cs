@@ -95,6 +95,32 @@ namespace LoadBankUI.Tests
         }
 
         [Fact]
+        public void LogIntervalPromptTakesWholeSeconds()
+        {
+            WithUnit("127.0.1.23", (page, unit, lttc) =>
+            {
+                string shown = null;
+                UiApp.AnswerNextDialog<dlgLoadBankConfig>(dlg =>
+                {
+                    var tb = (TextBox)dlg.Controls.Find("tbLogIntervalSeconds", true).Single();
+                    System.Collections.Generic.IEnumerable<Control> all(Control c) => c.Controls.Cast<Control>().SelectMany(x => all(x).Prepend(x));
+                    UiApp.AnswerNextDialog<NumericInputBox>(box =>
+                    {
+                        foreach (string key in new[] { "2", ".", "5" })
+                            all(box).OfType<Button>().First(b => b.Text == key).PerformClick();
+                        box.AcceptButton.PerformClick();
+                    });
+                    typeof(dlgLoadBankConfig).GetMethod("tbLogIntervalSeconds_MouseDown", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                        .Invoke(dlg, new object[] { tb, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0) });
+                    shown = tb.Text;
+                    Click(dlg, "btCancel");
+                });
+                Click(page, "btConfigure");
+                Assert.Equal("25", shown);
+            });
+        }
+
+        [Fact]
         public void CancelSendsNothingToTheUnit()
         {
             WithUnit("127.0.1.22", (page, unit, lttc) =>
