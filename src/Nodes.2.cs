@@ -719,7 +719,8 @@ namespace LoadBankUI
             uint io2 = 0x01;
             io2 = io2.SetBitState(SoftIOBitMask.powerFans, isFanPowered);
             io2 = io2.SetBitState(SoftIOBitMask.is240, is240);
-            cde.Reset(1);
+            // A new count for the range write, so a late signal from the first write can't reach it.
+            cde = new CountdownEvent(1);
             cde.AddCount(1);
             lttc.SetIOState(io2, maxIOspeedupMS, cde);
             cde.Signal(1);

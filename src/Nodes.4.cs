@@ -204,12 +204,11 @@ namespace LoadBankUI
                         if (showLimitVoltage)
                         {
                             // Each voltage is cast to ushort, so the fraction is dropped before
-                            // comparing, and a tiny difference does not produce the "or" form. The
-                            // appended operating voltage itself is the unrounded double.
+                            // comparing, and a tiny difference does not produce the "or" form.
                             ushort realOutputVoltage = (ushort)sw_max_v;
                             ushort nominalVoltage_ushort = (ushort)nominalVoltage;
                             ushort operatingVoltage_ushort = (ushort)operatingVoltage;
-                            if (limitedToOperatingVoltage && (operatingVoltage_ushort != nominalVoltage_ushort)) { vds += "(" + nominalVoltage_ushort + " or " + operatingVoltage + ")"; }
+                            if (limitedToOperatingVoltage && (operatingVoltage_ushort != nominalVoltage_ushort)) { vds += "(" + nominalVoltage_ushort + " or " + operatingVoltage_ushort + ")"; }
                             else { vds += "(" + nominalVoltage_ushort + ")"; }
                         }
 
@@ -456,9 +455,10 @@ namespace LoadBankUI
                                 Console.WriteLine(DateTime.Now.ToString() + " ::: [" + ltc.IPAddressString + "] AddTCPPoller() both lmd and lmdIN are invalid");
                             }
                         }
+                        DataRow dr;
                         lock (lock_dtPoller)
                         {
-                            DataRow dr = dtPoller.NewRow();
+                            dr = dtPoller.NewRow();
                             dr["IPAddress"] = ltc.IPAddressString;
                             dr["MAC"] = lmd.MAC;
                             dr["Model"] = aHardwareConfig.GetNameFromModel(lmd.iModel);
@@ -472,12 +472,11 @@ namespace LoadBankUI
 
                             LoadbankDetails.DetailObject doINFO = LoadbankDetails.GetObjectFromConnection(ltc);
                             dr["Nickname"] = doINFO.Nickname;
-
-                            // This overload adds the row on the UI thread through a synchronous
-                            // Send while holding the table lock. A UI thread that is waiting on
-                            // lock_dtPoller at that moment would deadlock with it.
-                            Program.UIContext.Send(new System.Threading.SendOrPostCallback(delegate (object s) { dtPoller.Rows.Add(dr); }), null);
                         }
+                        // This overload adds the row on the UI thread through a synchronous Send,
+                        // made after the table lock is released and taking it there, so a UI
+                        // thread waiting on lock_dtPoller meanwhile does not deadlock with it.
+                        Program.UIContext.Send(new System.Threading.SendOrPostCallback(delegate (object s) { lock (lock_dtPoller) { dtPoller.Rows.Add(dr); } }), null);
                         isOK = true;
                     }
                     else

@@ -192,7 +192,7 @@ namespace LoadBankUI
                                 double TargetKW = (oSSPO.TargetKW * 1000);
                                 // Inductive minus capacitive gives the net reactive load for the
                                 // log. For example, 30 kVARl and 10 kVARc give 20000 VAR.
-                                double Net = (oSSPO.TargetKVARl - oSSPO.TargetKVARc) * 1000;
+                                double Net = (RealRL - RealRC) * 1000;
                                 PowerTriangle newTri = PowerTriangle.CreateFromWAndVAR(RealV, CurrFreq, TargetKW, Net);
                                 SendSwitchResultsToSysLog(aSTC, newTri);
                             }
@@ -338,8 +338,8 @@ namespace LoadBankUI
                 else
                 {
                     // Reached when both have a nickname or neither does. This is a
-                    // culture-sensitive comparison, and it throws if the nicknames are both null.
-                    iDiffNickname = xNick.CompareTo(yNick);
+                    // culture-sensitive comparison; a null nickname sorts first.
+                    iDiffNickname = string.Compare(xNick, yNick);
                 }
 
                 return iDiffNickname;

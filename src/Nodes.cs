@@ -141,13 +141,12 @@ namespace LoadBankUI
 		}
 
 		static void AdjustDisplayedRow( DataGridView dgv, int RowIDX ) {
-			// This bound allows RowIDX equal to Rows.Count, which is one past the last row.
-			if ( dgv != null && dgv.Rows.Count > 0 && dgv.Rows.Count >= RowIDX && RowIDX > -1 ) {
+			if ( dgv != null && dgv.Rows.Count > 0 && dgv.Rows.Count > RowIDX && RowIDX > -1 ) {
 				dgv.FirstDisplayedScrollingRowIndex = RowIDX;
 			}
 		}
 		static void AdjustDisplayedColumn( DataGridView dgv, int ColIDX, int ExtraColOffset ) {
-			if ( dgv != null && dgv.Columns.Count > 0 && dgv.Columns.Count >= ColIDX && ColIDX > -1 ) {
+			if ( dgv != null && dgv.Columns.Count > 0 && dgv.Columns.Count > ColIDX && ColIDX > -1 ) {
 				dgv.FirstDisplayedScrollingColumnIndex = ColIDX;
 				// Reading DisplayedColumnCount forces the grid to update its layout after the
 				// first-displayed column is set, so the horizontal offset that follows is applied

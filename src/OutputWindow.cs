@@ -32,7 +32,7 @@ namespace LoadBankUI
       {
          if (enabled)
          {
-            uiContext.Post(ThreadSafeAppendText, message + Environment.NewLine);
+            uiContext.Post(ThreadSafeAppendText, message);
          }
       }
 

@@ -147,11 +147,16 @@ namespace LoadBankUI
         [DefaultValue(typeof(ContentAlignment), "MiddleCenter")]
         public ContentAlignment TextAlign { get { return _TextAlign; } set { _TextAlign = value; this.Invalidate(); } }
 
+        protected override void OnEnabledChanged(EventArgs e)
+        {
+            base.OnEnabledChanged(e);
+            UpdateImageByState();
+        }
+
         protected void UpdateImageByState()
         {
             // The disabled style always wins over selected or unselected when the control is
-            // disabled, so enabling or disabling needs another call to this to refresh the
-            // picture.
+            // disabled; OnEnabledChanged calls this again to refresh the picture.
             this.ForeColor = isSelected ? pbsSelected.ForeColor : pbsUnselected.ForeColor;
             this.BackgroundImage = isSelected ? pbsSelected.Image : pbsUnselected.Image;
             if (!this.Enabled)
@@ -244,9 +249,11 @@ namespace LoadBankUI
                 // The text box shrinks by Padding on each side; a padding larger than the control
                 // gives a negative width or height.
                 RectangleF drawInto = new RectangleF(orig.Left + p.Left, orig.Top + p.Top, orig.Width - p.Horizontal, orig.Height - p.Vertical);
-                StringFormat format = TextAlignToStringFormat(_TextAlign);
-
-                pe.Graphics.DrawString(displayText, this.Font, new SolidBrush(pBStyle.ForeColor), drawInto, format);
+                using (StringFormat format = TextAlignToStringFormat(_TextAlign))
+                using (SolidBrush brush = new SolidBrush(pBStyle.ForeColor))
+                {
+                    pe.Graphics.DrawString(displayText, this.Font, brush, drawInto, format);
+                }
             }
         }
 

@@ -654,7 +654,7 @@ namespace LoadBankUI
             string ret = "";
             try
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Northwind Controls\LB-View");
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Northwind Controls\LB-View"))
                 if (key != null)
                 {
                     // A missing key or value yields "", and callers treat "" as "no install
@@ -675,7 +675,7 @@ namespace LoadBankUI
             bool bRet = false;
             try
             {
-                Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Northwind Controls\Loadbank Systems");
+                using (Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(@"Software\Northwind Controls\Loadbank Systems"))
                 if (key != null)
                 {
                     string val = key.GetValue("QuickCreateControls")?.ToString() ?? "";
@@ -1458,7 +1458,17 @@ namespace LoadBankUI
 
             System.Diagnostics.ProcessStartInfo eu = new System.Diagnostics.ProcessStartInfo(CurProcessPath);
             eu.Verb = "runas";
-            System.Diagnostics.Process procV = System.Diagnostics.Process.Start(eu);
+            System.Diagnostics.Process procV = null;
+            try
+            {
+                procV = System.Diagnostics.Process.Start(eu);
+            }
+            catch (System.ComponentModel.Win32Exception ex)
+            {
+                // The elevation prompt was declined: this copy just exits.
+                System.Diagnostics.Trace.WriteLine("RestartAsAdmin() => " + ex.Message);
+                return;
+            }
             // This waits up to 5 s for the elevated copy to reach idle input before this process
             // exits.
             procV.WaitForInputIdle(5000); 

@@ -256,6 +256,9 @@ namespace LoadBankUI
             Icon icoIcon_01 = Properties.Resources.LogoIcon;
             var all = new List<Bitmap>();
             bmpIcon_0_01 = ExtractImages(icoIcon_01, ref all);
+            // Only the returned entry is kept.
+            foreach (Bitmap bm in all) { if (bm != bmpIcon_0_01) { bm.Dispose(); } }
+            icoIcon_01.Dispose();
 
             return bmpIcon_0_01;
         }
@@ -313,7 +316,8 @@ namespace LoadBankUI
 
                     if (IsPPNG)
                     {
-                        using (MemoryStream scopedMS = new MemoryStream())
+                        // Not disposed: the bitmap reads from its stream for as long as it lives.
+                        MemoryStream scopedMS = new MemoryStream();
                         {
                             // Copies only this entry's bytes, dwBytesInRes long from
                             // dwImageOffset, so that the Bitmap decoder sees a single PNG stream.
@@ -1480,9 +1484,9 @@ namespace LoadBankUI
         {
             if (dgv != null)
             {
-                // Negative row indexes, such as the header row, and indexes out of range are
-                // ignored.
-                if (e.RowIndex > -1 && e.RowIndex < dgv.Rows.Count && e.ColumnIndex < dgv.Columns.Count)
+                // Negative indexes, such as the header row or a row's header cell, and indexes out
+                // of range are ignored.
+                if (e.RowIndex > -1 && e.RowIndex < dgv.Rows.Count && e.ColumnIndex > -1 && e.ColumnIndex < dgv.Columns.Count)
                 {
                     int i = e.RowIndex;
                     int v = e.ColumnIndex;
