@@ -81,7 +81,6 @@ namespace LoadBankUI.Tests
                     bool free = Monitor.TryEnter(Nodes.Poller.lock_dtPoller, 2000);
                     if (free) { Monitor.Exit(Nodes.Poller.lock_dtPoller); }
                     Assert.True(UiApp.Pump(() => !adding.IsAlive));
-                    poll.Start();
                     Assert.True(free);
                     lock (Nodes.Poller.lock_dtPoller)
                         Assert.Single(Nodes.Poller.GetPollerDataTable().Rows.Cast<DataRow>(), r => (string)r["IPAddress"] == "127.0.0.42");
