@@ -176,8 +176,8 @@ namespace LoadBankUI.Tests
                 Run(main =>
                 {
                     AddOnConnectPage(main, "127.0.5.32", "btAddSigma");
-                    Assert.True(Pump(() => Rows("127.0.5.32").Length == 1 && (string)Rows("127.0.5.32")[0]["Serial#"] == "SG-3002"));
-                    Assert.StartsWith("LC35", (string)Rows("127.0.5.32")[0]["Model"]);
+                    Assert.True(Pump(() => Rows("127.0.5.32").Length == 1 && (string)Rows("127.0.5.32")[0]["Serial#"] == "SG-3002"
+                        && ((string)Rows("127.0.5.32")[0]["Model"]).StartsWith("LC35")));
                 });
             }
             finally { gw.Stop(); }
