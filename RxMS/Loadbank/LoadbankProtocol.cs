@@ -36,11 +36,6 @@ namespace RxMS.Loadbank
     EmulatorSettings,
   }
 
-  /// <summary>
-  /// The load bank unit protocol. A frame is the command byte, the body length (int32, little
-  /// endian) and the body. A reply echoes the command; its body is a ResultStatus (int32) and
-  /// then the data asked for.
-  /// </summary>
   /// <summary>What an emulator board emulates of its supply, blowers and probes.</summary>
   public class EmulatorSettings
   {
@@ -67,6 +62,11 @@ namespace RxMS.Loadbank
     }
   }
 
+  /// <summary>
+  /// The load bank unit protocol. A frame is the command byte, the body length (int32, little
+  /// endian) and the body. A reply echoes the command; its body is a ResultStatus (int32) and
+  /// then the data asked for.
+  /// </summary>
   public static class LoadbankProtocol
   {
     /// <summary>Extended-output bits: master contactor closed, louver opening, louver closing.</summary>

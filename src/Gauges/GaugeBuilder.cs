@@ -95,8 +95,7 @@ namespace LoadBankUI.Gauges
 
             double LabInt = 10;
             // Adds 10 to the label interval for each full 100 of span. Example: 0 to 250 gives
-            // LabInt 30 with HowFar left at 50. After the loop HowFar is only the leftover part,
-            // not the full span, so later uses of HowFar see that leftover.
+            // LabInt 30 with HowFar left at 50.
             while (HowFar > 100) { LabInt += 10; HowFar -= 100; }    //brute force gauge sizing!!!
             // Caps the label interval at half the full span, so a span under the interval still
             // gets a middle label. Example: 0 to 6 gives LabInt 3. This runs only in the
