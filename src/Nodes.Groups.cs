@@ -312,7 +312,7 @@ namespace LoadBankUI
                     double k = go.UseSinglePhaseMode ? 1.0 : Math.Sqrt(3.0);
                     gr.AppliedAmpsComputed = (v > 0) ? (Math.Sqrt(gt.AppliedKW * gt.AppliedKW + gt.AppliedKVAR * gt.AppliedKVAR) * 1000.0 / (k * v)) : 0;
                     gr.MeasuredAmpsComputed = (v > 0) ? (Math.Sqrt(gt.MeasuredKW * gt.MeasuredKW + gt.MeasuredKVAR * gt.MeasuredKVAR) * 1000.0 / (k * v)) : 0;
-                    hurpLog.AddGroupRecord(go.GroupName, gr);
+                    TrendingLog.AddGroupRecord(go.GroupName, gr);
                 }
             }
 

@@ -387,13 +387,13 @@ namespace LoadBankUI
 					if ( isLoggableUnit( lttc, false ) ) {
 						LoadbankRecord lr = new LoadbankRecord();
 						LoadbankRecord.FromObjects( lr, DateTime.Now, lttc, gp, detL, 1u );
-						hurpLog.AddLoadbankRecord( lttc, lr );
+						TrendingLog.AddLoadbankRecord( lttc, lr );
 					}
 				} else if ( con is SigmaTCPThreadConnection sttc ) {
 					if ( isLoggableUnit( sttc, false ) ) {
 						LoadbankRecord lr = new LoadbankRecord();
 						LoadbankRecord.FromObjects( lr, DateTime.Now, sttc, gp, detL, 1u );
-						hurpLog.AddLoadbankRecord( sttc, lr );
+						TrendingLog.AddLoadbankRecord( sttc, lr );
 					}
 				}
 			}
@@ -414,8 +414,8 @@ namespace LoadBankUI
 
 
 			if ( FLAG_ClearLoggingAverages ) {
-				hurpLog.ClearLoggingDataLoadbanks();
-				hurpLog.ClearLoggingDataGroups();
+				TrendingLog.ClearLoggingDataLoadbanks();
+				TrendingLog.ClearLoggingDataGroups();
 				FLAG_ClearLoggingAverages = false;
 			}
 			// Zeroing the counter restarts the interval, so the next write comes a full interval
@@ -427,10 +427,10 @@ namespace LoadBankUI
 			// The interval headers are written once, and again whenever another part of the
 			// program sets this flag; the flag is cleared after writing.
 			if ( FLAG_WriteTheLogInterval ) {
-				hurpLog.WriteLoadbankLogIntervals( uiTimerSetting );
+				TrendingLog.WriteLoadbankLogIntervals( uiTimerSetting );
 				tsLB_SearchTime = swLogTimer.Elapsed;
 				swLogTimer.Restart();
-				hurpLog.WriteGroupLogIntervals( uiTimerSetting );
+				TrendingLog.WriteGroupLogIntervals( uiTimerSetting );
 				tsGR_SearchTime = swLogTimer.Elapsed;
 				swLogTimer.Restart();
 				FLAG_WriteTheLogInterval = false;
@@ -443,10 +443,10 @@ namespace LoadBankUI
 				if ( GroupUpdateMS >= uiTimerSetting ) {
 					DateTime dtNow = DateTime.Now;
 
-					hurpLog.WriteLoadbankEntriesToFiles( dtNow, uiTimerSetting );
+					TrendingLog.WriteLoadbankEntriesToFiles( dtNow, uiTimerSetting );
 					tsLB_WriteTime = swLogTimer.Elapsed;
 					swLogTimer.Restart();
-					hurpLog.WriteGroupEntriesToFiles( uiTimerSetting );
+					TrendingLog.WriteGroupEntriesToFiles( uiTimerSetting );
 					tsGR_WriteTime = swLogTimer.Elapsed;
 					swLogTimer.Restart();
 

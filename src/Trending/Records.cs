@@ -14,7 +14,7 @@ namespace LoadBankUI.Trending
         LogInterval,
     }
 
-    /// <summary>One trend record of a unit (readings summed, then averaged by hurpLog).</summary>
+    /// <summary>One trend record of a unit (readings summed, then averaged by TrendingLog).</summary>
     public class LoadbankRecord
     {
         public DateTime EntryDate = DateTime.MinValue;
@@ -121,7 +121,7 @@ namespace LoadBankUI.Trending
         }
     }
 
-    /// <summary>One trend record of a group (records summed, then averaged by hurpLog).</summary>
+    /// <summary>One trend record of a group (records summed, then averaged by TrendingLog).</summary>
     public class GroupRecord
     {
         public DateTime EntryDate = DateTime.MinValue;

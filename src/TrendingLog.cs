@@ -19,7 +19,7 @@ namespace LoadBankUI
    /// Gathers readings per unit and per group between log writes, then writes averages to the trend
    /// logs. Every access to a shared dictionary is guarded by a lock on that dictionary.
    /// </summary>
-   public static class hurpLog
+   public static class TrendingLog
    {
       /// <summary>
       /// When one of these flags is false, its fields keep only the latest reading instead of a
