@@ -141,7 +141,7 @@ namespace LoadBankUI
       /// is cleared after writing. With a count of 0 the double divisions give NaN, so the writer
       /// skips such entries.
       /// </summary>
-      public static LoadbankRecord AverageLoadbankRecords2(DateTime dtEntry, trackingLB oTrack)
+      public static LoadbankRecord AverageLoadbankRecords(DateTime dtEntry, trackingLB oTrack)
       {
          LoadbankRecord lr = oTrack.masterLB;
          lr.EntryDate = dtEntry;
@@ -195,7 +195,7 @@ namespace LoadBankUI
                   continue;
                }
 
-               LoadBankUI.Trending.LoadbankRecord lr = AverageLoadbankRecords2(dtEntry, T);
+               LoadBankUI.Trending.LoadbankRecord lr = AverageLoadbankRecords(dtEntry, T);
 
                // The model data is pushed again only when the connection has updated its model, or
                // reconnected, since the last write.
