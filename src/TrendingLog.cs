@@ -110,13 +110,11 @@ namespace LoadBankUI
       /// </summary>
       public static void AddLoadbankRecord(RxMS.Loadbank.Extracted.aTCPThread lttc, LoadBankUI.Trending.LoadbankRecord lr)
       {
-         RxMS.Loadbank.Extracted.aTCPThread lC = lttc;
          lock (aryTrackingLB)
          {
-            if (aryTrackingLB.ContainsKey(lC))
+            if (aryTrackingLB.ContainsKey(lttc))
             {
-               string lipA = lC.IPAddressString;
-               trackingLB T = aryTrackingLB[lC];
+               trackingLB T = aryTrackingLB[lttc];
                Boolean BSuccess = StickLBonLB(T.masterLB, lr);
                if (BSuccess)
                {
