@@ -1045,7 +1045,6 @@ namespace LoadBankUI.Http
                 }
                 catch (Exception ee)
                 {
-                    int z = ee.Message.Length;
                 }
             }
         }

@@ -156,7 +156,6 @@ namespace LoadBankUI.Http.REST
 
         public void AppendJSON(StringBuilder sbJSON)
         {
-            LoadbankObject o = this;
             sbJSON.AppendLine("{");
 
 
