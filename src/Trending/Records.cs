@@ -96,9 +96,9 @@ namespace LoadBankUI.Trending
             lr.KVA = lpd.TotalVA / 1000.0;
             lr.Frequency = lpd.Frequency;
             lr.IO = lpd.IO;
-            lr.Alarms = (uint)lpd.Alarms;
-            lr.ExtendedOutputs = (uint)lpd.ExtendedOutputsBits;
-            lr.ExtendedInputs = (uint)lpd.ExtendedInputsBits;
+            lr.Alarms = lpd.Alarms;
+            lr.ExtendedOutputs = lpd.ExtendedOutputsBits;
+            lr.ExtendedInputs = lpd.ExtendedInputsBits;
             lr.OnBoardTemp = lpd.TemperatureF;
         }
 

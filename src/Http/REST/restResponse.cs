@@ -67,7 +67,7 @@ namespace LoadBankUI.Http.REST
             // Milliseconds since TheHTTPServer.dtEPOCH, taken from dtNow as given; no time zone
             // conversion happens here, so the count is only UTC based if dtNow and the epoch share
             // a kind.
-            ulong dwMilliseconds = (ulong)((TimeSpan)(dtNow - TheHTTPServer.dtEPOCH)).TotalMilliseconds;
+            ulong dwMilliseconds = (ulong)(dtNow - TheHTTPServer.dtEPOCH).TotalMilliseconds;
             // Offset for dtNow itself, so a daylight saving shift in effect on that date is
             // included.
             TimeSpan spanTZO = TimeZone.CurrentTimeZone.GetUtcOffset(dtNow);
@@ -83,7 +83,7 @@ namespace LoadBankUI.Http.REST
             TZOffset = (int)spanTZO.TotalSeconds;//Not time diff - but timezone shift
             // Whole seconds since Program.StartupTime; a dtNow before startup gives a negative
             // value that the uint cast does not keep.
-            Uptime = (uint)((TimeSpan)(dtNow - Program.StartupTime)).TotalSeconds;
+            Uptime = (uint)(dtNow - Program.StartupTime).TotalSeconds;
 
             vUI = Program.vUI.ToString();
             // TrimEnd removes trailing padding so the JSON string carries no trailing spaces.
