@@ -926,8 +926,8 @@ namespace LoadBankUI.Http
                 DirectoryInfo[] diFind = diCurrent.GetDirectories(sTest);
                 if (diFind.Length > 0)
                 {
-                    bool badFound = diFind[0].Name.Equals(sTest, StringComparison.InvariantCulture);
-                    if (badFound)
+                    bool caseMatches = diFind[0].Name.Equals(sTest, StringComparison.InvariantCulture);
+                    if (caseMatches)
                     {
                         diCurrent = diFind[0];
                     }
@@ -942,8 +942,8 @@ namespace LoadBankUI.Http
                     FileInfo[] fiFind = diCurrent.GetFiles(sTest);
                     if (fiFind.Length > 0)
                     {
-                        bool badFound = fiFind[0].Name.Equals(sTest, StringComparison.InvariantCulture);
-                        if (badFound)
+                        bool caseMatches = fiFind[0].Name.Equals(sTest, StringComparison.InvariantCulture);
+                        if (caseMatches)
                         {
                             fiCurrent = fiFind[0];
                         }
