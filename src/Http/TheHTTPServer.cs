@@ -1289,7 +1289,6 @@ namespace LoadBankUI.Http
             StringBuilder sb = new StringBuilder("");
             try
             {
-                DateTime dtEpoch = new DateTime(1970, 1, 1);
                 sb.AppendLine("{");
 
                 sb.AppendFormat("\"Directory\": \"{0}\"", htmlDirectoryStart).AppendLine();
@@ -1301,7 +1300,7 @@ namespace LoadBankUI.Http
                     FileInfo[] fi = d.GetFiles();
                     foreach (FileInfo f in fi)
                     {
-                        UInt64 u64Modified = (UInt64)f.LastWriteTime.Subtract(dtEpoch).TotalMilliseconds;
+                        UInt64 u64Modified = (UInt64)f.LastWriteTime.Subtract(dtEPOCH).TotalMilliseconds;
                         string sTest2 = f.Name;
                         string sTest3 = htmlDirectoryStart + sTest2;
                         if (comma)
