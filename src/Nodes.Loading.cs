@@ -141,7 +141,7 @@ namespace LoadBankUI
                     }
                     if (uFlags != 0)
                     {
-                        myMsgBox?.ShowDialog(owner, SwitchTextFlagStuff.swFlagsToString(uFlags), "Select Load", orCancel: false);
+                        myMsgBox?.ShowDialog(owner, SwitchResultFlagText.swFlagsToString(uFlags), "Select Load", orCancel: false);
                         return;
                     }
                     uint delayMS = SettingsHandler.Delays.IO_Switches;

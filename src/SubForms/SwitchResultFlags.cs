@@ -3,7 +3,7 @@ using System;
 namespace LoadBankUI.SubForms
 {
   /// <summary>
-  /// Why a load switch request was refused; SwitchTextFlagStuff gives each its text.
+  /// Why a load switch request was refused; SwitchResultFlagText gives each its text.
   /// </summary>
   [Flags]
   public enum SwitchResultFlags : uint

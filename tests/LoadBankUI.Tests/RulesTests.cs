@@ -23,13 +23,13 @@ namespace LoadBankUI.Tests
         {
             uint flags = 0u.SetBitState(SwitchResultFlags.NeedRemoteMode, true)
                            .SetBitState(SwitchResultFlags.GroupMaxViolation, true);
-            Assert.Equal("[In Local Mode] [Group Max Violation] ", SwitchTextFlagStuff.swFlagsToString(flags));
+            Assert.Equal("[In Local Mode] [Group Max Violation] ", SwitchResultFlagText.swFlagsToString(flags));
 
             flags = flags.SetBitState(SwitchResultFlags.Disconnected, true);
-            Assert.Equal("Unit is Disconnected", SwitchTextFlagStuff.swFlagsToString(flags));
+            Assert.Equal("Unit is Disconnected", SwitchResultFlagText.swFlagsToString(flags));
 
             flags = flags.SetBitState(SwitchResultFlags.Disconnected, false);
-            Assert.Equal("[In Local Mode] [Group Max Violation] ", SwitchTextFlagStuff.swFlagsToString(flags));
+            Assert.Equal("[In Local Mode] [Group Max Violation] ", SwitchResultFlagText.swFlagsToString(flags));
         }
     }
 }

@@ -6,7 +6,7 @@ namespace LoadBankUI.SubForms
     /// <summary>
     /// https://www.rosettacode.org/wiki/Bitwise_operations#C.23
     /// </summary>
-    public static class SwitchTextFlagStuff
+    public static class SwitchResultFlagText
     {
 
         /// <summary>
