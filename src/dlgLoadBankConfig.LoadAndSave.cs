@@ -73,11 +73,11 @@ namespace LoadBankUI
             if ((lttc != null) && (lttc.LastConfig != null) && (lttc.LastConfig.ValidParse == ValidParseEnum.Success))
             {
                 var lc = lttc.LastConfig;
-                var they = lttc.LastModel;
+                var lmd = lttc.LastModel;
                 var khwc = lttc.LastHardwareConfig;
 
-                model_has_CANBus = they.supportsCANBusPortConfig;
-                model_has_Sensors = (aHardwareConfig.CanUseThisFeature(they,aHardwareConfig.FeatureEnum.PeripheralConfig) && aHardwareConfig.ModelHasASensorConfig((SupportedHWConfigs)they.iModel));
+                model_has_CANBus = lmd.supportsCANBusPortConfig;
+                model_has_Sensors = (aHardwareConfig.CanUseThisFeature(lmd,aHardwareConfig.FeatureEnum.PeripheralConfig) && aHardwareConfig.ModelHasASensorConfig((SupportedHWConfigs)lmd.iModel));
                 
 
                 // Group availability is keyed to the config structure version, not the firmware

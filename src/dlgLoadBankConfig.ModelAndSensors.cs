@@ -474,7 +474,7 @@ namespace LoadBankUI
                 Color ddlPMColor = new Color();
                 Color ddlBaudRateColor = new Color();
                 Color ddlStopBitsColor = new Color();
-                Color? SensorConfigTabColor = null;
+                Color? OtherTabColor = null;
                 Color ddlAC1 = new Color();
                 Color ddlAC2 = new Color();
                 Color ddlAC3 = new Color();
@@ -549,16 +549,16 @@ namespace LoadBankUI
                 // or stop bit setting then turns it red, with stop bits checked last.
                 if (bLogIntervalIsDifferentFromDefault | bMaxAmpsIsDifferentFromDefault | bSerialPortIsDifferentFromDefault)
                 {
-                    SensorConfigTabColor = Color.Lime;
+                    OtherTabColor = Color.Lime;
                     if (ebr == UARTBaudRateEnum.INVALID)
                     {
                         ddlBaudRateColor = Color.Red;
-                        SensorConfigTabColor = ddlBaudRateColor;
+                        OtherTabColor = ddlBaudRateColor;
                     }
                     if (esb == UARTStopBitsEnum.INVALID)
                     {
                         ddlStopBitsColor = Color.Red;
-                        SensorConfigTabColor = ddlStopBitsColor;
+                        OtherTabColor = ddlStopBitsColor;
                     }
                 }
 
@@ -581,7 +581,7 @@ namespace LoadBankUI
 
                 bool tcol = false;
                 bool b1 = cBC(colorTabControl1, tabCoilTimings, (bGenericSwitchModelIsDifferentFromDefault) ? Color.Lime : (Color?)null);
-                bool b2 = cBC(colorTabControl1, tabOther, SensorConfigTabColor);
+                bool b2 = cBC(colorTabControl1, tabOther, OtherTabColor);
                 bool b3 = cBC(colorTabControl1, tabAlarmConfig, (bAlarmConfig1IsDifferentFromDefault) ? Color.Lime : (Color?)null);
                 // The tab control is repainted only when a header colour actually changed.
                 if ((b1 || b2 || b3) == true)
@@ -630,16 +630,16 @@ namespace LoadBankUI
         /// </summary>
         public static bool cBC(ColorTabControl ctc, TabPage tp, Color? hbc)
         {
-            bool bReturnWTF = false;
+            bool bChanged = false;
             if (ctc != null && tp != null)
             {
                 if (ctc.GetTabHeaderColor(tp) != (hbc ?? ctc.TabHeaderBackColor))
                 {
                     ctc.AddTabHeaderColor(tp, hbc);
-                    bReturnWTF = true;
+                    bChanged = true;
                 }
             }
-            return bReturnWTF;
+            return bChanged;
         }
 
         // Sensors
@@ -722,9 +722,9 @@ namespace LoadBankUI
         {
             // true means the sensors match the unit's last config, so the label and lime tab show
             // only when they differ.
-            bool bSensorConfigDiff = LoadbankSensorConfig.isSame(CreateSensorConfigFromUI(), lttc.LastSensorConfig);
-            lblSensorsDifferenceState.Visible = !bSensorConfigDiff;
-            colorTabControl1.AddTabHeaderColor(tabSensors, (!bSensorConfigDiff) ? Color.Lime : (Color?)null);
+            bool bSensorConfigSame = LoadbankSensorConfig.isSame(CreateSensorConfigFromUI(), lttc.LastSensorConfig);
+            lblSensorsDifferenceState.Visible = !bSensorConfigSame;
+            colorTabControl1.AddTabHeaderColor(tabSensors, (!bSensorConfigSame) ? Color.Lime : (Color?)null);
             colorTabControl1.Refresh();
         }
 
