@@ -110,7 +110,6 @@ namespace LoadBankUI
                         var canUseSensorConfigs = aHardwareConfig.CanUseThisFeature(lttc.LastModel, aHardwareConfig.FeatureEnum.UseSensorConfigPayloads);
                         if (canUseSensorConfigs)
                         {
-                            var confLastConfig = lttc.LastSensorConfig;
                             lsc_obj_to_save = CreateSensorConfigFromUI();
                             // Version is forced to 0 whatever CreateSensorConfigFromUI set.
                             lsc_obj_to_save.Version = 0;

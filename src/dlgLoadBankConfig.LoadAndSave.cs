@@ -498,10 +498,6 @@ namespace LoadBankUI
 
             // -1 is the fallback for an empty selection; it is cast to a byte or ushort when
             // stored, and those values fail the IsDefined checks below.
-            PowerMeterTypeEnum pmtechoice = GetVal<PowerMeterTypeEnum>(ddlPowerMeter, unchecked((PowerMeterTypeEnum)(-1)));
-            UARTBaudRateEnum uartbaudchoice = GetVal<UARTBaudRateEnum>(ddlBaudRate_COMA, unchecked((UARTBaudRateEnum)(-1)));
-            UARTStopBitsEnum uartstopbitschoice = GetVal<UARTStopBitsEnum>(ddlStopBits_COMA, unchecked((UARTStopBitsEnum)(-1)));
-
             lc.Model = (int)eModel;
             lc.RxSerialNumber = tbRxSerialNumber.Text.Trim();
             bool mac_check = lc.SetMAC(tbMACAddress.Text.Trim());
