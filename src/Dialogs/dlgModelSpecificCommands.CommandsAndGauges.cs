@@ -131,11 +131,11 @@ namespace LoadBankUI.Dialogs
                                 // Table rows are matched to sensors by their SensorIDX. Writing
                                 // only on change avoids raising a row-change notification on
                                 // every tick for an unchanged value.
-                                foreach (System.Data.DataRow risActive in dtBaseSensors.Select("SensorIDX = " + i))
+                                foreach (System.Data.DataRow dr in dtBaseSensors.Select("SensorIDX = " + i))
                                 {
-                                    if (sensorGaugeTag.oGauge.Value.Equals(risActive["Value"]) == false)
+                                    if (sensorGaugeTag.oGauge.Value.Equals(dr["Value"]) == false)
                                     {
-                                        risActive["Value"] = sensorGaugeTag.oGauge.Value;
+                                        dr["Value"] = sensorGaugeTag.oGauge.Value;
                                     }
                                 }
 

@@ -108,7 +108,7 @@ namespace LoadBankUI.Dialogs
 
             // These follow the table build and run before the timer starts, so the first timer
             // tick finds the controls already set up for this unit.
-            CheckOnOneTimeAndEmulatorStuff();
+            CheckOnOneTimeAndEmulatorSetup();
             UpdateUIBasedOnLoadbank();
             timer1.Enabled = true;
         }
@@ -129,10 +129,10 @@ namespace LoadBankUI.Dialogs
                     // The Sigma path has no per-sensor user limits, so the safety range from
                     // GetAlarmLowHighFromType is copied into the User Min and User Max columns;
                     // 32.0 and 120.0 are passed to it as the fallback low and high.
-                    double[] aryXates = SigmaSingleSensor.GetAlarmLowHighFromType(sss, 32.0d, 120.0d);
+                    double[] aryAlarmLowHigh = SigmaSingleSensor.GetAlarmLowHighFromType(sss, 32.0d, 120.0d);
                     double val = sss.Value;
-                    double alarmLow = aryXates[0];
-                    double alarmHigh = aryXates[1];
+                    double alarmLow = aryAlarmLowHigh[0];
+                    double alarmHigh = aryAlarmLowHigh[1];
                     double alarmLowUser = alarmLow;
                     double alarmHighUser = alarmHigh;
                     // Each row follows its own gauge tag's SI setting, not the dialog's UseSIUnits

@@ -20,7 +20,7 @@ namespace LoadBankUI.Dialogs
         /// Set-up done once at load: the emulator settings can be changed only by users elevated
         /// enough for emulator commands.
         /// </summary>
-        private void CheckOnOneTimeAndEmulatorStuff()
+        private void CheckOnOneTimeAndEmulatorSetup()
         {
             gbEmulatorSettings.Enabled = Program.UserState.AmIElevatedEnoughForThis(TaskEnum.EmulatorCommands);
             LoadbankTCPThreadConnection lttc = theLoadbank as LoadbankTCPThreadConnection;
