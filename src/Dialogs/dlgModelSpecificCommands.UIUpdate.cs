@@ -714,7 +714,7 @@ namespace LoadBankUI.Dialogs
 
                         RxMS.Modbus.ReadDeviceInformationResponsePDU rdi = sctc.LastModbusDeviceID;
 
-                        (this.lblModbusDeviceID as Control).Visible = (rdi != null);
+                        this.lblModbusDeviceID.Visible = (rdi != null);
 
                         if (rdi != null)
                         {
@@ -1041,14 +1041,11 @@ namespace LoadBankUI.Dialogs
 
                     double theValue = sss1.Value;
 
-                    bool enableTheJuice = true;
-
                     // A slot with no sensor gets NaN, so its gauge shows no value.
                     if (sss1.SensorType == SigmaSensorType.NotAvailable)
                     {
 
                         theValue = double.NaN;
-                        enableTheJuice = false;
 
                     }
 
