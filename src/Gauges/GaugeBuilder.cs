@@ -231,9 +231,6 @@ namespace LoadBankUI.Gauges
         /// </summary>
         public static C1.Win.C1Gauge.C1RadialGauge CreateRadialLeft(SensorGaugeTag SGT, double Val)
         {
-            LoadbankSensorConfigItem sci = SGT.SCI;
-            SigmaSingleSensor Sss = SGT.sss;
-
             int SenIndex = SGT.SensorIndex;
 
             double LowestValue = 0;

@@ -86,7 +86,6 @@ namespace LoadBankUI.Gauges
         public static void AdjustRadialLeft(SensorGaugeTag SGT, double Val)
         {
             LoadbankSensorConfigItem oSCI = SGT.SCI;
-            SigmaSingleSensor oSSS = SGT.sss;
 
             double RangeLow = 0;
             // Default range 0 to 250 is used when there is no SCI or ShrinkTotalRange is set.
@@ -129,7 +128,6 @@ namespace LoadBankUI.Gauges
         public static void AdjustRadialRight(SensorGaugeTag SGT, double Val)
         {
             LoadbankSensorConfigItem oSCI = SGT.SCI;
-            SigmaSingleSensor oSSS = SGT.sss;
 
             double RangeLow = -20;
             // Default range -20 to 100, so the midpoint threshold is 100 - 60 = 40.
