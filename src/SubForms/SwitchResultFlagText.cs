@@ -26,18 +26,15 @@ namespace LoadBankUI.SubForms
             // Sets the bit first, then toggles it off when BitIsAOne is false. The result is the
             // bit forced to BitIsAOne whatever its prior state, e.g. 0b0110 with bit 0b0100 and
             // false gives 0b0010.
-            var c = val;
             UInt32 uD = (UInt32)bm;
-            var c2 = c | uD; // set given bit
+            var c2 = val | uD; // set given bit
 
             if (!BitIsAOne)
             {
                 c2 ^= uD;     // toggle given bit, only if this flag is not wanted/required 
             }
 
-            c = c2;
-
-            return c;
+            return c2;
         }//end of method
         /********************************************************************************/
         public static void ClearFlags()
