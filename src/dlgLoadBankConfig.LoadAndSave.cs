@@ -592,14 +592,13 @@ namespace LoadBankUI
             bool retVal = false;
             string strAllErrors = "";
 
-            LoadbankTCPThreadConnection kd = lttc;
-            if ((kd != null) && (kd.LastConfig != null) && (kd.LastConfig.ValidParse == ValidParseEnum.Success))
+            if ((lttc != null) && (lttc.LastConfig != null) && (lttc.LastConfig.ValidParse == ValidParseEnum.Success))
             {
                 LoadbankConfig ChosenConfig = new LoadbankConfig();
                 ArbitraryStorage TapAndNameStorageForThisBoard = new ArbitraryStorage();
                 LoadbankSensorConfig InitializedSensorConfig = abaseSensorStruct.BlankConfig();
                 string strParseErrors = "";
-                ChosenConfig = CreateLBCFromUI(kd.LastConfig, out strParseErrors);
+                ChosenConfig = CreateLBCFromUI(lttc.LastConfig, out strParseErrors);
 
                 strAllErrors += strParseErrors;
 
@@ -610,7 +609,7 @@ namespace LoadBankUI
                     var ahwc = aHardwareConfig.GetAConfigFromModelIndex(ChosenConfig.Model);
                     string strThisModelName = ahwc.Name;
 
-                    bool lbc_can_use_sensor_config = aHardwareConfig.CanUseThisFeature(kd.LastModel, aHardwareConfig.FeatureEnum.PeripheralConfig);
+                    bool lbc_can_use_sensor_config = aHardwareConfig.CanUseThisFeature(lttc.LastModel, aHardwareConfig.FeatureEnum.PeripheralConfig);
 
                     // Storage is filled with 255 when switch values do not come from arbitrary
                     // storage, so that write sends a wiped block.
