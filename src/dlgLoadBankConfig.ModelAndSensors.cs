@@ -484,7 +484,7 @@ namespace LoadBankUI
                 bool bLogIntervalIsDifferentFromDefault = false;
                 bool bMaxAmpsIsDifferentFromDefault = false;
                 bool bSerialPortIsDifferentFromDefault = false;
-                bool bAlarmConfig1IsDifferentFromDefault = false;
+                bool bAlarmConfigIsDifferentFromDefault = false;
                 CustomPreBuiltModel cmLast = _lastPickedCM;
                 
                 // Comparisons with the possibly set values.
@@ -528,7 +528,7 @@ namespace LoadBankUI
                 if (ebr != UARTBaudRateEnum.UART_2400_BAUD) { bSerialPortIsDifferentFromDefault = true; ddlBaudRateColor = Color.Lime; }
                 if (esb != UARTStopBitsEnum.STOP_BIT_ONE) { bSerialPortIsDifferentFromDefault = true; ddlStopBitsColor = Color.Lime; }
 
-                bAlarmConfig1IsDifferentFromDefault = false;
+                bAlarmConfigIsDifferentFromDefault = false;
                 LoadbankTCPThreadConnection getFrom = LoadBank;
                 // Alarm configs are compared with the connected unit's last config, not the model
                 // defaults; with no connection they are never marked.
@@ -539,10 +539,10 @@ namespace LoadBankUI
                     ushort ac2 = Get_uiAC(ddlAlarmType2, ddlAlarmPolarity2);
                     ushort ac3 = Get_uiAC(ddlAlarmType3, ddlAlarmPolarity3);
                     ushort ac4 = Get_uiAC(ddlAlarmType4, ddlAlarmPolarity4);
-                    if (ac1 != lc.AlarmConfig1) { bAlarmConfig1IsDifferentFromDefault = true; ddlAC1 = Color.Lime; }
-                    if (ac2 != lc.AlarmConfig2) { bAlarmConfig1IsDifferentFromDefault = true; ddlAC2 = Color.Lime; }
-                    if (ac3 != lc.AlarmConfig3) { bAlarmConfig1IsDifferentFromDefault = true; ddlAC3 = Color.Lime; }
-                    if (ac4 != lc.AlarmConfig4) { bAlarmConfig1IsDifferentFromDefault = true; ddlAC4 = Color.Lime; }
+                    if (ac1 != lc.AlarmConfig1) { bAlarmConfigIsDifferentFromDefault = true; ddlAC1 = Color.Lime; }
+                    if (ac2 != lc.AlarmConfig2) { bAlarmConfigIsDifferentFromDefault = true; ddlAC2 = Color.Lime; }
+                    if (ac3 != lc.AlarmConfig3) { bAlarmConfigIsDifferentFromDefault = true; ddlAC3 = Color.Lime; }
+                    if (ac4 != lc.AlarmConfig4) { bAlarmConfigIsDifferentFromDefault = true; ddlAC4 = Color.Lime; }
                 }
 
                 // The Other tab is tinted only when something on it changed; an invalid baud rate
@@ -577,12 +577,12 @@ namespace LoadBankUI
                 cBC(gbAlarmType4, ddlAC4);
                 cBC(gbAlarmPolarity4, ddlAC4);
 
-                lblAlarmsDifferenceState.Visible = bAlarmConfig1IsDifferentFromDefault;
+                lblAlarmsDifferenceState.Visible = bAlarmConfigIsDifferentFromDefault;
 
                 bool tcol = false;
                 bool b1 = cBC(colorTabControl1, tabCoilTimings, (bGenericSwitchModelIsDifferentFromDefault) ? Color.Lime : (Color?)null);
                 bool b2 = cBC(colorTabControl1, tabOther, OtherTabColor);
-                bool b3 = cBC(colorTabControl1, tabAlarmConfig, (bAlarmConfig1IsDifferentFromDefault) ? Color.Lime : (Color?)null);
+                bool b3 = cBC(colorTabControl1, tabAlarmConfig, (bAlarmConfigIsDifferentFromDefault) ? Color.Lime : (Color?)null);
                 // The tab control is repainted only when a header colour actually changed.
                 if ((b1 || b2 || b3) == true)
                 {
@@ -599,14 +599,14 @@ namespace LoadBankUI
                                                 bMaxAmpsIsDifferentFromDefault;
                 bShowNonDefaultValues |= bGenericSwitchModelIsDifferentFromDefault;
                 bShowNonDefaultValues |= bSerialPortIsDifferentFromDefault;
-                bShowNonDefaultValues |= bAlarmConfig1IsDifferentFromDefault;
+                bShowNonDefaultValues |= bAlarmConfigIsDifferentFromDefault;
                 string strNonDefaultValues = "Unit has modified values:\r\n";
                 if (bPowerMeterIsDifferentFromDefault) { strNonDefaultValues += "Power Meter\r\n"; }
                 if (bLogIntervalIsDifferentFromDefault) { strNonDefaultValues += "Log Interval\r\n"; }
                 if (bMaxAmpsIsDifferentFromDefault) { strNonDefaultValues += "Max Amps\r\n"; }
                 if (bGenericSwitchModelIsDifferentFromDefault) { strNonDefaultValues += "Coil Timings\r\n"; }
                 if (bSerialPortIsDifferentFromDefault) { strNonDefaultValues += "Serial Port\r\n"; }
-                if (bAlarmConfig1IsDifferentFromDefault) { strNonDefaultValues += "Alarm Config\r\n"; }
+                if (bAlarmConfigIsDifferentFromDefault) { strNonDefaultValues += "Alarm Config\r\n"; }
                 lblNonDefaultValues.Visible = bShowNonDefaultValues;
 
                 // The label text is always set, but the label only shows when something differs.

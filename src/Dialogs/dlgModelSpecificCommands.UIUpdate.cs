@@ -1058,25 +1058,25 @@ namespace LoadBankUI.Dialogs
 
                         mt.UpdateValue(theValue);
 
-                        bool btnRefreshVisible = false;
+                        bool isFlowOrTankSensor = false;
 
 
                         if (mt.SCI != null && mt.SCI.SensorType == SupportedSensorType.FlowRateStandard
                             )
                         {
 
-                            btnRefreshVisible = true;
+                            isFlowOrTankSensor = true;
 
                         }
                         else if (mt.sss != null && (mt.sss.SensorType == SigmaSensorType.FlowRateStandard || mt.sss.SensorType == SigmaSensorType.TankPressure))
                         {
 
-                            btnRefreshVisible = true;
+                            isFlowOrTankSensor = true;
 
                         }
 
 
-                        if (btnRefreshVisible)
+                        if (isFlowOrTankSensor)
                         {
 
                             // A reading above the empty-tank setting is shown as an empty pipe.
