@@ -69,7 +69,7 @@ namespace LoadBankUI
             /// off, a fan relax delay, and optionally a return to local mode. The load is dropped
             /// before the fans are stopped.
             /// </summary>
-            public static void TurnDownForWhatG(List<LoadbankTCPThreadConnection> Group_iLBs, List<SigmaTCPThreadConnection> Group_SigmaGs, bool AlsoLeaveRemoteMode)
+            public static void ShedGroupLoad(List<LoadbankTCPThreadConnection> Group_iLBs, List<SigmaTCPThreadConnection> Group_SigmaGs, bool AlsoLeaveRemoteMode)
             {
                 //1. do load off
                 bool reLoad = AnyoneNeedsLoadRelax(Group_iLBs);

@@ -557,7 +557,7 @@ namespace LoadBankUI
       /// Fans stay on while load is dropped. Nothing happens unless the last payload parsed as
       /// Valid and shows power on.
       /// </summary>
-      public static void TurnDownForWhatS(LoadbankTCPThreadConnection lttc, bool AlsoLeaveRemoteMode)
+      public static void ShedUnitLoad(LoadbankTCPThreadConnection lttc, bool AlsoLeaveRemoteMode)
       {
         uint itrTotalAmount = 5000;
         if (lttc != null && lttc.SocketConnected)
@@ -645,7 +645,7 @@ namespace LoadBankUI
       {
         if (BlowersOn == false)
         {
-          TurnDownForWhatS(lttc, false);
+          ShedUnitLoad(lttc, false);
         }
         else
         {
@@ -764,7 +764,7 @@ namespace LoadBankUI
       {
         if (RemoteIsInControl == false)
         {
-          TurnDownForWhatS(lttc, true);
+          ShedUnitLoad(lttc, true);
         }
         else
         {

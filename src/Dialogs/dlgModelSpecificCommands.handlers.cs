@@ -250,8 +250,8 @@ namespace LoadBankUI.Dialogs
 
         private void btShedLoad_Click(object sender, EventArgs e)
         {
-            if (theLoadbank is LoadbankTCPThreadConnection lttc) { Nodes.LoadBanks.TurnDownForWhatS(lttc, false); }
-            else if (theLoadbank is SigmaTCPThreadConnection sttc) { Nodes.LoadBanks.TurnDownForWhatG(new System.Collections.Generic.List<LoadbankTCPThreadConnection>(), new System.Collections.Generic.List<SigmaTCPThreadConnection> { sttc }, false); }
+            if (theLoadbank is LoadbankTCPThreadConnection lttc) { Nodes.LoadBanks.ShedUnitLoad(lttc, false); }
+            else if (theLoadbank is SigmaTCPThreadConnection sttc) { Nodes.LoadBanks.ShedGroupLoad(new System.Collections.Generic.List<LoadbankTCPThreadConnection>(), new System.Collections.Generic.List<SigmaTCPThreadConnection> { sttc }, false); }
         }
 
         private void btPickLoad_Click(object sender, EventArgs e)

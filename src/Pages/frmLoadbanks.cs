@@ -49,8 +49,8 @@ namespace LoadBankUI.Pages
             });
             AddButton(buttons, "btShedLoad", "Shed load", con =>
             {
-                if (con is LoadbankTCPThreadConnection lttc) { Nodes.LoadBanks.TurnDownForWhatS(lttc, false); }
-                else if (con is SigmaTCPThreadConnection sttc) { Nodes.LoadBanks.TurnDownForWhatG(new List<LoadbankTCPThreadConnection>(), new List<SigmaTCPThreadConnection> { sttc }, false); }
+                if (con is LoadbankTCPThreadConnection lttc) { Nodes.LoadBanks.ShedUnitLoad(lttc, false); }
+                else if (con is SigmaTCPThreadConnection sttc) { Nodes.LoadBanks.ShedGroupLoad(new List<LoadbankTCPThreadConnection>(), new List<SigmaTCPThreadConnection> { sttc }, false); }
             });
             AddButton(buttons, "btConfigure", "Configure", con =>
             {

@@ -199,7 +199,7 @@ namespace LoadBankUI.Pages
             Nodes.Groups.SetEveryonesRemoteTemperatureSetupForGroup(new List<aTCPThread> { con }, Nodes.Groups.GetGroupInfoFromLoadbank(con));
         }
 
-        /// <summary>Sheds the load of every unit in the selected group (Nodes.LoadBanks.TurnDownForWhatG).</summary>
+        /// <summary>Sheds the load of every unit in the selected group (Nodes.LoadBanks.ShedGroupLoad).</summary>
         private void ShedGroup()
         {
             string strName = SelectedGroup();
@@ -211,7 +211,7 @@ namespace LoadBankUI.Pages
                 if (con is LoadbankTCPThreadConnection lttc) { lbs.Add(lttc); }
                 else if (con is SigmaTCPThreadConnection sttc) { sigmas.Add(sttc); }
             }
-            Nodes.LoadBanks.TurnDownForWhatG(lbs, sigmas, false);
+            Nodes.LoadBanks.ShedGroupLoad(lbs, sigmas, false);
         }
     }
 }

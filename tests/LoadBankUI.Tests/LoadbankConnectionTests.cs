@@ -82,7 +82,7 @@ namespace LoadBankUI.Tests
                 Nodes.Loading.ApplyLoadFromPopup(null, null, lttc, new LoadSelectionPopupObject { OkToSet = true, QueuedIO = lttc.LastPayload.IO | steps });
                 Assert.True(WaitFor(() => lttc.LastPayload.TotalWatts == 120000f));
 
-                Nodes.LoadBanks.TurnDownForWhatS(lttc, false);
+                Nodes.LoadBanks.ShedUnitLoad(lttc, false);
                 Assert.True(WaitFor(() => lttc.LastPayload.IO == (uint)SoftIOBitMask.powerON));
                 Assert.Equal(0f, lttc.LastPayload.TotalWatts);
             }

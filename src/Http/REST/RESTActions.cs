@@ -42,7 +42,7 @@ namespace LoadBankUI.Http.REST
         {
             var lbs = Nodes.LoadBanks.GetActiveLoadBanks().ToList();
             var sigmas = Nodes.LoadBanks.GetActiveSigmaLoadBanks().ToList();
-            Nodes.LoadBanks.TurnDownForWhatG(lbs, sigmas, false);
+            Nodes.LoadBanks.ShedGroupLoad(lbs, sigmas, false);
             return string.Format(", \"ESTOP\":{{ \"Loadbanks\":{0}, \"Sigmas\":{1}, \"Result\":1}}", lbs.Count, sigmas.Count);
         }
 
