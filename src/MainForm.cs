@@ -91,7 +91,7 @@ namespace LoadBankUI
                 LiveCharts.LiveChartHandler.AddPoll(DateTime.Now);
                 tmrPoll.Interval = Nodes.GetTimerPollRate();
             };
-            tmrTrending.Tick += (s, e) => { Nodes.LogEntryDickery(); Nodes.HandleWritingTrendingLogs(); };
+            tmrTrending.Tick += (s, e) => { Nodes.AddLoadbankLogEntries(); Nodes.HandleWritingTrendingLogs(); };
             Program.LiveChartSettings = LiveCharts._SettingsLiveChart.Load();
             Http.TheHTTPServer.GetSysLog = SysLogger.ReadLocal;
             Shown += (s, e) =>

@@ -376,7 +376,7 @@ namespace LoadBankUI
 		/// Only units that pass the full loggable check get a record, so an offline or unparsed
 		/// unit leaves no gap-filling row.
 		/// </summary>
-		static public void LogEntryDickery() {
+		static public void AddLoadbankLogEntries() {
 			aTCPThread[] units = LoadBanks.GetActiveConnections();
 
 			for ( int i = 0; i < units.Length; ++i ) {
