@@ -404,7 +404,7 @@ namespace LoadBankUI
 
                 }
             }
-            public static void __RemoveFromTable(SigmaTCPThreadConnection stc)
+            public static void RemoveFromTable(SigmaTCPThreadConnection stc)
             {
                 lock (lock_dtPoller)
                 {

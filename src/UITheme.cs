@@ -1856,7 +1856,7 @@ namespace LoadBankUI
         /// Makes the grid read-only and single full-row select, with columns filling the width and
         /// a fixed header height.
         /// </summary>
-        public static void ___DoThingsYouMightHaveForgottenToDataGridView(DataGridView dgv)
+        public static void DoThingsYouMightHaveForgottenToDataGridView(DataGridView dgv)
         {
             if (dgv != null)
             {

@@ -22,7 +22,7 @@ namespace LoadBankUI.Pages
         {
             Text = "Connect";
             dgvCx.DataSource = Nodes.Cxs.dtListing;
-            UITheme.___DoThingsYouMightHaveForgottenToDataGridView(dgvCx);
+            UITheme.DoThingsYouMightHaveForgottenToDataGridView(dgvCx);
             UITheme.ThemeDataGridView_LBParameters(dgvCx);
             Controls.Add(dgvCx);
             Controls.Add(MakeRow("Monitor IP:", tbCxIP, MakeButton("btAddCx", "Add monitor", (s, e) => AddMonitor()), MakeButton("btRemoveCx", "Remove monitor", (s, e) => RemoveMonitor())));

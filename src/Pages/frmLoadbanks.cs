@@ -22,7 +22,7 @@ namespace LoadBankUI.Pages
             Text = "Loadbanks";
             bsLoadbanks.DataSource = new DataView(Nodes.Poller.GetPollerDataTable());
             dgvLoadbanks.DataSource = bsLoadbanks;
-            UITheme.___DoThingsYouMightHaveForgottenToDataGridView(dgvLoadbanks);
+            UITheme.DoThingsYouMightHaveForgottenToDataGridView(dgvLoadbanks);
             UITheme.ThemeDataGridView_LBParameters(dgvLoadbanks);
             UITheme.SetDoubleBufferState(dgvLoadbanks, true);
             dgvLoadbanks.CellFormatting += (s, e) => UITheme.DataGridViewColorization(dgvLoadbanks, e);
@@ -81,7 +81,7 @@ namespace LoadBankUI.Pages
                 else if (con is SigmaTCPThreadConnection sttc)
                 {
                     Nodes.LoadBanks.RemoveAllLoadBanksByObject(sttc, true);
-                    Nodes.Poller.__RemoveFromTable(sttc);
+                    Nodes.Poller.RemoveFromTable(sttc);
                 }
             });
 

@@ -40,7 +40,7 @@ namespace LoadBankUI.Pages
             dgvUnits.DataSource = new DataView(Nodes.Poller.GetPollerDataTable());
             foreach (DataGridView dgv in new[] { dgvGroups, dgvUnits })
             {
-                UITheme.___DoThingsYouMightHaveForgottenToDataGridView(dgv);
+                UITheme.DoThingsYouMightHaveForgottenToDataGridView(dgv);
                 UITheme.ThemeDataGridView_LBParameters(dgv);
             }
             dgvUnits.DataBindingComplete += (s, e) =>
