@@ -171,7 +171,7 @@ namespace LoadBankUI
                 {
                     foreach (LoadbankTCPThreadConnection unit in GroupUnits)
                     {
-                        if (unit != null && ((aTCPThread)unit).SocketConnected)
+                        if (unit != null && unit.SocketConnected)
                         {
 
                             bool useSetPowerWithSetIO = unit.LastModel.UseSetPowerWithSetIO;

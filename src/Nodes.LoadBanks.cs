@@ -47,7 +47,7 @@ namespace LoadBankUI
       // Requires a connected unit whose model parsed as Valid and a nonzero time; otherwise no
       // dialog is shown.
       if (lttc != null
-          && ((aTCPThread)lttc).SocketConnected
+          && lttc.SocketConnected
           && lttc.LastModel != null && lttc.LastModel.ValidParse == ValidParseEnum.Valid
           && tGotTimer != 0
           && myMsgBox != null)
@@ -217,7 +217,7 @@ namespace LoadBankUI
         {
           Console.WriteLine(DateTime.Now.ToString() + " ::: Could not attach Program.frmMainForm.frmLoadbanks.lttc_AsyncResult()");
         }
-        ((aTCPThread)lttc).DeviceError += ltc_DeviceError;
+        lttc.DeviceError += ltc_DeviceError;
         lttc.DeviceMessage += ltc_DeviceMessage;
         lttc.TimeResetOnRTC += lttc_TimeResetOnRTC;
         lttc.ReconnectedMessage += lttc_ReconnectedMessage;
@@ -261,7 +261,7 @@ namespace LoadBankUI
         SigmaTCPThreadConnection theRV = new SigmaTCPThreadConnection(ThreadInvokerContext, ip, 502);
         lock (Lock_ActiveLoadBanks)
         {
-          ((aTCPThread)theRV).DeviceError += Nodes.ltc_DeviceError;
+          theRV.DeviceError += Nodes.ltc_DeviceError;
           theRV.DeviceMessage += Nodes.ltc_DeviceMessage;
           theRV.ReconnectedMessage += Nodes.lttc_ReconnectedMessage;
 

@@ -1246,11 +1246,11 @@ namespace LoadBankUI
             List<RxMS.Loadbank.PowerTriangle> stepRamListC_Unfolded = new List<RxMS.Loadbank.PowerTriangle>();
             foreach (double k in KWords4)
             {
-                stepRamListC.Add(RxMS.Loadbank.PowerTriangle.CreateFromWAndVAR(nominal, initialFrequency, (double)(k * 1000), 0));
+                stepRamListC.Add(RxMS.Loadbank.PowerTriangle.CreateFromWAndVAR(nominal, initialFrequency, (k * 1000), 0));
             }
             foreach (double x in KWords4_s2)
             {
-                stepRamListC_Unfolded.Add(RxMS.Loadbank.PowerTriangle.CreateFromWAndVAR(nominal, initialFrequency, (double)(x * 1000), 0));
+                stepRamListC_Unfolded.Add(RxMS.Loadbank.PowerTriangle.CreateFromWAndVAR(nominal, initialFrequency, (x * 1000), 0));
             }
 
             RxMS.Loadbank.PowerTriangle z100 = RxMS.Loadbank.PowerTriangle.CreateFromWAndVAR(nominal, initialFrequency, 100000, 0);
