@@ -258,7 +258,7 @@ namespace LoadBankUI
       {
         // Sigma units get error, message and reconnect handlers only, with no AsyncResult or RTC
         // time-reset handler.
-        SigmaTCPThreadConnection theRV = new SigmaTCPThreadConnection(ThreadInvokerContext, ip, 502);
+        SigmaTCPThreadConnection theRV = new SigmaTCPThreadConnection(ThreadInvokerContext, ip, SigmaModbusMap.Port);
         lock (Lock_ActiveLoadBanks)
         {
           theRV.DeviceError += Nodes.ltc_DeviceError;
