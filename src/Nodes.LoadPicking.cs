@@ -155,9 +155,6 @@ namespace LoadBankUI
 
                             var oSSPO = oDlg.GetResult();
                             PowerTriangle oLastCapacity = aSTC.ProduceOperatingCapacity();
-                            // oDerated refers to the same capacity object; it is not a separate
-                            // derated copy.
-                            PowerTriangle oDerated = oLastCapacity;
                             double RealV = oLastCapacity.SystemVolts;
 
                             Groups.GroupObject oGO = Groups.GetGroupInfoFromLoadbank(connection);
@@ -173,9 +170,9 @@ namespace LoadBankUI
                             // Each target is built in W/VAR at the reference voltage and then
                             // derated to the unit's present system voltage before it is sent. The
                             // dialog's kW and kVAR values are multiplied by 1000 for this step.
-                            var NewPTri = PowerTriangle.CreateFromWAndVAR(RealV, oDerated.Frequency, (oSSPO.TargetKW * 1000), 0).DerateValues(oDerated.SystemVolts); ;
-                            var NewPTriL = PowerTriangle.CreateFromWAndVAR(RealV, oDerated.Frequency, 0, (RealRL * 1000)).DerateValues(oDerated.SystemVolts); ;
-                            var NewPTriC = PowerTriangle.CreateFromWAndVAR(RealV, oDerated.Frequency, 0, (RealRC * 1000)).DerateValues(oDerated.SystemVolts); ;
+                            var NewPTri = PowerTriangle.CreateFromWAndVAR(RealV, oLastCapacity.Frequency, (oSSPO.TargetKW * 1000), 0).DerateValues(oLastCapacity.SystemVolts); ;
+                            var NewPTriL = PowerTriangle.CreateFromWAndVAR(RealV, oLastCapacity.Frequency, 0, (RealRL * 1000)).DerateValues(oLastCapacity.SystemVolts); ;
+                            var NewPTriC = PowerTriangle.CreateFromWAndVAR(RealV, oLastCapacity.Frequency, 0, (RealRC * 1000)).DerateValues(oLastCapacity.SystemVolts); ;
                             Console.WriteLine(DateTime.Now.ToString() + " ::: PickSwitches() Accepted Load: {0:0.0#} kW, {1:0.0#} kVARl, {2:0.0#} kVARc", oSSPO.TargetKW, RealRL, RealRC);
                             // Slot 0 holds the requested kW, slot 1 kVARl and slot 2 kVARc, as
                             // entered before derating.
