@@ -119,9 +119,9 @@ namespace LoadBankUI
                         // one sensor reporting.
                         bool AllowTemp = aSTC.LastVersion.ModbusMapVersion >= 5;
                         bool AllowSetPoint = (aSTC.LastGlobalPayload.SensorCount > 0);
-                        bool TargetDeltaT = (AllowTemp && AllowSetPoint);
-                        oDlg.SetTemperatureTabAvailable(TargetDeltaT);
-                        if (TargetDeltaT)
+                        bool AllowTempTab = (AllowTemp && AllowSetPoint);
+                        oDlg.SetTemperatureTabAvailable(AllowTempTab);
+                        if (AllowTempTab)
                         {
                             double LastDT = oDO.UILastDeltaTInF;
                             if (UseSI)
