@@ -133,7 +133,7 @@ namespace LoadBankUI
                 // The result is not checked. After 5 seconds the sequence carries on even if some
                 // units never signalled.
                 bool waitFans = ce.Wait(5000); //this will put us in relax mode before exiting this function.
-                ThingsThatHappenWithoutUI("frmGroups::TurnDownForWhat");
+                ThingsThatHappenWithoutUI("frmGroups::ShedGroupLoad");
 
                 if (AlsoLeaveRemoteMode)
                 {
@@ -157,7 +157,7 @@ namespace LoadBankUI
                     // ends when every unit has acknowledged, or after 5 seconds.
                     remo.Signal();
                     bool waitRemo = remo.Wait(5000);
-                    ThingsThatHappenWithoutUI("frmGroups::TurnDownForWhat::2");
+                    ThingsThatHappenWithoutUI("frmGroups::ShedGroupLoad::2");
                 }
             }
             private static void DoRelaxLoads(List<LoadbankTCPThreadConnection> GroupUnits)
