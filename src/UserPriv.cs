@@ -47,7 +47,7 @@ namespace LoadBankUI
 
         public Boolean AmIElevatedEnoughForThis(TaskEnum wt)
         {
-            return AmIElevatedEnoughForThis(What(wt), wt);
+            return AmIElevatedEnoughForThis(NeededStateFor(wt), wt);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace LoadBankUI
             return output;
         }
 
-        public static StateEnum What(TaskEnum wt)
+        public static StateEnum NeededStateFor(TaskEnum wt)
         {
             // this is where you manage who can do what - like recover SNs
             StateEnum output = StateEnum.FullUnlockedUser;
@@ -145,7 +145,7 @@ namespace LoadBankUI
                     break;
 
                 default:
-                    Console.WriteLine(String.Format("{0} ::: What(TaskEnum.{1}) has no entry", DateTime.Now.ToString(), wt.ToString()));
+                    Console.WriteLine(String.Format("{0} ::: NeededStateFor(TaskEnum.{1}) has no entry", DateTime.Now.ToString(), wt.ToString()));
                 break;
             }
             return output;

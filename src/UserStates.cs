@@ -13,7 +13,7 @@ namespace LoadBankUI
     }
 
     /// <summary>
-    /// Tasks whose needed privilege UserPriv.What gives.
+    /// Tasks whose needed privilege UserPriv.NeededStateFor gives.
     /// </summary>
     public enum TaskEnum
     {

@@ -31,7 +31,7 @@ namespace LoadBankUI.Windows
             foreach (TaskEnum t in Enum.GetValues(typeof(TaskEnum)))
             {
                 bool allowed = Program.UserState.AmIElevatedEnoughForThis(t);
-                lvTasks.Items.Add(new ListViewItem(new[] { t.ToString(), UserPriv.NiceName(UserPriv.What(t)), allowed ? "Yes" : "No" }));
+                lvTasks.Items.Add(new ListViewItem(new[] { t.ToString(), UserPriv.NiceName(UserPriv.NeededStateFor(t)), allowed ? "Yes" : "No" }));
             }
             lvTasks.EndUpdate();
         }
