@@ -121,11 +121,11 @@ namespace LoadBankUI.ModbusServer
         this.Alarms = lpd.Alarms;
         this.ExtendedInputs = lpd.ExtendedInputsBits;
 
-        this.Volts = (Single)lpd.AverageVoltage;
-        this.Hz = (Single)lpd.Frequency;
-        this.Amps = (Single)lpd.AverageCurrent;
-        this.Watts = (Single)lpd.TotalWatts;
-        this.VARs = (Single)lpd.TotalVAR;
+        this.Volts = lpd.AverageVoltage;
+        this.Hz = lpd.Frequency;
+        this.Amps = lpd.AverageCurrent;
+        this.Watts = lpd.TotalWatts;
+        this.VARs = lpd.TotalVAR;
 
 
 
