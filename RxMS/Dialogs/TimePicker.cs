@@ -13,7 +13,7 @@ namespace RxMS.Dialogs
 
         public TimePicker()
         {
-            DialogParts.Setup(this, new Size(340, 130), out Button ok, out _);
+            DialogParts.Setup(this, new Size(340, 130), out _, out _);
             Text = "Time";
             var row = new FlowLayoutPanel { Dock = DockStyle.Fill, Padding = new Padding(10) };
             row.Controls.AddRange(new Control[] { nudH, new Label { Text = "h", AutoSize = true }, nudM, new Label { Text = "m", AutoSize = true }, nudS, new Label { Text = "s", AutoSize = true } });
